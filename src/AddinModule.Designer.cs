@@ -16,7 +16,6 @@ namespace RalteTra
     using Exporting;
     using Helpers;
     using System.Runtime.InteropServices;
-    using Exceptions;
     using ExcelHandlers;
     using Forms;
     using ExcelHandlers.EventHandlers;
@@ -27,6 +26,7 @@ namespace RalteTra
     using GettingStarted;
     using EventHandlers = ExcelHandlers.EventHandlers;
     using Tutorials = GettingStarted.Tutorials;
+    using Style = Standards.Style;
 
     /// <summary>
     /// Add-in Express Add-in Module

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using RalteTra_UDFsCommon;
 using LogicNP.CryptoLicensing;
 using System.Collections;
-using AddinExpress.XL;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace RalteTra {

@@ -32,6 +32,7 @@ namespace RalteTra.ExcelHandlers
         internal void Add()
         {
             var e = new ExcelState();
+            bool eventsDisabled = false;
 
             try
             {
@@ -41,6 +42,7 @@ namespace RalteTra.ExcelHandlers
 
                 e.DisableCalulationsAndScreenUpdating();
                 AddinModule.CurrentInstance.DisableEvents();
+                eventsDisabled = true;
                 
                 destinationWorkbook = WorkbookHelpers.GetActiveWorkbook();
                 currentWorksheet = WorksheetHelpers.GetActiveWorksheet();
@@ -59,7 +61,8 @@ namespace RalteTra.ExcelHandlers
             }
             finally
             {
-                AddinModule.CurrentInstance.EnableEvents();
+                if (eventsDisabled)
+                    AddinModule.CurrentInstance.EnableEvents();
                 e.RestoreCalculationsAndScreenUpdating();
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using RalteTra.Exporting.ReportExporting;
 using Excel = Microsoft.Office.Interop.Excel;
 using RalteTra.Helpers;
 using RalteTra.ExcelHandlers;

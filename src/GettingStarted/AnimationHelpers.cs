@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using System.Windows.Media.Animation;
 using RalteTra.Forms;
 using RalteTra.Helpers;
-using RalteTra.Localization;
 using RalteTra.VisualizationLogic;
 using MSForms = System.Windows.Forms;
-using RalteTra.VSTOHelpers;
 using RalteTra.Logging;
 using DebugLogger = RalteTra.Logging.DebugLogger;
 
@@ -71,7 +69,7 @@ namespace RalteTra.GettingStarted
         /// Returns a screen-pixel point above the top centre of the chart, for a window of the
         /// given height to sit on. Both coordinates are clamped to 0 or more.
         /// </summary>
-        public static Position GetMiddleOfChartPosition(Chart chart, double height)
+        public static Position GetMiddleOfChartPosition(Chart chart, double height = 0)
         {
             // The bounding box is in points, so it is converted to screen pixels below, which
             // takes DPI scaling into account.

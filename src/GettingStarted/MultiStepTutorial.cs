@@ -45,10 +45,10 @@ namespace RalteTra.GettingStarted
     /// </summary>
     public void NextStep()
     {
-      CurrentStep?.FinishStep(true);
       CurrentStepNode = CurrentStepNode?.Next;
       if (CurrentStepNode != null)
       {
+        CurrentStep?.FinishStep(true);
         CurrentStep = CurrentStepNode.Value;
         CurrentStep?.ExecuteStep();
       }

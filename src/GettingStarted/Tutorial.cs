@@ -4,7 +4,6 @@ using Excel = Microsoft.Office.Interop.Excel;
 using Microsoft.CSharp.RuntimeBinder;
 using System.Linq;
 using System.Windows;
-using RalteTra.Enums;
 using RalteTra.Helpers;
 using RalteTra.Localizations;
 using RalteTra.VisualizationLogic;

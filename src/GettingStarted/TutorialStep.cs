@@ -19,9 +19,9 @@ namespace RalteTra.GettingStarted
         public Action<TutorialStep> SetMessagePosition;
         public bool StepCompleted { get; private set; }
 
-        public TutorialStep(string name, string description = null)
+        public TutorialStep(string stepName, string description = null)
         {
-            Name = name;
+            Name = stepName;
             Description = description;
         }
 

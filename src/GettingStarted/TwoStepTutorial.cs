@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using RalteTra.Enums;
 using RalteTra.Forms;
 using RalteTra.Forms.GettingStarted;
 using RalteTra.Forms.VisualizationSettings.CommonForms;

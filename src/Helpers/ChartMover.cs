@@ -6,6 +6,7 @@ using RalteTra.GettingStarted;
 using RalteTra.GettingStarted.Tutorials;
 using RalteTra.Localizations;
 using RalteTra.VisualizationLogic;
+using Dialog = RalteTra.Forms.Dialog;
 
 namespace RalteTra.Helpers
 {
@@ -26,8 +27,7 @@ namespace RalteTra.Helpers
             if (this.ShouldMoveChart(selection))
             {
                 {
-                    // Chart events stay off while the chart object is repositioned. If the try
-                    // block throws, this flag is not set back to true here.
+                    // Chart events stay off while the chart object is repositioned.
                     AddinModule.CurrentInstance.triggerChartEvents = false;
                     ExcelState excelState = new ExcelState();
                     try
@@ -73,8 +73,6 @@ namespace RalteTra.Helpers
 
                         if (zoomReset)
                             AddinModule.CurrentInstance.ExcelApp.ActiveWindow.Zoom = formerZoom;
-
-                        AddinModule.CurrentInstance.triggerChartEvents = true;
                     }
                     catch (Exception ex)
                     {
@@ -83,6 +81,7 @@ namespace RalteTra.Helpers
                     finally
                     {
                         excelState.RestoreScreenUpdating();
+                        AddinModule.CurrentInstance.triggerChartEvents = true;
                     }
                     // These calls run even when the move threw, since they sit after the finally
                     // block.

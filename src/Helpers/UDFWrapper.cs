@@ -9,7 +9,7 @@ namespace RalteTra.Helpers
     /// <summary>
     /// Wrapper for every UDF called by RalteTra reports.
     /// This wrapper will catch internal errors raised in the custom functions, log them and report a static value back to Excel.
-    /// More advanced error handling can be added to the <see cref="Report_UDFs"/> so that it will be returned to the user,
+    /// More advanced error handling can be added to the <see cref="UDFs"/> so that it will be returned to the user,
     /// but as of right now, if one of the UDFs results in an error, that error should principlially never occur.
     /// </summary>
     class UDFWrapper

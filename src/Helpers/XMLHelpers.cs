@@ -3,11 +3,11 @@ using System.Globalization;
 
 namespace RalteTra.Helpers
 {
-    public class XMLHelpers
+    public static class XMLHelpers
     {
-        public static bool GetBoolValue(XElement settings, string name, bool defaultValue = false)
+        public static bool GetBoolValue(this XElement settings, string name, bool defaultValue = false)
         {
-            XElement e = settings.Element(name);
+            XElement e = settings?.Element(name);
             if (e != null)
             {
                 // bool.Parse accepts only "true" or "false" (any case, trimmed) and throws on
@@ -18,7 +18,7 @@ namespace RalteTra.Helpers
             return defaultValue;
         }
 
-        public static string GetStringValue(XElement settings, string name, string defaultValue = "")
+        public static string GetStringValue(this XElement settings, string name, string defaultValue = "")
         {
             XElement e = settings.Element(name);
             if (e != null)
@@ -28,7 +28,7 @@ namespace RalteTra.Helpers
             return defaultValue;
         }
 
-        public static int GetIntValue(XElement settings, string name, int defaultValue = -1)
+        public static int GetIntValue(this XElement settings, string name, int defaultValue = -1)
         {
             XElement e = settings.Element(name);
             if (e != null)
@@ -40,7 +40,7 @@ namespace RalteTra.Helpers
             return defaultValue;
         }
 
-        public static float GetFloatValue(XElement settings, string name, float defaultValue = 0)
+        public static float GetFloatValue(this XElement settings, string name, float defaultValue = 0)
         {
             XElement e = settings.Element(name);
             if (e != null)

@@ -10,6 +10,7 @@ using System.Text;
 using RalteTra.Constants;
 using RalteTra.Constants.ChartConstant;
 using RalteTra.DataParsing.VisualizationData.ChartDataHandlers;
+using RalteTra.DataParsing.VisualizationData.ProgramDataHandlers;
 using RalteTra.ExcelHandlers;
 using RalteTra.Forms;
 using RalteTra.Forms.ReportSettings;
@@ -22,13 +23,13 @@ using RalteTra.Localizations;
 using RalteTra.Logging;
 using RalteTra.Migration;
 using RalteTra.Reporting;
-using RalteTra.src.VisualizationLogic.DifferenceHighlight;
 using RalteTra.Standards;
-using RalteTra.Standards.Scenario;
+using Pattern = RalteTra.Standards.Scenario.Pattern;
 using RalteTra.VisualizationLogic.DifferenceHighlight;
 using RalteTra.VisualizationLogic.Insertion;
 using RalteTra.VisualizationLogic.SeriesConstructors;
 using Color = System.Drawing.Color;
+using Style = RalteTra.Standards.Style;
 using WorksheetHelpers = RalteTra.Helpers.WorksheetHelpers;
 
 namespace RalteTra.VisualizationLogic {
@@ -553,7 +554,7 @@ namespace RalteTra.VisualizationLogic {
 			// Gets the count of data points along the data orientation, minus the header row and
 			// minus the title when the title sits inside the series column. Example: 10 rows with
 			// a header and an inner title give 8.
-			var rows = data.Orientation == DataOrientation.Rows ? fullSelection.Rows.Count : fullSelection.Columns.Count;
+			var rows = data.Orientation == VisualizationDataOrganizer.CategoriesLocation.InColumns ? fullSelection.Rows.Count : fullSelection.Columns.Count;
 			if (data.HasHeaders) rows--;
 			if (data.HasTitle && !data.TitleOutsideSeriesColumn) rows--;
 			return rows;
@@ -1377,7 +1378,7 @@ namespace RalteTra.VisualizationLogic {
 				return;
 			}
 			var selection = AddinModule.CurrentInstance.ExcelApp.Selection;
-			if (selection is Chart) {
+			if (selection is Microsoft.Office.Interop.Excel.Chart) {
 				return;
 			}
 			if (groupped) {

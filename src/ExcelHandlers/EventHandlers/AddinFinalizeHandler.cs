@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using RalteTra.Licensing;
 
 namespace RalteTra.src.ExcelHandlers.EventHandlers

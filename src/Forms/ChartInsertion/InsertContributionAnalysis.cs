@@ -4,19 +4,12 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using RalteTra.GettingStarted;
-using RalteTra.GettingStarted.Actions;
 using RalteTra.GettingStarted.Tutorials;
-using RalteTra.Resources;
 using RalteTra.Controller;
 using RalteTra.VisualizationLogic;
-using RalteTra.ClickOnceAndUIHelpers;
-using RalteTra.ClickOnceHelpers;
-using RalteTra.Version;
-using RalteTra.Wizard;
 using RalteTra.Forms;
 using RalteTra.Helpers;
 using RalteTra.Logging;
-using RalteTra.VisualizationLogic.ChartControls;
 
 namespace RalteTra.Forms.ChartInsertion
 {

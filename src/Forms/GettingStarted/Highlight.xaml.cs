@@ -21,7 +21,7 @@ namespace RalteTra.Forms.GettingStarted
         /// <param name="width">width.</param>
         /// <param name="height">height.</param>
         /// <param name="delayInMiliseconds">delayinMiliseconds.</param>
-        public Highlight(double width, double height, int delayInMiliseconds)
+        public Highlight(double width, double height, int delayInMiliseconds = 300)
         {
             this.delayInMiliseconds = delayInMiliseconds;
             InitializeComponent();

@@ -37,7 +37,7 @@ namespace RalteTra.Forms.GettingStarted
         private void SetTheButton()
         {
             Next.Content = Tutorials.Close;
-            Next.Style = this.Resources["VisualizeButtonLabel"] as Style;
+            Next.Style = this.Resources["VisualizeButtonLabel"] as System.Windows.Style;
         }
 
         public void Display(IReturnPosition positionWindow, TutorialController controller)

@@ -138,7 +138,7 @@ namespace RalteTra.Forms.GettingStarted
         private void SetTheCloseButton()
         {
             Next.Content = Tutorials.Close;
-            Next.Style = this.Resources["VisualizeButtonLabel"] as Style;
+            Next.Style = this.Resources["VisualizeButtonLabel"] as System.Windows.Style;
         }
 
         /// <summary>

@@ -32,6 +32,11 @@ namespace RalteTra.Forms.Glossary
 		{
 			this.editMode = editMode;
 			InitializeComponent();
+			// Edits are kept when the editor closes.
+			if (editMode)
+			{
+				Closed += (sender, e) => GlossaryHelpers.SaveGlossary();
+			}
 
 			//Open the first expander
 			GenerateForm(new List<int> { 1 });
@@ -184,13 +189,11 @@ namespace RalteTra.Forms.Glossary
 		private UIElement CreateColorRectangle(GlossaryTerm term, int leftMargin, bool primaryColor)
 		{
 			Color color = primaryColor ? term.primaryColor : term.secondaryColor;
-			// Red and blue are swapped before drawing. For example, a stored colour (R=10, G=20,
-			// B=30) is shown as (R=30, G=20, B=10).
 			Rectangle colorRectangle = new Rectangle
 			{
 				Width = 20,
 				Height = 20,
-				Fill = StyleHelpers.ConvertColorToBrush(Color.FromArgb(color.B, color.G, color.R)),
+				Fill = StyleHelpers.ConvertColorToBrush(color),
 				Margin = new Thickness(leftMargin, 0, 0, 0),
 				Tag = term,
 				HorizontalAlignment = HorizontalAlignment.Left,

@@ -86,9 +86,9 @@ namespace RalteTra.Forms.Standards
             if (selectedItem != null)
             {
                 if (isSemanticAxisSetting)
-                    this.scenario.semanticAxisPattern = selectedItem.Tag;
+                    this.scenario.semanticAxisPattern = selectedItem.Style;
                 else
-                    this.scenario.linePattern = selectedItem.Tag;
+                    this.scenario.linePattern = selectedItem.Style;
                 
                 this.OnPropertyChanged("LinePattern");
             }

@@ -672,13 +672,8 @@ namespace RalteTra.Forms.Standards
 
 		#region private methods
 
-		/// <summary>
-		/// Skipped while the constructor runs.
-		/// </summary>
 		private void SetColors()
 		{
-			if (initializationInProgress) return;
-
 			NeutralChart.Fill = StyleHelpers.ConvertColorToBrush(selectedStyle.neutralColor);
 			GoodColor.Fill = StyleHelpers.ConvertColorToBrush(selectedStyle.goodColor);
 			BadColor.Fill = StyleHelpers.ConvertColorToBrush(selectedStyle.badColor);

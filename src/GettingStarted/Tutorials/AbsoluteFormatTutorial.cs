@@ -1,13 +1,11 @@
 using System.Windows;
 using RalteTra.Forms;
 using RalteTra.Forms.GettingStarted;
-using RalteTra.Forms.Messages;
 using RalteTra.Forms.VisualizationSettings.ChartSpecificForms;
 using RalteTra.Forms.VisualizationSettings.CommonForms;
 using RalteTra.GettingStarted.Interfaces;
 using RalteTra.Helpers;
 using RalteTra.Localizations;
-using RalteTra.Ribbon;
 using RalteTra.VisualizationLogic;
 
 namespace RalteTra.GettingStarted.Tutorials

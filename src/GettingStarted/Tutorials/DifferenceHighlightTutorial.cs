@@ -1,5 +1,4 @@
 using System.Windows;
-using RalteTra.Enums;
 using RalteTra.Forms;
 using RalteTra.Forms.GettingStarted;
 using RalteTra.Forms.VisualizationSettings.CommonForms;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Office.Interop.Excel;
 using RalteTra;
-using RalteTra.DataInteraction.Powerpivot;
 using RalteTra.Helpers;
 using System.Windows;
 using System.Windows.Forms;

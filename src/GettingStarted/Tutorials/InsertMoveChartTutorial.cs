@@ -134,7 +134,7 @@ namespace RalteTra.GettingStarted.Tutorials
             var varianceRowChartStep = new TutorialStep(stepName: "Step1");
 
             var inputDataPosition = DpiHelpers.PointsToScreenPixels(inputDataRange.Left,inputDataRange.Top);
-            varianceRowChartStep.StepMessage = new TutorialStepMessage(Localizations.Tutorials.InsertMoveChartStep1Header, Localizations.Tutorials.InsertMoveChartStep1Description, hasProgress: false);
+            varianceRowChartStep.StepMessage = new TutorialStepMessage(Localizations.Tutorials.InsertMoveChartStep1Header, Localizations.Tutorials.InsertMoveChartStep1Description);
             varianceRowChartStep.StepMessage.Next.Visibility = Visibility.Collapsed;
             // The message sits just above and to the left of the data area. The offsets are in
             // screen pixels, after the area's point position has been converted.
@@ -174,7 +174,7 @@ namespace RalteTra.GettingStarted.Tutorials
             tutorialSteps.AddLast(varianceRowChartStepHighlightStep);
 
             var extendLastHorizontalMembersStep = new TutorialStep(stepName: "Step4");
-            extendLastHorizontalMembersStep.StepMessage = new TutorialStepMessage(Localizations.Tutorials.InsertMoveChartStep4Header, Localizations.Tutorials.InsertMoveChartStep4Description, hasProgress: false);
+            extendLastHorizontalMembersStep.StepMessage = new TutorialStepMessage(Localizations.Tutorials.InsertMoveChartStep4Header, Localizations.Tutorials.InsertMoveChartStep4Description);
             // Once the chart exists, the message is moved to the chart's middle. If there is no
             // active chart, the position set below from the data area is kept.
             extendLastHorizontalMembersStep.SetMessagePosition = (TutorialStep s) =>

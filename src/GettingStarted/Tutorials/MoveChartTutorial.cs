@@ -2,7 +2,6 @@ using Microsoft.Office.Interop.Excel;
 using System;
 using System.Drawing;
 using System.Windows;
-using RalteTra.Addin;
 using RalteTra.Forms;
 using RalteTra.Forms.GettingStarted;
 using RalteTra.Forms.VisualizationSettings.CommonForms;

@@ -1,6 +1,5 @@
 using System.Windows;
 using RalteTra.Forms;
-using RalteTra.Forms.Finance;
 using RalteTra.Forms.GettingStarted;
 using RalteTra.Forms.VisualizationSettings.CommonForms;
 using RalteTra.GettingStarted.Interfaces;

@@ -37,8 +37,7 @@ namespace RalteTra.GettingStarted.Tutorials
 
         protected override TutorialStep1 GetFirstStep()
         {
-            // The true flag marks this as the report variant of the first step, as isReport does
-            // for the congratulate screen.
+            // The true flag shows the first step's bottom arrows.
             return new TutorialStep1(this, true);
         }
 
@@ -50,7 +49,7 @@ namespace RalteTra.GettingStarted.Tutorials
 
         protected override TutorialCongratulate GetCongratulate()
         {
-            return new TutorialCongratulate(this, isReport: true);
+            return new TutorialCongratulate(this);
         }
 
         public override string GetStep1Header()

@@ -72,7 +72,7 @@ namespace RalteTra.GettingStarted.Tutorials
             {
                 // value2 is the baseline taken in ShouldPerform. Only a numeric cell value counts
                 // as input, so text or an empty cell never completes the lesson.
-                if (updateRange.Value2 is double && updateRange.Value2 != value2 )
+                if (updateRange.Value2 is double && !Equals(updateRange.Value2, value2))
                 {
                     Complete();
                     AddinModule.CurrentInstance.ExcelEvents.SheetSelectionChange -= DetectInput;

@@ -20,9 +20,10 @@ namespace RalteTra.Helpers.Sorters
           valueList.Add(value);
       }
 
-      // LinEst returns slope then intercept; element 1 of the returned array is taken as the
-      // score.
-      return (double)((Array)AddinModule.CurrentInstance.ExcelApp.WorksheetFunction.LinEst(valueList.ToArray(), Type.Missing, Type.Missing, Type.Missing)).GetValue(1);
+      // LinEst returns a one-row 2-D array, slope then intercept; the slope (first element) is
+      // taken as the score.
+      var result = (Array)AddinModule.CurrentInstance.ExcelApp.WorksheetFunction.LinEst(valueList.ToArray(), Type.Missing, Type.Missing, Type.Missing);
+      return (double)result.GetValue(result.GetLowerBound(0), result.GetLowerBound(1));
     }
   }
 }

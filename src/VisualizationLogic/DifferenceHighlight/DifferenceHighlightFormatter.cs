@@ -3,7 +3,7 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using RalteTra.Helpers;
 using RalteTra.VisualizationLogic.DifferenceHighlight;
-using RalteTra.Standards.Scenario;
+using static RalteTra.Standards.Scenario;
 using System.Drawing;
 using RalteTra.Standards;
 using Point = Microsoft.Office.Interop.Excel.Point;
@@ -11,7 +11,7 @@ using ChartFormat = Microsoft.Office.Interop.Excel.ChartFormat;
 using LineFormat = Microsoft.Office.Interop.Excel.LineFormat;
 using ShowDifferenceLabel = RalteTra.VisualizationLogic.ShowDifferenceLabel;
 
-namespace RalteTra.src.VisualizationLogic.DifferenceHighlight
+namespace RalteTra.VisualizationLogic.DifferenceHighlight
 {
     /// <summary>
     /// Base for the shapes that mark a difference in a chart. Subclasses decide how the connector,

@@ -36,9 +36,8 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 
             if (butterflyChart == null)
             {
-                // Close does not stop the constructor; the Set methods below still run with a null
-                // chart.
                 Close();
+                return;
             }
 
             SetAbsoluteFormat();
@@ -65,10 +64,16 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
             LabelDensityControl.DensityBorder.Margin = new Thickness(54, 0, 0, 0);
             LabelDensityControl.ApplyToChart = ApplyTo.ApplyToChart;
             // This window edits label density only for the base series.
-            LabelDensityControl.applyToSeries = LabelDensity.ApplyToSeries.Base;
+            LabelDensityControl.applyToSeries = CommonControls.LabelDensity.ApplyToSeries.Base;
             
-            // The enum value is used as the combo index, so its order must match the combo items.
-            LabelDensityControl.LabelDensityCombo.SelectedIndex = (int)butterflyChart.LabelDensityBaseSeries;
+            // The item is matched by its Tag, as the control lists only some densities.
+            foreach (ComboBoxItem item in LabelDensityControl.LabelDensityCombo.Items)
+            {
+                if ((VisualizationLogic.LabelDensity)item.Tag == butterflyChart.LabelDensityBaseSeries)
+                {
+                    LabelDensityControl.LabelDensityCombo.SelectedItem = item;
+                }
+            }
         }
 
         public void RefreshPosition()

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using RalteTra.Extensions;
 using RalteTra.ExcelHandlers;
 using RalteTra.Forms.VisualizationSettings.CommonForms;
 using RalteTra.GettingStarted;
@@ -39,9 +38,8 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 
             if (partToWholeChart == null)
             {
-                // Close does not stop the constructor; the Set methods below still run with a null
-                // chart.
                 Close();
+                return;
             }
 
             SetAbsoluteFormat();

@@ -41,6 +41,7 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 			if (timeAndStructureChart == null)
 			{
 				Close();
+				return;
 			}
 
 			SetAbsoluteFormat();
@@ -112,17 +113,17 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 			// (Actual) series. Other charts show only the base density, with no header.
 			if (timeAndStructureChart.ChartOptions == ChartOptions.Multiple || timeAndStructureChart.ChartOptions == ChartOptions.MultiplesWithArrows)
 			{
-				SetLabelDensity(LabelDensityBase, CommonControls.LabelDensity.ApplyToSeries.Base, (int)timeAndStructureChart.LabelDensityBaseSeries, Localizations.CommonControls.Target);
-				SetLabelDensity(LabelDensityComparison, CommonControls.LabelDensity.ApplyToSeries.Comparison, (int)timeAndStructureChart.LabelDensityComparisonSeries, Localizations.CommonControls.Actual);
+				SetLabelDensity(LabelDensityBase, CommonControls.LabelDensity.ApplyToSeries.Base, timeAndStructureChart.LabelDensityBaseSeries, Localizations.CommonControls.Target);
+				SetLabelDensity(LabelDensityComparison, CommonControls.LabelDensity.ApplyToSeries.Comparison, timeAndStructureChart.LabelDensityComparisonSeries, Localizations.CommonControls.Actual);
 			}
 			else
 			{
-				SetLabelDensity(LabelDensityBase, CommonControls.LabelDensity.ApplyToSeries.Base, (int)timeAndStructureChart.LabelDensityBaseSeries, string.Empty);
+				SetLabelDensity(LabelDensityBase, CommonControls.LabelDensity.ApplyToSeries.Base, timeAndStructureChart.LabelDensityBaseSeries, string.Empty);
 				LabelDensityComparison.Visibility = Visibility.Collapsed;
 			}
 		}
 
-		private void SetLabelDensity(CommonControls.LabelDensity labelDensity, CommonControls.LabelDensity.ApplyToSeries applyTo, int selectedIndex, string text)
+		private void SetLabelDensity(CommonControls.LabelDensity labelDensity, CommonControls.LabelDensity.ApplyToSeries applyTo, VisualizationLogic.LabelDensity density, string text)
 		{
 			labelDensity.Visibility = Visibility.Visible;
 			labelDensity.LabelDensityHeader.Text = text;
@@ -134,9 +135,14 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 			labelDensity.DensityBorder.Margin = new Thickness(54, 0, 0, 0);
 			labelDensity.ApplyToChart = ApplyTo.ApplyToChart;
 			labelDensity.applyToSeries = applyTo;
-			// The stored density enum is used as a combo index, so enum order must match the item
-			// order.
-			labelDensity.LabelDensityCombo.SelectedIndex = selectedIndex;
+			// The item is matched by its Tag, as the control may list only some densities.
+			foreach (System.Windows.Controls.ComboBoxItem item in labelDensity.LabelDensityCombo.Items)
+			{
+				if ((VisualizationLogic.LabelDensity)item.Tag == density)
+				{
+					labelDensity.LabelDensityCombo.SelectedItem = item;
+				}
+			}
 			labelDensity.tutorialController = tutorialController;
 		}
 

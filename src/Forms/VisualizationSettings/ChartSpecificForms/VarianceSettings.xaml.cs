@@ -21,7 +21,6 @@ using RalteTra.GettingStarted;
 using RalteTra.GettingStarted.Interfaces;
 using RalteTra.GettingStarted.Tutorials;
 using RalteTra.Logging;
-using RalteTra.Properties;
 using RalteTra.Reporting;
 
 namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
@@ -58,7 +57,9 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 
 			if (varianceChart == null)
 			{
+				doNothide = false;
 				Close();
+				return;
 			}
 
 			SetAbsoluteAndRelativeFormat();
@@ -223,14 +224,14 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 		}
 
 		/// <summary>
-		/// The Tags are read from LabelDensityBase's items, so both combos must list the same
-		/// LabelDensity values in the same order. If no item matches, the selection stays as it is.
+		/// Selects the item whose Tag is the given density. If no item matches, the selection stays
+		/// as it is.
 		/// </summary>
 		private void SetLabelDensityCombo(System.Windows.Forms.ComboBox labelDensityCombo, LabelDensity labelDensity)
 		{
 			for (int i = 0; i < labelDensityCombo.Items.Count; i++)
 			{
-				if (((LabelDensity)((ComboBoxItem)LabelDensityBase.LabelDensityCombo.Items[i]).Tag) == labelDensity)
+				if (((LabelDensity)((ComboBoxItem)labelDensityCombo.Items[i]).Tag) == labelDensity)
 				{
 					labelDensityCombo.SelectedIndex = i;
 					break;
@@ -438,8 +439,7 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 			}
 
 			// While the input box is open, AllowUngroup stays false on a scale-group report, and
-			// it is set back to true after the limit is applied. A blank or cancelled input
-			// returns before it is set back.
+			// it is set back to true after the limit is applied or the input is cancelled.
 			ScaleGroup scaleGroup = ReportHelpers.GetReportFromId(plusMinusDotChart.ReportId) as ScaleGroup;
 			if (scaleGroup != null)
 			{
@@ -455,6 +455,10 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 
 			if (result == null || string.IsNullOrWhiteSpace(result.ToString()))
 			{
+				if (scaleGroup != null)
+				{
+					scaleGroup.AllowUngroup = true;
+				}
 				return;
 			}
 
@@ -534,6 +538,10 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 
 			if (result == null || string.IsNullOrWhiteSpace(result.ToString()))
 			{
+				if (scaleGroup != null)
+				{
+					scaleGroup.AllowUngroup = true;
+				}
 				return;
 			}
 
@@ -715,17 +723,17 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 			}
 
 			IfNeededHideHighlight<WaterfallBreakTutorial>(sender);
-			// Excel events are off while the break is written, so worksheet handlers do not fire
-			// partway. They are turned back on at the end, and the after-calculate handler is then
-			// run once by hand.
-			AddinModule.CurrentInstance.ExcelApp.EnableEvents = false;
-
 			ContributionChart contributionChart = varianceChart as ContributionChart;
 
 			if (contributionChart == null)
 			{
 				return;
 			}
+
+			// Excel events are off while the break is written, so worksheet handlers do not fire
+			// partway. They are turned back on at the end, and the after-calculate handler is then
+			// run once by hand.
+			AddinModule.CurrentInstance.ExcelApp.EnableEvents = false;
 
 			ScaleGroup scaleGroup = ReportHelpers.GetReportFromId(contributionChart.ReportId) as ScaleGroup;
 			if (scaleGroup != null)
@@ -739,6 +747,10 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 			// InputBox without a Type returns false when cancelled.
 			if (result is bool && false == (bool)result)
 			{
+				if (scaleGroup != null)
+				{
+					scaleGroup.AllowUngroup = true;
+				}
 				AddinModule.CurrentInstance.ExcelApp.EnableEvents = true;
 				return;
 			}
@@ -795,14 +807,14 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 				Close();
 			}
 
-			AddinModule.CurrentInstance.ExcelApp.EnableEvents = false;
-
 			ContributionChart contributionChart = varianceChart as ContributionChart;
 
 			if (contributionChart == null)
 			{
 				return;
 			}
+
+			AddinModule.CurrentInstance.ExcelApp.EnableEvents = false;
 
 			ScaleGroup scaleGroup = ReportHelpers.GetReportFromId(contributionChart.ReportId) as ScaleGroup;
 			if (scaleGroup != null)
@@ -815,6 +827,10 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 
 			if (result is bool && false == (bool)result)
 			{
+				if (scaleGroup != null)
+				{
+					scaleGroup.AllowUngroup = true;
+				}
 				AddinModule.CurrentInstance.ExcelApp.EnableEvents = true;
 				return;
 			}

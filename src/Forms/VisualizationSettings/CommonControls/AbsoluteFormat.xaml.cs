@@ -7,7 +7,6 @@ using RalteTra.GettingStarted;
 using RalteTra.GettingStarted.Tutorials;
 using RalteTra.Helpers;
 using RalteTra.Logging;
-using RalteTra.GettingStarted.TutorialControlObjects;
 using RalteTra.Localizations;
 using RalteTra.Reporting;
 using RalteTra.VisualizationLogic;
@@ -76,8 +75,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonControls
             // worksheet selection returns to what it was before the change.
             var oldSelection = AddinModule.CurrentInstance.ExcelApp.Selection;
             var chart = ChartHelpers.GetActiveChart();
-            // Returning here leaves DoNotHide set to true.
-            if (chart == null) { return; }
+            if (chart == null) { DoNotHide = false; return; }
             // The combined format is built from all three inputs, so this handler is shared by the
             // scale combo, the symbol combo and the decimal buttons.
             var format = FormatHelpers.GetFormat(AbsoluteScale, AbsoluteDecimalPlaces,AbsoluteSymbol, true);

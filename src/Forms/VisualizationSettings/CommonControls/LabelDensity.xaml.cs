@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using RalteTra.GettingStarted;
 using RalteTra.Helpers;
 using RalteTra.Logging;
-using RalteTra.GettingStarted.TutorialControlObjects;
 using RalteTra.Localizations;
 using RalteTra.VisualizationLogic;
 using Chart = RalteTra.VisualizationLogic.Chart;

@@ -66,6 +66,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonControls
             var activeSeries = ChartHelpers.GetActiveChart();
             if (activeSeries == null)
             {
+                DoNotHide = false;
                 return;
             }
 

@@ -7,7 +7,7 @@ using System.Windows.Input;
 using Microsoft.Office.Interop.Excel;
 using System.Collections.Generic;
 using RalteTra.DataParsing.ColumnTypes;
-using RalteTra.DataParsing.VisualizationData;
+using RalteTra.DataParsing.VisualizationData.ProgramDataHandlers;
 using RalteTra.DataParsing.VisualizationData.ChartDataHandlers;
 using RalteTra.ExcelHandlers;
 using RalteTra.Helpers;
@@ -105,7 +105,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
 
                 if (!chartData.HasTitle)
                 {
-                    EditTitle.Content = CommonControls.AddTitle;
+                    EditTitle.Content = Localizations.CommonControls.AddTitle;
                 }
                 RemoveTitle.Visibility = (chartData.HasTitle) ? Visibility.Visible : Visibility.Collapsed;
                 RemoveCategories.Visibility = Visibility.Collapsed;
@@ -123,7 +123,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
             ReducePartToWholeData.Visibility = (isPartToWholeHorizontalChart) ? Visibility.Visible : Visibility.Collapsed;
             PartToWholeRowsCount.Visibility = (isPartToWholeHorizontalChart) ? Visibility.Visible : Visibility.Collapsed;
             PartToWholeRowsControl.Visibility = (isPartToWholeHorizontalChart) ? Visibility.Visible : Visibility.Collapsed;
-            DataRowsOrColumns.Text = isPartToWholeHorizontalChart ? CommonControls.DataColumns : CommonControls.DataRows;
+            DataRowsOrColumns.Text = isPartToWholeHorizontalChart ? Localizations.CommonControls.DataColumns : Localizations.CommonControls.DataRows;
             if (isPartToWholeHorizontalChart)
             {
                 PartToWholeRowsCount.Text = chartData.series.Count.ToString();
@@ -220,8 +220,8 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                     segmentsCount++;
                 }
             }
-            AddCategoriesListBoxItem(CommonControls.ChartCategories, $"{chartNamePrefix}CategoriesColumn");
-            AddCategoriesListBoxItem(CommonControls.ChartCategoriesClass, $"{chartNamePrefix}CategoriesClass1");
+            AddCategoriesListBoxItem(Localizations.CommonControls.ChartCategories, $"{chartNamePrefix}CategoriesColumn");
+            AddCategoriesListBoxItem(Localizations.CommonControls.ChartCategoriesClass, $"{chartNamePrefix}CategoriesClass1");
         }
 
         /// <summary>
@@ -736,11 +736,11 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
             {
                 return;
             }
-            if (IsCategoryTypeListBoxItem(listBox) && Edit.Content.ToString() == CommonControls.AddCategory)
+            if (IsCategoryTypeListBoxItem(listBox) && Edit.Content.ToString() == Localizations.CommonControls.AddCategory)
             {
                 AddCategories();
             }
-            else if (IsCategoryTypeListBoxItem(listBox) && Edit.Content.ToString() == CommonControls.AddCategoryClass)
+            else if (IsCategoryTypeListBoxItem(listBox) && Edit.Content.ToString() == Localizations.CommonControls.AddCategoryClass)
             {
                 AddCategories(addCategoryClass: true);
             }
@@ -869,7 +869,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                             ClearRectangles();
                         }
                         Edit.IsEnabled = true;
-                        Edit.Content = (_range == null) ? GetEditButtonCaption(listBox.Content.ToString()) : CommonControls.Edit;
+                        Edit.Content = (_range == null) ? GetEditButtonCaption(listBox.Content.ToString()) : Localizations.CommonControls.Edit;
                         RemoveCategories.Visibility = (IsCategoryTypeListBoxItem(listBox) && _range != null) ? Visibility.Visible : Visibility.Collapsed;
                     }
                     else 
@@ -898,27 +898,27 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
 
         private bool IsCategoryListBoxItem(ListBoxItem item)
         {
-            return item?.Content.ToString() == CommonControls.ChartCategories;
+            return item?.Content.ToString() == Localizations.CommonControls.ChartCategories;
         }
 
         private bool IsCategoryClassListBoxItem(ListBoxItem item)
         {
-            return item?.Content.ToString() == CommonControls.ChartCategoriesClass;
+            return item?.Content.ToString() == Localizations.CommonControls.ChartCategoriesClass;
         }
 
         private string GetEditButtonCaption(string selectedItem)
         {
-            if (selectedItem == CommonControls.ChartCategories)
+            if (selectedItem == Localizations.CommonControls.ChartCategories)
             {
-                return CommonControls.AddCategory;
+                return Localizations.CommonControls.AddCategory;
             }
-            else if (selectedItem == CommonControls.ChartCategoriesClass)
+            else if (selectedItem == Localizations.CommonControls.ChartCategoriesClass)
             {
-                return CommonControls.AddCategoryClass;
+                return Localizations.CommonControls.AddCategoryClass;
             }
             else
             {
-                return CommonControls.Edit;
+                return Localizations.CommonControls.Edit;
             }
         }
 
@@ -940,7 +940,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 // only allow users to edit the title if there is the Excel name for the title
                 if (nonDeletableChartNameTitle != null)
                 {
-                    var inputResult = AddinModule.CurrentInstance.ExcelApp.InputBox(string.Empty, Title: CommonControls.EditTitle, Default: nonDeletableChartNameTitle.RefersTo, Type: 0);
+                    var inputResult = AddinModule.CurrentInstance.ExcelApp.InputBox(string.Empty, Title: Localizations.CommonControls.EditTitle, Default: nonDeletableChartNameTitle.RefersTo, Type: 0);
                     if (inputResult != null)
                     {
                         LogHelper.Write(DebugLogger.LogOutput.ChartSettingAction, "Edit chart title", chart);
@@ -969,7 +969,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 }
                 else
                 {
-                    var titleText = AddinModule.CurrentInstance.ExcelApp.InputBox(string.Empty, Title: CommonControls.EditTitle, Type: 0);
+                    var titleText = AddinModule.CurrentInstance.ExcelApp.InputBox(string.Empty, Title: Localizations.CommonControls.EditTitle, Type: 0);
                     if (titleText != null && titleText is string)
                     {
                         LogHelper.Write(DebugLogger.LogOutput.ChartSettingAction, "Add chart title", chart);
@@ -986,7 +986,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                         chartData.HasTitle = true;
                         chartData.SaveData(chart.id);
                         GetChartDataRanges();
-                        EditTitle.Content = CommonControls.EditTitle;
+                        EditTitle.Content = Localizations.CommonControls.EditTitle;
                         RemoveTitle.Visibility = Visibility.Visible;
                     }
                 }
@@ -1022,7 +1022,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 chartData.SaveData(chart.id);
 
                 RemoveTitle.Visibility = Visibility.Collapsed;
-                EditTitle.Content = CommonControls.AddTitle;
+                EditTitle.Content = Localizations.CommonControls.AddTitle;
                 GetChartDataRanges();
                 SetChartDataRectangles();
             }
@@ -1276,7 +1276,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 DoNotHide = true;
                 IsEnabled = false;
                 chartSettingsButtons.IsEnabled = false;
-                var caption = (addCategoryClass) ? CommonControls.AddCategoryClass : CommonControls.AddCategory;
+                var caption = (addCategoryClass) ? Localizations.CommonControls.AddCategoryClass : Localizations.CommonControls.AddCategory;
                 var inputResult = AddinModule.CurrentInstance.ExcelApp.InputBox(string.Empty, Title: caption, Type: 8) as Range;
                 if (inputResult != null)
                 {

@@ -450,15 +450,13 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
             Helpers.Helpers.ReleaseComObject(parentOfChart);
 
             // Only the first visible panel in this list is moved along with the strip.
-            var visibleWindows = new List<Window>() { chartStyles, moveChart, settingsForm, diffHighlightForm }
+            var visibleWindows = new List<Window>() { chartStyles, moveChart, settingsForm, diffHighlightForm, dataEditorForm }
                 .Where(window => window != null && window.Visibility == Visibility.Visible);
             if (visibleWindows.Any())
             {
                 Window window = visibleWindows.First();
 
-                if (window is MoveChart)
-                    ShowClickedWindowAndHideRest(window, MoveChartButton);
-                else if (window is IRefreshable)
+                if (window is IRefreshable)
                     (window as IRefreshable).RefreshPosition();
             }
         }

@@ -7,6 +7,7 @@ using RalteTra.GettingStarted.Tutorials;
 using RalteTra.Helpers;
 using RalteTra.Logging;
 using RalteTra.Standards;
+using Style = RalteTra.Standards.Style;
 
 namespace RalteTra.Forms.VisualizationSettings.CommonForms
 {
@@ -124,6 +125,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
             var chart = ChartHelpers.GetActiveChart();
             if (chart == null)
             {
+                doNothide = false;
                 return;
             }
             // Undoes a hover preview by putting the committed style back.
@@ -140,6 +142,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
             var chart = ChartHelpers.GetActiveChart();
             if (chart == null)
             {
+                doNothide = false;
                 return;
             }
             var listboxItem = sender as System.Windows.Controls.ListBoxItem;

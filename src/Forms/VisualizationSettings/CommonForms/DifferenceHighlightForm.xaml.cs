@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using RalteTra.Constants;
 using RalteTra.DataParsing.ColumnTypes;
-using RalteTra.DataParsing.VisualizationData.ChartDataHandlers.VisualizationData;
 using RalteTra.GettingStarted;
 using RalteTra.GettingStarted.Interfaces;
 using RalteTra.GettingStarted.Tutorials;
@@ -65,9 +64,9 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 // catch below.
                 chart = GetActiveChart();
 
-                AddKpiComboItem(CommonControls.IncreaseIsGood, KpiMeaning.PositiveIsGood);
-                AddKpiComboItem(CommonControls.IncreaseIsBad, KpiMeaning.NegativeIsGood);
-                AddKpiComboItem(CommonControls.IncreaseIsNeutral, KpiMeaning.Neutral);
+                AddKpiComboItem(Localizations.CommonControls.IncreaseIsGood, KpiMeaning.PositiveIsGood);
+                AddKpiComboItem(Localizations.CommonControls.IncreaseIsBad, KpiMeaning.NegativeIsGood);
+                AddKpiComboItem(Localizations.CommonControls.IncreaseIsNeutral, KpiMeaning.Neutral);
                 // Must run after the three AddKpiComboItem calls, because index 0 only exists once
                 // they have filled the list.
                 KpiCombobox.SelectedItem = KpiCombobox.Items[0];
@@ -295,12 +294,12 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
 
         }
 
-        private void AddListBoxItem(string headerName, SeriesColumn series, ChartConstant.DataColumn dataColumn)
+        private void AddListBoxItem(string headerName, SeriesColumn series, Constants.ChartConstant.DataColumn dataColumn)
         {
             dynamic obj = WorksheetHelpers.GetValuesFromNamedRange(headerName , false);
             var differenceScenario = new DifferenceScenario(dataColumn, series.scenario, chart);
 
-            string value = obj != null && !string.IsNullOrWhiteSpace(obj.ToString()) ? obj : series.scenario.ToString();
+            string value = obj != null && !string.IsNullOrWhiteSpace(obj.ToString()) ? obj.ToString() : series.scenario.ToString();
 
             AddListBoxItem(value , differenceScenario );
         }
@@ -511,13 +510,12 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 var visibleReport = GetReportFromId(chart.ReportId);
                 if (visibleReport is SmallMultiples)
                 {
-                    // The loop runs once per visualization in the report, but every pass works on
-                    // this form's chart.
+                    // The highlight in the same slot of every visualization of the report changes.
                     for (var i = 0; i < visibleReport.NumberOfVisualizations; i++)
                     {
-                        visibleReport.GetVisualization(i);
+                        var visualization = visibleReport.GetVisualization(i);
                         var position = chart.GetDifferenceHighlightPositionFromIndex(chart.lastSelectedHighlight);
-                        var diffHighlight = chart.GetDifferenceHighlightFromPosition(position);
+                        var diffHighlight = visualization.GetDifferenceHighlightFromPosition(position);
 
                         if (diffHighlight != null)
                         {

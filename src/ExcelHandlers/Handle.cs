@@ -1,0 +1,7 @@
+namespace RalteTra.ExcelHandlers
+{
+    /// <summary>
+    /// An event handler body that EventHandleWrapper runs with logging and a catch-all.
+    /// </summary>
+    public delegate void Handle();
+}

@@ -1,0 +1,32 @@
+using System.Diagnostics;
+using System.Windows;
+using RalteTra.Helpers;
+
+namespace RalteTra.Forms.Licence
+{
+    /// <summary>
+    /// Tells the user that the trial or the licence has expired, and offers to buy a licence or
+    /// to enter a licence code.
+    /// </summary>
+    public partial class Expired : Window
+    {
+        public Expired(bool trialExpired)
+        {
+            InitializeComponent();
+            FormsHelper.SetInteropHelperAndClosingEvent(this);
+            Message.Text = trialExpired ? Localizations.Forms.TrialExpired : Localizations.Forms.LicenceExpired;
+        }
+
+        private void Buy_Click(object sender, RoutedEventArgs e)
+        {
+            Process.Start(new ProcessStartInfo("https://shop.vendor.example/buy"));
+            Close();
+        }
+
+        private void ActivateLicence_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+            AddinModule.StartActivation();
+        }
+    }
+}

@@ -1,0 +1,313 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Globalization;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Excel;
+using RalteTra.Helpers;
+using RalteTra.Helpers.Sorters;
+using RalteTra.Standards;
+using Color = System.Drawing.Color;
+using ColorTranslator = System.Drawing.ColorTranslator;
+
+namespace RalteTra.VisualizationLogic {
+	/// <summary>
+	/// Adds and formats the data series of the variance, contribution, part-to-whole and
+	/// butterfly charts: fills, lines, data labels and which points show a label.
+	/// </summary>
+	internal static class SeriesFormatting {
+		/// <summary>
+		/// Adds a series on the primary axes whose values (and categories, when given) are
+		/// formulas such as "='Sheet1'!VI3_Positive".
+		/// </summary>
+		internal static Series AddSeries(Microsoft.Office.Interop.Excel.Chart chart, string seriesName, XlChartType chartType, string values, string xValues) {
+			Series series = ((dynamic)chart.SeriesCollection()).NewSeries();
+			series.Name = seriesName;
+			series.ChartType = chartType;
+			series.AxisGroup = XlAxisGroup.xlPrimary;
+			series.Values = values;
+			if (xValues != null) {
+				series.XValues = xValues;
+			}
+			return series;
+		}
+
+		internal static void SetFill(Series series, Color color) {
+			var format = series.Format;
+			var fill = format.Fill;
+			fill.Visible = MsoTriState.msoTrue;
+			fill.ForeColor.RGB = ColorTranslator.ToOle(color);
+			Helpers.Helpers.ReleaseComObject(fill);
+			Helpers.Helpers.ReleaseComObject(format);
+		}
+
+		/// <summary>
+		/// Neither fill nor outline: the series takes its room in a stack but is not seen.
+		/// </summary>
+		internal static void Hide(Series series) {
+			var format = series.Format;
+			var fill = format.Fill;
+			var line = format.Line;
+			fill.Visible = MsoTriState.msoFalse;
+			line.Visible = MsoTriState.msoFalse;
+			Helpers.Helpers.ReleaseComObject(line);
+			Helpers.Helpers.ReleaseComObject(fill);
+			Helpers.Helpers.ReleaseComObject(format);
+		}
+
+		internal static void SetLine(Series series, Color color, float weight) {
+			var format = series.Format;
+			var line = format.Line;
+			line.Visible = MsoTriState.msoTrue;
+			line.ForeColor.RGB = ColorTranslator.ToOle(color);
+			line.Weight = weight;
+			Helpers.Helpers.ReleaseComObject(line);
+			Helpers.Helpers.ReleaseComObject(format);
+		}
+
+		/// <summary>
+		/// Shows the value labels of a series with the number format and, when given, the
+		/// position.
+		/// </summary>
+		internal static void SetLabels(Series series, string numberFormat, XlDataLabelPosition? position = null) {
+			series.HasDataLabels = true;
+			DataLabels labels = series.DataLabels();
+			labels.ShowValue = true;
+			labels.ShowCategoryName = false;
+			labels.ShowSeriesName = false;
+			labels.NumberFormat = numberFormat;
+			if (position != null) {
+				labels.Position = position.Value;
+			}
+			Helpers.Helpers.ReleaseComObject(labels);
+		}
+
+		/// <summary>
+		/// Keeps the label of point i (1-based in Excel) only where show[i - 1] is true.
+		/// </summary>
+		internal static void ShowLabelsAt(Series series, bool[] show) {
+			Points points = series.Points();
+			for (var i = 1; i <= points.Count && i <= show.Length; i++) {
+				Point point = points.Item(i);
+				point.HasDataLabel = show[i - 1];
+				Helpers.Helpers.ReleaseComObject(point);
+			}
+			Helpers.Helpers.ReleaseComObject(points);
+		}
+
+		/// <summary>
+		/// The points that carry a label at a label density: all, none, the last, the first and
+		/// last, the smallest and largest, or both of the latter, counting only points with a
+		/// value.
+		/// </summary>
+		internal static bool[] LabelPoints(double?[] values, LabelDensity density) {
+			var show = new bool[values.Length];
+			var present = Enumerable.Range(0, values.Length).Where(i => values[i] != null).ToList();
+			if (density == LabelDensity.Full) {
+				present.ForEach(i => show[i] = true);
+			}
+			if (present.Count == 0 || density == LabelDensity.Full || density == LabelDensity.None) {
+				return show;
+			}
+			if (density == LabelDensity.Last || density == LabelDensity.FirstLast || density == LabelDensity.FirstLastAndMinMax) {
+				show[present.Last()] = true;
+			}
+			if (density == LabelDensity.FirstLast || density == LabelDensity.FirstLastAndMinMax) {
+				show[present.First()] = true;
+			}
+			if (density == LabelDensity.MinMax || density == LabelDensity.FirstLastAndMinMax) {
+				show[present.OrderBy(i => values[i]).First()] = true;
+				show[present.OrderBy(i => values[i]).Last()] = true;
+			}
+			return show;
+		}
+
+		/// <summary>
+		/// A number format that writes the given sign before every non-zero value, e.g. "#,##0"
+		/// gives "+#,##0;-#,##0;0". A format that already has sections is kept.
+		/// </summary>
+		internal static string SignedFormat(string format) {
+			if (string.IsNullOrEmpty(format) || format.Contains(";")) {
+				return format;
+			}
+			return "+" + format + ";-" + format + ";" + format;
+		}
+
+		/// <summary>
+		/// The value of the first part as "+" and of the second as "-", whatever the sign of
+		/// the number: the size of a step, with the direction given by the series.
+		/// </summary>
+		internal static string FixedSignFormat(string format, bool positive) {
+			if (string.IsNullOrEmpty(format) || format.Contains(";")) {
+				return format;
+			}
+			var sign = positive ? "+" : "-";
+			return sign + format + ";" + sign + format + ";" + format;
+		}
+
+		/// <summary>
+		/// The numbers of a name's values (an array by rows, or a single value); other values
+		/// become null.
+		/// </summary>
+		internal static double?[] ToNumbers(object values) {
+			var array = values as Array;
+			var items = array == null ? new[] { values } : array.Cast<object>().ToArray();
+			return items.Select(v => v is double || v is int ? (double?)Convert.ToDouble(v) : null).ToArray();
+		}
+
+		/// <summary>
+		/// The texts of a name's values; dates and numbers as invariant numbers, the way the
+		/// highlights store categories.
+		/// </summary>
+		internal static string[] ToTexts(object values) {
+			var array = values as Array;
+			var items = array == null ? new[] { values } : array.Cast<object>().ToArray();
+			return items.Select(v => v is double ? ((double)v).ToString(System.Globalization.CultureInfo.InvariantCulture) : v?.ToString()).ToArray();
+		}
+
+		/// <summary>
+		/// Writes VI&lt;id&gt;_&lt;suffix&gt; = function(args) on the active sheet.
+		/// </summary>
+		internal static void AddUdfName(Chart owner, string suffix, string function, params string[] args) {
+			WorksheetHelpers.AddUdfNameOnActiveWorksheet(owner.name + suffix, function, args.ToList(), "");
+		}
+
+		/// <summary>
+		/// The numbers of the chart's name VI&lt;id&gt;_&lt;suffix&gt;.
+		/// </summary>
+		internal static double?[] GetNumbers(Chart owner, string suffix) {
+			return ToNumbers(WorksheetHelpers.GetValuesFromNamedRange(owner.name, suffix));
+		}
+
+		/// <summary>
+		/// The sorter's value of one of the chart's names, over all its rows.
+		/// </summary>
+		internal static double SortValue(Chart owner, string column, Sorter sorter) {
+			var values = WorksheetHelpers.GetValuesFromNamedRange(owner.name, column);
+			var array = values as Array;
+			if (array == null) {
+				// A single value is made a 1x1 array, 1-based like the arrays Excel returns.
+				array = Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
+				array.SetValue(values, 1, 1);
+			}
+			return sorter.GetValue(array, 1, array.GetLength(0));
+		}
+
+		/// <summary>
+		/// Replaces the chart's calculated names on <paramref name="worksheet"/> by their current
+		/// values as array constants, since SharePoint does not run the add-in's functions.
+		/// </summary>
+		internal static void AddNamesAsValues(Chart owner, Worksheet worksheet, IEnumerable<string> suffixes) {
+			foreach (var suffix in suffixes) {
+				var values = WorksheetHelpers.GetValuesFromNamedRange(owner.name, suffix);
+				worksheet.Names.Add(owner.name + suffix, "=" + ToArrayConstant(values));
+			}
+		}
+
+		/// <summary>
+		/// An array constant with one row per value, e.g. {1;#N/A;-2.5}.
+		/// </summary>
+		internal static string ToArrayConstant(object values) {
+			var array = values as Array;
+			var items = array == null ? new[] { values } : array.Cast<object>().ToArray();
+			return "{" + string.Join(";", items.Select(v => v is double ? ((double)v).ToString(CultureInfo.InvariantCulture) : "#N/A")) + "}";
+		}
+
+		internal static void ReleaseAll(Dictionary<string, Series> series) {
+			foreach (var s in series.Values) {
+				Helpers.Helpers.ReleaseComObject(s);
+			}
+		}
+
+		/// <summary>
+		/// The style's axis colour on the axis line and, with categories shown, its axis font on
+		/// the category labels.
+		/// </summary>
+		internal static void StyleAxis(Axis axis, Style style, bool hasCategories) {
+			var format = axis.Format;
+			var line = format.Line;
+			line.Visible = MsoTriState.msoTrue;
+			line.ForeColor.RGB = ColorTranslator.ToOle(style.axisColor);
+			if (hasCategories && style.axisFontSettings != null) {
+				var font = axis.TickLabels.Font;
+				font.Size = style.axisFontSettings.Size;
+				font.Color = ColorTranslator.ToOle(style.axisFontSettings.Color);
+				font.Bold = style.axisFontSettings.IsBold;
+				font.Italic = style.axisFontSettings.IsItalic;
+				if (style.axisFontSettings.Font != null) {
+					font.Name = style.axisFontSettings.Font.Name;
+				}
+			}
+			Helpers.Helpers.ReleaseComObject(line);
+			Helpers.Helpers.ReleaseComObject(format);
+		}
+
+		/// <summary>
+		/// Stores the chart's highlighted categories in VI&lt;id&gt;_Highlights ("-1" when there
+		/// are none).
+		/// </summary>
+		internal static void WriteHighlights(Chart owner) {
+			var list = owner.highlights.Count == 0 ? "-1" : string.Join("\"" + Helpers.Helpers.GetExcelRowSeparator() + "\"", owner.highlights);
+			ChartHelpers.SetHighlights(owner.name, list);
+		}
+
+		/// <summary>
+		/// Colours the points of the chart's highlighted categories in a series.
+		/// </summary>
+		internal static void ColorHighlightedPoints(Chart owner, Series series, Color color) {
+			if (owner.highlights.Count == 0) {
+				return;
+			}
+			var categories = ToTexts(WorksheetHelpers.GetValuesFromNamedRange(owner.name, "CategoriesColumn"));
+			Points points = series.Points();
+			for (var i = 1; i <= points.Count && i <= categories.Length; i++) {
+				if (categories[i - 1] != null && owner.highlights.Contains(categories[i - 1])) {
+					Point point = points.Item(i);
+					var format = point.Format;
+					var fill = format.Fill;
+					fill.ForeColor.RGB = ColorTranslator.ToOle(color);
+					Helpers.Helpers.ReleaseComObject(fill);
+					Helpers.Helpers.ReleaseComObject(format);
+					Helpers.Helpers.ReleaseComObject(point);
+				}
+			}
+			Helpers.Helpers.ReleaseComObject(points);
+		}
+
+		/// <summary>
+		/// The style's label font on the labels of the given series that show labels; relative
+		/// labels may be italic.
+		/// </summary>
+		internal static void ApplyLabelFonts(Dictionary<string, Series> series, Style style, bool relative, params string[] seriesNames) {
+			if (style.labelsFontSettings == null) {
+				return;
+			}
+			foreach (var seriesName in seriesNames.Where(series.ContainsKey)) {
+				if (series[seriesName].HasDataLabels) {
+					ChartHelpers.ApplyFontToDataLabels(series, seriesName, style,
+						style.labelsFontSettings.IsItalic || (relative && style.italicRelativeLabels), style.labelsFontSettings.IsBold);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Keeps the labels of the given series only at the points where show is true.
+		/// </summary>
+		internal static void ShowLabelsAt(Chart owner, string[] seriesNames, bool[] show) {
+			var series = owner.GetSeries();
+			try {
+				foreach (var seriesName in seriesNames.Where(series.ContainsKey)) {
+					// The series keeps its labels (and their format); only the points' labels
+					// are switched.
+					var s = series[seriesName];
+					if (!s.HasDataLabels) {
+						s.HasDataLabels = true;
+					}
+					ShowLabelsAt(s, show);
+				}
+			} finally {
+				ReleaseAll(series);
+			}
+		}
+	}
+}

@@ -1,0 +1,18 @@
+// Stands in for AddinExpress.MSO.ADXExcelProtectedViewWindowBeforeCloseEventArgs (Add-in Express): arguments of Excel's ProtectedViewWindowBeforeClose.
+using System;
+
+namespace AddinExpress.MSO
+{
+    /// <summary>Stand-in for the arguments of Excel's ProtectedViewWindowBeforeClose event.</summary>
+    public class ADXExcelProtectedViewWindowBeforeCloseEventArgs : EventArgs
+    {
+        public ADXExcelProtectedViewWindowBeforeCloseEventArgs(object window)
+        {
+            Window = window;
+        }
+
+        public object Window { get; private set; }
+
+        public bool Cancel { get; set; }
+    }
+}

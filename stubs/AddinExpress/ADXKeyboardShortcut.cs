@@ -1,0 +1,23 @@
+// Stands in for AddinExpress.MSO.ADXKeyboardShortcut (Add-in Express): a keyboard shortcut the module handles.
+using System.ComponentModel;
+
+namespace AddinExpress.MSO
+{
+    /// <summary>Stand-in for a keyboard shortcut.</summary>
+    public class ADXKeyboardShortcut : Component
+    {
+        public ADXKeyboardShortcut()
+        {
+        }
+
+        public ADXKeyboardShortcut(IContainer container)
+        {
+            container?.Add(this);
+        }
+
+        public string ShortcutText { get; set; }
+        public ADXOfficeHostApp SupportedApps { get; set; }
+
+        public event ADXAction_EventHandler Action;
+    }
+}

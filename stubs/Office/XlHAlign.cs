@@ -1,0 +1,10 @@
+// Stands in for Microsoft.Office.Core.XlHAlign (Office shared library): horizontal alignment of chart text, with Office's values.
+namespace Microsoft.Office.Core
+{
+    public enum XlHAlign
+    {
+        xlHAlignCenter = -4108,
+        xlHAlignLeft = -4131,
+        xlHAlignRight = -4152
+    }
+}

@@ -1,0 +1,11 @@
+// Stands in for Microsoft.Office.Interop.PowerPoint.PpSlideLayout (PowerPoint object model): slide layouts, with PowerPoint's values.
+namespace Microsoft.Office.Interop.PowerPoint
+{
+    public enum PpSlideLayout
+    {
+        ppLayoutTitle = 1,
+        ppLayoutText = 2,
+        ppLayoutTitleOnly = 11,
+        ppLayoutBlank = 12
+    }
+}

@@ -1,0 +1,147 @@
+using System;
+using Microsoft.Office.Interop.Excel;
+using RalteTra.DataParsing.VisualizationData.ChartDataHandlers;
+using RalteTra.DataParsing.VisualizationData.ProgramDataHandlers;
+using RalteTra.Helpers;
+using RalteTra.VisualizationLogic;
+using Xunit;
+
+namespace RalteTra.Tests
+{
+    public class DataParsingTests
+    {
+        private static Range Cells(object[,] values)
+        {
+            var app = new ApplicationClass();
+            var workbook = (WorkbookClass)app.Workbooks.Add();
+            Worksheet sheet = workbook.ActiveSheet;
+            Range range = sheet.Range["A1"].Resize[values.GetLength(0), values.GetLength(1)];
+            range.Value2 = values;
+            return range;
+        }
+
+        private static VisualizationData Parse(object[,] values, ChartTask task = ChartTask.PlusMinus)
+        {
+            return new VisualizationDataOrganizer(Cells(values), null).Organize(task);
+        }
+
+        [Fact]
+        public void HeadersAndTextCategoriesDownAColumn()
+        {
+            var data = Parse(new object[,] { { null, "PY", "ACT" }, { "Jan", 1.0, 2.0 }, { "Feb", 3.0, 4.0 }, { "Mar", 5.0, 6.0 } });
+
+            Assert.Equal(VisualizationDataOrganizer.CategoriesLocation.InColumns, data.Orientation);
+            Assert.True(data.HasHeaders);
+            Assert.True(data.HasCategories);
+            Assert.False(data.dateCategories);
+            Assert.False(data.HasTitle);
+            Assert.Equal(3, data.Count);
+            Assert.Equal(2, data.columns.Count);
+            Assert.Equal("$B$2:$B$4", data.previousYear.columnRange.get_Address());
+            Assert.Equal("$C$1", data.actual.headerRange.get_Address());
+            Assert.Equal("$A$2:$A$4", data.categories.range.get_Address());
+        }
+
+        [Fact]
+        public void DateCategoriesWithoutHeaders()
+        {
+            var data = Parse(new object[,] { { new DateTime(2024, 1, 1), 1.0 }, { new DateTime(2024, 2, 1), 2.0 }, { new DateTime(2024, 3, 1), 3.0 } });
+
+            Assert.False(data.HasHeaders);
+            Assert.True(data.HasCategories);
+            Assert.True(data.dateCategories);
+            Assert.Equal(3, data.Count);
+            Assert.Null(data.columns[0].headerRange);
+        }
+
+        [Fact]
+        public void CategoriesAlongARow()
+        {
+            var data = Parse(new object[,] { { null, "Jan", "Feb", "Mar", "Apr" }, { "ACT", 1.0, 2.0, 3.0, 4.0 } });
+
+            Assert.Equal(VisualizationDataOrganizer.CategoriesLocation.InRows, data.Orientation);
+            Assert.True(data.HasHeaders);
+            Assert.Equal(4, data.Count);
+            Assert.Equal("$B$2:$E$2", data.columns[0].columnRange.get_Address());
+            Assert.Equal("$B$1:$E$1", data.categories.range.get_Address());
+        }
+
+        [Fact]
+        public void TitleRowAboveTheHeadersTakesARow()
+        {
+            var data = Parse(new object[,] { { "Sales", null }, { null, "ACT" }, { "Jan", 1.0 }, { "Feb", 2.0 } });
+
+            Assert.True(data.HasTitle);
+            Assert.False(data.TitleOutsideSeriesColumn);
+            Assert.Equal("$A$1", data.title.get_Address());
+            Assert.True(data.HasHeaders);
+            Assert.Equal(2, data.Count);
+        }
+
+        [Fact]
+        public void TitleInTheCornerOverTheCategories()
+        {
+            var data = Parse(new object[,] { { "Sales", "ACT" }, { "Jan", 1.0 }, { "Feb", 2.0 } });
+
+            Assert.True(data.HasTitle);
+            Assert.True(data.TitleOutsideSeriesColumn);
+            Assert.Equal("$A$1", data.title.get_Address());
+            Assert.Equal(2, data.Count);
+        }
+
+        [Fact]
+        public void SeriesWithoutCategoriesGetScenariosByPosition()
+        {
+            var data = Parse(new object[,] { { "a", "b", "c" }, { 1.0, 2.0, 3.0 }, { 4.0, 5.0, 6.0 }, { 7.0, 8.0, 9.0 } });
+
+            Assert.False(data.HasCategories);
+            Assert.True(data.HasHeaders);
+            Assert.Equal(Scenario.PreviousYear, data.columns[0].scenario);
+            Assert.Equal(Scenario.Actual, data.columns[1].scenario);
+            Assert.Equal(Scenario.Forecast, data.columns[2].scenario);
+        }
+
+        [Fact]
+        public void PercentFormattedValues()
+        {
+            var range = Cells(new object[,] { { "Jan", 0.1 }, { "Feb", 0.2 } });
+            ((Range)range.Cells[1, 2]).Resize[2, 1].NumberFormat = "0.0%";
+
+            var data = new VisualizationDataOrganizer(range, null).Organize(ChartTask.PlusMinus);
+
+            Assert.True(data.HasDataInPercents);
+        }
+
+        [Fact]
+        public void TimeAndStructureDataForStructureCharts()
+        {
+            Assert.IsType<VisualizationDataTimeAndStructure>(Parse(new object[,] { { "Jan", 1.0 }, { "Feb", 2.0 } }, ChartTask.Structure));
+        }
+
+        [Fact]
+        public void SelectionThatCannotMakeAChart()
+        {
+            Assert.Null(new VisualizationDataOrganizer((Range)Cells(new object[,] { { 1.0 } }).Cells[1, 1], null).Organize(ChartTask.PlusMinus));
+            Assert.Null(Parse(new object[,] { { "a", "b" }, { "c", "d" } }));
+        }
+
+        [Fact]
+        public void SavedChartPropertiesAreSplitAtTheFirstColon()
+        {
+            var properties = ChartHelpers.ParseProperties("ChartTask:Structure  Style:My%20Style AbsoluteFormat:#,##0;-#,##0");
+
+            Assert.Equal("Structure", properties["ChartTask"]);
+            Assert.Equal("My%20Style", properties["Style"]);
+            Assert.Equal("#,##0;-#,##0", properties["AbsoluteFormat"]);
+            Assert.Null(ChartHelpers.ParseProperties(null));
+        }
+
+        [Fact]
+        public void ChartIdComesFromTheChartObjectName()
+        {
+            Assert.Equal(12, ChartHelpers.GetChartId("VI12"));
+            Assert.Equal(-1, ChartHelpers.GetChartId("Chart 1"));
+            Assert.Equal(-1, ChartHelpers.GetChartId("VIx"));
+        }
+    }
+}

@@ -1,0 +1,128 @@
+using System.IO;
+using Microsoft.Office.Interop.Excel;
+using RalteTra.Exporting;
+using RalteTra.Helpers;
+using RalteTra.Settings;
+using Xunit;
+
+namespace RalteTra.Tests
+{
+    public class SharedTests
+    {
+        private static string TempFile(string name)
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            return Path.Combine(folder, name);
+        }
+
+        private static WorksheetClass Sheet()
+        {
+            var workbook = (WorkbookClass)new ApplicationClass().Workbooks.Add();
+            return workbook.ActiveSheet;
+        }
+
+        [Fact]
+        public void SettingsComeBackAsTheyWereWritten()
+        {
+            var path = TempFile("UserSettings.xml");
+            var settings = new UserSettings(path);
+            settings.Language = "de-DE";
+            settings.LastStyle = "Mine";
+            settings.SlideSize = SlideSize.Widescreen;
+            settings.NotifiedAboutExpiry = true;
+            settings.gettingStarted.CompleteWelcomeTutorial();
+
+            var loaded = new UserSettings(path);
+
+            Assert.Equal("de-DE", loaded.Language);
+            Assert.Equal("Mine", loaded.LastStyle);
+            Assert.Equal(SlideSize.Widescreen, loaded.SlideSize);
+            Assert.True(loaded.NotifiedAboutExpiry);
+            Assert.False(loaded.DebugLogging);
+            Assert.False(loaded.gettingStarted.ShouldShowWelcomeTutorial());
+
+            loaded.ResetGettingStarted();
+            Assert.True(new UserSettings(path).gettingStarted.ShouldShowWelcomeTutorial());
+        }
+
+        [Fact]
+        public void AMissingSettingsFileGivesTheDefaults()
+        {
+            var settings = new UserSettings(TempFile("UserSettings.xml"));
+
+            Assert.Equal("en-US", settings.Language);
+            Assert.Equal(string.Empty, settings.LastStyle);
+            Assert.Equal(SlideSize.Standard, settings.SlideSize);
+            Assert.False(settings.NotifiedAboutExpiry);
+            Assert.True(settings.gettingStarted.ShouldShowWelcomeTutorial());
+        }
+
+        [Fact]
+        public void FormatsAreBuiltFromTheControlsAndReadBack()
+        {
+            var thousands = FormatHelpers.GetFormat(1, 1, 0, true);
+            var millionsInEuro = FormatHelpers.GetFormat(2, 2, 6, true);
+
+            Assert.Equal("#,##0.0,", thousands);
+            Assert.Equal("#,##0.00,,\" EUR\"", millionsInEuro);
+            Assert.Equal("#,##0%", FormatHelpers.GetFormat(4, 0, 0, true));
+            Assert.Equal("#,##0.0\"%\"", FormatHelpers.GetFormat(0, 1, 1, false));
+
+            Assert.Equal(2, millionsInEuro.GetScaleFromFormat(true));
+            Assert.Equal(2, millionsInEuro.GetDecimalPlacesFromFormat());
+            Assert.Equal(6, millionsInEuro.GetSymbolFromFormat());
+            Assert.Equal("#,##0.00,,", FormatHelpers.RemoveSymbols(millionsInEuro));
+        }
+
+        [Fact]
+        public void DefaultFormatsAndPercentScaleAreRecognised()
+        {
+            Assert.Equal(4, "#,##0%".GetScaleFromFormat(true));
+            Assert.Equal(0, "#,##0%".GetSymbolFromFormat());
+            Assert.Equal(1, "0.0".GetDecimalPlacesFromFormat());
+            Assert.Equal(0, "0.0".GetScaleFromFormat(false));
+            // The difference label writes its own percent sign, so the symbol is left out.
+            Assert.Equal("\"#,##0.0\"", FormatHelpers.GetDiffereceHighlightRelativeFormat("#,##0.0\"%\""));
+        }
+
+        [Fact]
+        public void CustomPropertiesAreReplacedReadAndDeletedByName()
+        {
+            var sheet = Sheet();
+            CustomPropertiesHelpers.AddCustomProperty(sheet, "VI3", "ChartTask:Structure");
+            CustomPropertiesHelpers.AddCustomProperty(sheet, "VI3", "ChartTask:Variance");
+
+            Assert.Equal(1, sheet.CustomProperties.Count);
+            Assert.Equal("ChartTask:Variance", CustomPropertiesHelpers.GetCustomPropertyValue(sheet, "VI3"));
+            Assert.Null(CustomPropertiesHelpers.GetCustomPropertyValue(sheet, "VI4"));
+
+            CustomPropertiesHelpers.DeleteCustomProperty(sheet, "VI3");
+            CustomPropertiesHelpers.DeleteCustomProperty(sheet, "VI3");
+            Assert.Equal(0, sheet.CustomProperties.Count);
+        }
+
+        [Fact]
+        public void TheChartCounterStartsAtZeroAndCountsUp()
+        {
+            var sheet = Sheet();
+            Assert.Equal(0, CustomPropertiesHelpers.GetVizualizationsCount(sheet));
+
+            CustomPropertiesHelpers.IncreaseVisualizationsCount(sheet);
+            CustomPropertiesHelpers.IncreaseVisualizationsCount(sheet);
+
+            Assert.Equal(2, CustomPropertiesHelpers.GetVizualizationsCount(sheet));
+        }
+
+        [Fact]
+        public void AddinNamesAreHiddenChartOrReportNamesOrWorksheetIds()
+        {
+            var names = Sheet().Names;
+
+            Assert.True(Helpers.Helpers.IsZebraName(names.Add("VI3_Max", "=1", false)));
+            Assert.True(Helpers.Helpers.IsZebraName(names.Add("re12_VisibleMax", "=1", false)));
+            Assert.False(Helpers.Helpers.IsZebraName(names.Add("VI4_Max", "=1", true)));
+            Assert.True(Helpers.Helpers.IsZebraName(names.Add("ZebraID", "=7", true)));
+            Assert.False(Helpers.Helpers.IsZebraName(names.Add("Sales", "=1", false)));
+        }
+    }
+}
