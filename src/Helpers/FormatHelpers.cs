@@ -39,10 +39,10 @@ namespace RalteTra.Helpers
         /// </summary>
         public static string GetFormat(System.Windows.Forms.ComboBox scale, System.Windows.Controls.TextBlock decimalPlaces, System.Windows.Forms.ComboBox symbol, bool absolute)
         {
-            return GetFormat(scale.SelectedIndex, int.Parse(decimalPlaces.Text, CultureInfo.InvariantCulture), symbol.SelectedIndex, absolute);
+            return BuildFormat(scale.SelectedIndex, int.Parse(decimalPlaces.Text, CultureInfo.InvariantCulture), symbol.SelectedIndex, absolute);
         }
 
-        internal static string GetFormat(int scale, int decimalPlaces, int symbol, bool absolute)
+        internal static string BuildFormat(int scale, int decimalPlaces, int symbol, bool absolute)
         {
             var format = "#,##0";
             if (decimalPlaces > 0)

@@ -60,13 +60,13 @@ namespace RalteTra.Tests
         [Fact]
         public void FormatsAreBuiltFromTheControlsAndReadBack()
         {
-            var thousands = FormatHelpers.GetFormat(1, 1, 0, true);
-            var millionsInEuro = FormatHelpers.GetFormat(2, 2, 6, true);
+            var thousands = FormatHelpers.BuildFormat(1, 1, 0, true);
+            var millionsInEuro = FormatHelpers.BuildFormat(2, 2, 6, true);
 
             Assert.Equal("#,##0.0,", thousands);
             Assert.Equal("#,##0.00,,\" EUR\"", millionsInEuro);
-            Assert.Equal("#,##0%", FormatHelpers.GetFormat(4, 0, 0, true));
-            Assert.Equal("#,##0.0\"%\"", FormatHelpers.GetFormat(0, 1, 1, false));
+            Assert.Equal("#,##0%", FormatHelpers.BuildFormat(4, 0, 0, true));
+            Assert.Equal("#,##0.0\"%\"", FormatHelpers.BuildFormat(0, 1, 1, false));
 
             Assert.Equal(2, millionsInEuro.GetScaleFromFormat(true));
             Assert.Equal(2, millionsInEuro.GetDecimalPlacesFromFormat());

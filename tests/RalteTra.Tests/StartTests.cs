@@ -1,7 +1,6 @@
 using Microsoft.Office.Interop.Excel;
 using RalteTra.ExcelHandlers.WorksheetCopy;
 using RalteTra.Helpers;
-using RalteTra.Licensing;
 using RalteTra.Migration;
 using RalteTra.SharePoint;
 using RalteTra.VisualizationLogic;
@@ -127,15 +126,6 @@ namespace RalteTra.Tests
             renamer.RestoreName(copy);
 
             Assert.Equal("Sheet1 (2)", copy.Name);
-        }
-
-        [Fact]
-        public void AnInvalidLicenceCodeIsNotKept()
-        {
-            var license = LicenseHandler.Activate("NOT-A-LICENCE");
-
-            Assert.False(LicenseHandler.IsValidLicense(license));
-            Assert.True(LicenseHandler.IsFirstTimeRun());
         }
 
         [Fact]

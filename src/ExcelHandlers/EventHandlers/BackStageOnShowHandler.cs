@@ -8,8 +8,8 @@ namespace RalteTra.ExcelHandlers.EventHandlers
     {
         public static void Handle()
         {
-            EventHandlerHelpers.HideChartSettingsFormsIfNeeded();
             EventHandlerHelpers.HideReportSettingsFormsIfNeeded();
+            EventHandlerHelpers.HideChartSettingsFormsIfNeeded();
         }
     }
 }
