@@ -8,6 +8,7 @@ namespace RalteTra.Standards
         Block,
         ArrowOpen,
         ArrowTriangle,
-        Line
+        // The formatter's name for Block: a broad bar without an arrowhead.
+        Line = Block
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using Microsoft.Office.Interop.Excel;
 using RalteTra.DataParsing.VisualizationData.ChartDataHandlers;
@@ -56,19 +55,7 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		public override void SetAxisAndCategories() {
-			var axis = GetCategoryAxis();
-			axis.ReversePlotOrder = true;
-			axis.MajorTickMark = XlTickMark.xlTickMarkNone;
-			IfNeededSetDateAxis(axis);
-			if (data.HasCategories) {
-				ShowAxisTickLabels(axis);
-			} else {
-				HideAxisTickLabels(axis);
-			}
-			Helpers.Helpers.ReleaseComObject(axis);
-			Axis valueAxis = chart.Axes(XlAxisType.xlValue, XlAxisGroup.xlPrimary);
-			valueAxis.SetPrimaryValueAxis();
-			Helpers.Helpers.ReleaseComObject(valueAxis);
+			SetCategoryAndValueAxes();
 		}
 
 		public override void ApplyStyleToAxis() {
@@ -86,17 +73,11 @@ namespace RalteTra.VisualizationLogic {
 		protected override bool SupportsHighlights => true;
 
 		public override void AddHighlight(string category) {
-			highlights.Add(category);
-			HasHighlight = true;
-			SeriesFormatting.WriteHighlights(this);
-			ApplyChartStyle();
+			AddHighlightedCategory(category);
 		}
 
 		public override void DeleteHighlight() {
-			highlights.Clear();
-			HasHighlight = false;
-			SeriesFormatting.WriteHighlights(this);
-			ApplyChartStyle();
+			ClearHighlights();
 		}
 
 		public override void DeleteHighlight(string category) {
@@ -127,7 +108,7 @@ namespace RalteTra.VisualizationLogic {
 		/// </summary>
 		protected override void SetChartFormat() {
 			var format = AbsoluteFormat;
-			var unsigned = string.IsNullOrEmpty(format) || format.Contains(";") ? format : format + ";" + format;
+			var unsigned = SeriesFormatting.UnsignedFormat(format);
 			var series = GetSeries();
 			try {
 				Series side;
@@ -163,29 +144,16 @@ namespace RalteTra.VisualizationLogic {
 			try {
 				Series side;
 				if (series.TryGetValue("Left", out side)) {
-					SeriesFormatting.SetFill(side, ScenarioColor(data.BaseColumn?.scenario ?? Scenario.PreviousYear));
+					SeriesFormatting.SetFill(side, SeriesFormatting.ScenarioStyle(Style, data.BaseColumn?.scenario ?? Scenario.PreviousYear).color);
 					SeriesFormatting.ColorHighlightedPoints(this, side, Style.highlight);
 				}
 				if (series.TryGetValue("Right", out side)) {
-					SeriesFormatting.SetFill(side, ScenarioColor(data.ComparisonColumn1?.scenario ?? Scenario.Actual));
+					SeriesFormatting.SetFill(side, SeriesFormatting.ScenarioStyle(Style, data.ComparisonColumn1?.scenario ?? Scenario.Actual).color);
 					SeriesFormatting.ColorHighlightedPoints(this, side, Style.highlight);
 				}
 				SeriesFormatting.ApplyLabelFonts(series, Style, false, "Left", "Right");
 			} finally {
 				SeriesFormatting.ReleaseAll(series);
-			}
-		}
-
-		private Color ScenarioColor(Scenario scenario) {
-			switch (scenario) {
-				case Scenario.PreviousYear:
-					return Style.previousYear.color;
-				case Scenario.Forecast:
-					return Style.forecast.color;
-				case Scenario.Target:
-					return Style.target.color;
-				default:
-					return Style.actual.color;
 			}
 		}
 
@@ -205,12 +173,7 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		public override double GetDifferenceConnectorColumnWidth() {
-			ChartGroup group = (ChartGroup)chart.ChartGroups(1);
-			try {
-				return 100.0 / (100.0 + group.GapWidth);
-			} finally {
-				Helpers.Helpers.ReleaseComObject(group);
-			}
+			return SeriesFormatting.ColumnWidthShare(chart);
 		}
 
 		public override string GetValuesColumn() {

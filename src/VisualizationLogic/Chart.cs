@@ -1309,6 +1309,11 @@ namespace RalteTra.VisualizationLogic {
 		public void ShowSettingsIcons(TutorialController tutorialController = null, bool fromCommandBars = false) {
 			AddinModule.CurrentInstance.triggerChartEvents = false;
 			if (chartSettingsButtons == null) {
+				// The buttons close themselves when no chart is active; a closed window can't be shown.
+				if (ChartHelpers.GetActiveChart() == null) {
+					AddinModule.CurrentInstance.triggerChartEvents = true;
+					return;
+				}
 				chartSettingsButtons = new ChartSettingsButtons(this, tutorialController);
 			}
 			chartSettingsButtons.RefreshPosition();
@@ -1682,6 +1687,8 @@ namespace RalteTra.VisualizationLogic {
 			var dh = GetDifferenceHighlight(index);
 			try {
 				if (ShouldntAddDifferenceHighlight(index)) {
+					dh?.ClearData();
+					RemoveDifferenceHighlight(index);
 					return;
 				}
 				lastSelectedHighlight = index;

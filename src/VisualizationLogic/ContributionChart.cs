@@ -138,9 +138,12 @@ namespace RalteTra.VisualizationLogic {
 		/// break from.
 		/// </summary>
 		internal ContributionCumulative GetContributionCumulative() {
+			return UDFs.ContributionMath.Range(GetSteps(), IsBridge);
+		}
+
+		private double[] GetSteps() {
 			var baseValues = IsDeviation ? GetNumbers("BaseColumn") : new double?[0];
-			var steps = UDFs.ContributionMath.Steps(GetNumbers(ValuesName), baseValues, IsBridge, Absolute);
-			return UDFs.ContributionMath.Range(steps, IsBridge);
+			return UDFs.ContributionMath.Steps(GetNumbers(ValuesName), baseValues, IsBridge, Absolute);
 		}
 
 		private bool HasBreak {
@@ -162,7 +165,7 @@ namespace RalteTra.VisualizationLogic {
 			try {
 				Series s;
 				if (series.TryGetValue("Positive", out s)) {
-					SeriesFormatting.SetLabels(s, IsDeviation || IsBridge ? SeriesFormatting.FixedSignFormat(format, true) : UnsignedFormat(format), XlDataLabelPosition.xlLabelPositionCenter);
+					SeriesFormatting.SetLabels(s, IsDeviation || IsBridge ? SeriesFormatting.FixedSignFormat(format, true) : SeriesFormatting.UnsignedFormat(format), XlDataLabelPosition.xlLabelPositionCenter);
 				}
 				if (series.TryGetValue("Negative", out s)) {
 					SeriesFormatting.SetLabels(s, SeriesFormatting.FixedSignFormat(format, false), XlDataLabelPosition.xlLabelPositionCenter);
@@ -180,13 +183,6 @@ namespace RalteTra.VisualizationLogic {
 				ReleaseAll(series);
 			}
 			ChangeLabelDensity();
-		}
-
-		/// <summary>
-		/// The size of a part of a structure, without a sign even where the part lies below 0.
-		/// </summary>
-		private static string UnsignedFormat(string format) {
-			return string.IsNullOrEmpty(format) || format.Contains(";") ? format : format + ";" + format;
 		}
 
 		/// <summary>
@@ -217,15 +213,16 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		/// <summary>
-		/// The base density switches the total labels (off with a break), the comparison density
-		/// the step labels.
+		/// The base density picks the total labels (none with a break), the comparison density
+		/// the step labels, counted over the steps between the totals.
 		/// </summary>
 		protected override void ChangeLabelDensity() {
-			var count = GetNumbers(ValuesName).Length;
-			var totals = LabelDensityBaseSeries != LabelDensity.None && !HasBreak;
-			var steps = LabelDensityComparisonSeries != LabelDensity.None;
-			SeriesFormatting.ShowLabelsAt(this, new[] { "Fix" }, Enumerable.Repeat(totals, count).ToArray());
-			SeriesFormatting.ShowLabelsAt(this, new[] { "Positive", "Negative" }, Enumerable.Repeat(steps, count).ToArray());
+			var hasBreak = HasBreak;
+			var totals = SeriesFormatting.LabelPoints(GetNumbers("Fix"), LabelDensityBaseSeries).Select(show => show && !hasBreak).ToArray();
+			var steps = GetSteps();
+			var between = steps.Select((step, i) => UDFs.ContributionMath.IsTotal(i, steps.Length, IsBridge) ? null : (double?)step).ToArray();
+			ShowLabelsAt(new[] { "Fix" }, totals);
+			ShowLabelsAt(new[] { "Positive", "Negative" }, SeriesFormatting.LabelPoints(between, LabelDensityComparisonSeries));
 		}
 
 		public override IDictionary<string, string> GetLocalizedColumns() {

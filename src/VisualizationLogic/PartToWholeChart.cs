@@ -193,21 +193,7 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		public override void SetAxisAndCategories() {
-			var axis = GetCategoryAxis();
-			if (IsVerticalChart()) {
-				axis.ReversePlotOrder = true;
-			}
-			axis.MajorTickMark = XlTickMark.xlTickMarkNone;
-			IfNeededSetDateAxis(axis);
-			if (data.HasCategories) {
-				ShowAxisTickLabels(axis);
-			} else {
-				HideAxisTickLabels(axis);
-			}
-			Helpers.Helpers.ReleaseComObject(axis);
-			Axis valueAxis = chart.Axes(XlAxisType.xlValue, XlAxisGroup.xlPrimary);
-			valueAxis.SetPrimaryValueAxis();
-			Helpers.Helpers.ReleaseComObject(valueAxis);
+			SetCategoryAndValueAxes();
 		}
 
 		public override void ApplyStyleToAxis() {
@@ -218,15 +204,11 @@ namespace RalteTra.VisualizationLogic {
 
 		// The hover highlight is not offered on these charts; the list is only kept.
 		public override void AddHighlight(string category) {
-			highlights.Add(category);
-			HasHighlight = true;
-			SeriesFormatting.WriteHighlights(this);
+			AddHighlightedCategory(category);
 		}
 
 		public override void DeleteHighlight() {
-			highlights.Clear();
-			HasHighlight = false;
-			SeriesFormatting.WriteHighlights(this);
+			ClearHighlights();
 		}
 
 		/// <summary>
@@ -337,12 +319,7 @@ namespace RalteTra.VisualizationLogic {
 		/// The share of a category slot the columns fill: 100 / (100 + gap width).
 		/// </summary>
 		public override double GetDifferenceConnectorColumnWidth() {
-			ChartGroup group = (ChartGroup)chart.ChartGroups(1);
-			try {
-				return 100.0 / (100.0 + group.GapWidth);
-			} finally {
-				Helpers.Helpers.ReleaseComObject(group);
-			}
+			return SeriesFormatting.ColumnWidthShare(chart);
 		}
 
 		public override string GetValuesColumn() {

@@ -146,13 +146,21 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		/// <summary>
+		/// The size of a value without a sign, even below 0, e.g. "#,##0" gives "#,##0;#,##0". A
+		/// format that already has sections is kept.
+		/// </summary>
+		internal static string UnsignedFormat(string format) {
+			return string.IsNullOrEmpty(format) || format.Contains(";") ? format : format + ";" + format;
+		}
+
+		/// <summary>
 		/// The numbers of a name's values (an array by rows, or a single value); other values
-		/// become null.
+		/// become null. Excel gives numbers as doubles and an error such as #N/A as an Int32 code.
 		/// </summary>
 		internal static double?[] ToNumbers(object values) {
 			var array = values as Array;
 			var items = array == null ? new[] { values } : array.Cast<object>().ToArray();
-			return items.Select(v => v is double || v is int ? (double?)Convert.ToDouble(v) : null).ToArray();
+			return items.Select(v => v is double ? (double?)(double)v : null).ToArray();
 		}
 
 		/// <summary>
@@ -211,6 +219,36 @@ namespace RalteTra.VisualizationLogic {
 			var array = values as Array;
 			var items = array == null ? new[] { values } : array.Cast<object>().ToArray();
 			return "{" + string.Join(";", items.Select(v => v is double ? ((double)v).ToString(CultureInfo.InvariantCulture) : "#N/A")) + "}";
+		}
+
+		/// <summary>
+		/// The share of a category slot the columns or bars of the chart's first group fill: with
+		/// a gap width of g (percent of a column) a column takes 100 / (100 + g) of its slot.
+		/// </summary>
+		internal static double ColumnWidthShare(Microsoft.Office.Interop.Excel.Chart chart) {
+			ChartGroup group = (ChartGroup)chart.ChartGroups(1);
+			try {
+				return 100.0 / (100.0 + group.GapWidth);
+			} finally {
+				Helpers.Helpers.ReleaseComObject(group);
+			}
+		}
+
+		/// <summary>
+		/// The style's settings of a series' scenario; a series without another scenario is the
+		/// actual.
+		/// </summary>
+		internal static Standards.Scenario ScenarioStyle(Style style, Scenario scenario) {
+			switch (scenario) {
+			case Scenario.PreviousYear:
+				return style.previousYear;
+			case Scenario.Forecast:
+				return style.forecast;
+			case Scenario.Target:
+				return style.target;
+			default:
+				return style.actual;
+			}
 		}
 
 		internal static void ReleaseAll(Dictionary<string, Series> series) {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
@@ -165,22 +164,7 @@ namespace RalteTra.VisualizationLogic {
 				Release(values);
 				return;
 			}
-			var axis = GetCategoryAxis();
-			if (IsVerticalChart()) {
-				// Categories read from the top down, in the order of the data.
-				axis.ReversePlotOrder = true;
-			}
-			axis.MajorTickMark = XlTickMark.xlTickMarkNone;
-			IfNeededSetDateAxis(axis);
-			if (data.HasCategories) {
-				ShowAxisTickLabels(axis);
-			} else {
-				HideAxisTickLabels(axis);
-			}
-			Release(axis);
-			Axis valueAxis = (Axis)chart.Axes(XlAxisType.xlValue, XlAxisGroup.xlPrimary);
-			valueAxis.SetPrimaryValueAxis();
-			Release(valueAxis);
+			SetCategoryAndValueAxes();
 		}
 
 		/// <summary>
@@ -274,24 +258,15 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		public override void AddHighlight(string category) {
-			highlights.Add(category);
-			HasHighlight = true;
-			WriteHighlights();
+			AddHighlightedCategory(category);
 		}
 
 		public override void DeleteHighlight() {
-			highlights.Clear();
-			HasHighlight = false;
-			WriteHighlights();
+			ClearHighlights();
 		}
 
 		public override void DeleteHighlight(string category) {
 			base.DeleteHighlight(category);
-			ApplyChartStyle();
-		}
-
-		private void WriteHighlights() {
-			ChartHelpers.SetHighlights(name, string.Join("\"" + Helpers.Helpers.GetExcelRowSeparator() + "\"", highlights));
 			ApplyChartStyle();
 		}
 
@@ -303,14 +278,7 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		public override double GetSortValue(string column, Sorter sorter) {
-			var values = WorksheetHelpers.GetValuesFromNamedRange(name, column);
-			var array = values as Array;
-			if (array == null) {
-				// A single value is made a 1x1 array, 1-based like the arrays Excel returns.
-				array = Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
-				array.SetValue(values, 1, 1);
-			}
-			return sorter.GetValue(array, 1, array.GetLength(0));
+			return SeriesFormatting.SortValue(this, column, sorter);
 		}
 
 		/// <summary>
@@ -399,7 +367,7 @@ namespace RalteTra.VisualizationLogic {
 					if (!series.TryGetValue(segment, out s)) {
 						continue;
 					}
-					FormatSegment(s, GetStyleScenario(data.segments[number - 1].scenario));
+					FormatSegment(s, SeriesFormatting.ScenarioStyle(Style, data.segments[number - 1].scenario));
 					if (number == MainSegmentNumber) {
 						ColorHighlightedPoints(s);
 					}
@@ -415,19 +383,6 @@ namespace RalteTra.VisualizationLogic {
 				}
 			} finally {
 				ReleaseAll(series);
-			}
-		}
-
-		private StyleScenario GetStyleScenario(Scenario scenario) {
-			switch (scenario) {
-			case Scenario.PreviousYear:
-				return Style.previousYear;
-			case Scenario.Forecast:
-				return Style.forecast;
-			case Scenario.Target:
-				return Style.target;
-			default:
-				return Style.actual;
 			}
 		}
 
@@ -521,22 +476,7 @@ namespace RalteTra.VisualizationLogic {
 				return;
 			}
 			var axis = GetCategoryAxis();
-			var format = axis.Format;
-			var line = format.Line;
-			line.Visible = MsoTriState.msoTrue;
-			line.ForeColor.RGB = System.Drawing.ColorTranslator.ToOle(Style.axisColor);
-			if (data.HasCategories && Style.axisFontSettings != null) {
-				var font = axis.TickLabels.Font;
-				font.Size = Style.axisFontSettings.Size;
-				font.Color = System.Drawing.ColorTranslator.ToOle(Style.axisFontSettings.Color);
-				font.Bold = Style.axisFontSettings.IsBold;
-				font.Italic = Style.axisFontSettings.IsItalic;
-				if (Style.axisFontSettings.Font != null) {
-					font.Name = Style.axisFontSettings.Font.Name;
-				}
-			}
-			Release(line);
-			Release(format);
+			SeriesFormatting.StyleAxis(axis, Style, data.HasCategories);
 			Release(axis);
 		}
 
@@ -557,18 +497,9 @@ namespace RalteTra.VisualizationLogic {
 			foreach (var suffix in suffixes) {
 				var values = WorksheetHelpers.GetValuesFromNamedRange(name, suffix);
 				if (values != null) {
-					worksheet.Names.Add(name + suffix, "=" + ToArrayConstant(values));
+					worksheet.Names.Add(name + suffix, "=" + SeriesFormatting.ToArrayConstant(values));
 				}
 			}
-		}
-
-		/// <summary>
-		/// An array constant with one row per value, e.g. ={1;#N/A;-2.5}.
-		/// </summary>
-		private static string ToArrayConstant(object values) {
-			var array = values as Array;
-			var items = array == null ? new[] { values } : array.Cast<object>().ToArray();
-			return "{" + string.Join(";", items.Select(v => v is double ? ((double)v).ToString(CultureInfo.InvariantCulture) : "#N/A")) + "}";
 		}
 
 		/// <summary>
@@ -587,15 +518,7 @@ namespace RalteTra.VisualizationLogic {
 		/// dots have no width.
 		/// </summary>
 		public override double GetDifferenceConnectorColumnWidth() {
-			if (!HasColumns) {
-				return 0;
-			}
-			ChartGroup group = (ChartGroup)chart.ChartGroups(1);
-			try {
-				return 100.0 / (100.0 + group.GapWidth);
-			} finally {
-				Release(group);
-			}
+			return HasColumns ? SeriesFormatting.ColumnWidthShare(chart) : 0;
 		}
 
 		public override string GetValuesColumn() {

@@ -121,10 +121,6 @@ namespace RalteTra.VisualizationLogic {
 			ShowLabelsAt(new[] { "Positive", "Negative" }, SeriesFormatting.LabelPoints(deviations, LabelDensityComparisonSeries));
 		}
 
-		protected static double? At(double?[] values, int index) {
-			return index < values.Length ? values[index] : null;
-		}
-
 		/// <summary>
 		/// The two ends of difference highlight &lt;number&gt;: the top of the stack (the larger of
 		/// base and actual) at each of its categories.

@@ -144,10 +144,6 @@ namespace RalteTra.VisualizationLogic {
 			ShowLabelsAt(new[] { "Comparison" }, SeriesFormatting.LabelPoints(GetNumbers(ComparisonName), LabelDensityComparisonSeries));
 		}
 
-		private static double? At(double?[] values, int index) {
-			return index < values.Length ? values[index] : null;
-		}
-
 		public override string GetValuesColumn() {
 			return Ref(ComparisonName);
 		}

@@ -185,22 +185,7 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		public override void SetAxisAndCategories() {
-			var axis = GetCategoryAxis();
-			if (IsVerticalChart()) {
-				// Categories read from the top down, in the order of the data.
-				axis.ReversePlotOrder = true;
-			}
-			axis.MajorTickMark = XlTickMark.xlTickMarkNone;
-			IfNeededSetDateAxis(axis);
-			if (data.HasCategories) {
-				ShowAxisTickLabels(axis);
-			} else {
-				HideAxisTickLabels(axis);
-			}
-			Helpers.Helpers.ReleaseComObject(axis);
-			Axis valueAxis = chart.Axes(XlAxisType.xlValue, XlAxisGroup.xlPrimary);
-			valueAxis.SetPrimaryValueAxis();
-			Helpers.Helpers.ReleaseComObject(valueAxis);
+			SetCategoryAndValueAxes();
 		}
 
 		public override void ApplyStyleToAxis() {
@@ -216,26 +201,15 @@ namespace RalteTra.VisualizationLogic {
 		public override void HideLastPointLegend() { }
 
 		public override void AddHighlight(string category) {
-			highlights.Add(category);
-			HasHighlight = true;
-			WriteHighlights();
+			AddHighlightedCategory(category);
 		}
 
 		public override void DeleteHighlight() {
-			highlights.Clear();
-			HasHighlight = false;
-			WriteHighlights();
+			ClearHighlights();
 		}
 
 		public override void DeleteHighlight(string category) {
 			base.DeleteHighlight(category);
-			if (SupportsHighlights) {
-				ApplyChartStyle();
-			}
-		}
-
-		protected void WriteHighlights() {
-			SeriesFormatting.WriteHighlights(this);
 			if (SupportsHighlights) {
 				ApplyChartStyle();
 			}
@@ -314,9 +288,13 @@ namespace RalteTra.VisualizationLogic {
 		protected override void ChangeLabelDensity() {
 			var positiveValues = GetNumbers("Positive");
 			var negativeValues = GetNumbers("Negative");
-			var deviations = positiveValues.Select((v, i) => v ?? (i < negativeValues.Length ? negativeValues[i] : null)).ToArray();
+			var deviations = positiveValues.Select((v, i) => v ?? At(negativeValues, i)).ToArray();
 			var show = SeriesFormatting.LabelPoints(deviations, LabelDensityBaseSeries);
 			ShowLabelsAt(new[] { "Positive", "Negative" }, show);
+		}
+
+		protected static double? At(double?[] values, int index) {
+			return index < values.Length ? values[index] : null;
 		}
 
 		protected void ShowLabelsAt(string[] seriesNames, bool[] show) {
@@ -343,12 +321,7 @@ namespace RalteTra.VisualizationLogic {
 		/// (percent of a column) a column takes 100 / (100 + g) of its slot.
 		/// </summary>
 		public override double GetDifferenceConnectorColumnWidth() {
-			ChartGroup group = (ChartGroup)chart.ChartGroups(1);
-			try {
-				return 100.0 / (100.0 + group.GapWidth);
-			} finally {
-				Helpers.Helpers.ReleaseComObject(group);
-			}
+			return SeriesFormatting.ColumnWidthShare(chart);
 		}
 
 		public override string GetValuesColumn() {

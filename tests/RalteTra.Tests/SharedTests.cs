@@ -114,6 +114,13 @@ namespace RalteTra.Tests
         }
 
         [Fact]
+        public void ReleasingNullOrAnObjectThatIsNotComDoesNothing()
+        {
+            Helpers.Helpers.ReleaseComObject(null);
+            Helpers.Helpers.ReleaseComObject(new object());
+        }
+
+        [Fact]
         public void AddinNamesAreHiddenChartOrReportNamesOrWorksheetIds()
         {
             var names = Sheet().Names;

@@ -190,6 +190,7 @@ namespace RalteTra.ExcelHandlers.EventHandlers
             AddinModule.CurrentInstance.Styles = StyleHelpers.LoadStyleFile();
 
             string LastStyle = AddinModule.CurrentInstance.userSettings.LastStyle;
+            AddinModule.CurrentInstance.defaultStyle = null;
             foreach (Standards.Style style in AddinModule.CurrentInstance.Styles)
             {
                 if (style.Name == LastStyle)

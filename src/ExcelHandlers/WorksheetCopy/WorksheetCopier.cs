@@ -31,7 +31,8 @@ namespace RalteTra.ExcelHandlers.WorksheetCopy
         /// <summary>
         /// Points the copy's names, chart series and custom properties at the copy itself and gives
         /// it an id of its own when it shares one with another sheet of its workbook. A copy in
-        /// another workbook also gets the custom properties of its source that it lacks.
+        /// another workbook also gets the custom properties of its source that it lacks, and always
+        /// a new id, so it is not taken for a copy again on the next switch between the workbooks.
         /// </summary>
         public void UpdateChartsAndPropertes(Worksheet source, Worksheet copy, CopyType copyType)
         {
@@ -69,7 +70,7 @@ namespace RalteTra.ExcelHandlers.WorksheetCopy
             }
 
             Workbook workbook = (Workbook)copy.Parent;
-            if (GetId(copy) == null || FindSheetWithTheSameId(copy, workbook) != null)
+            if (copyType == CopyType.CopyInADifferentWorkbook || GetId(copy) == null || FindSheetWithTheSameId(copy, workbook) != null)
                 SetNewId(copy);
         }
 

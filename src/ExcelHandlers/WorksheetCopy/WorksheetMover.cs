@@ -6,7 +6,7 @@ namespace RalteTra.ExcelHandlers.WorksheetCopy
     /// <summary>
     /// Updates a worksheet moved in from another workbook (WorkbookDeactivateHandler notices the
     /// move): its references to the add-in's names in the old workbook are pointed at the sheet,
-    /// and it gets a new id if the workbook already has a sheet with its id.
+    /// and it gets a new id.
     /// </summary>
     public class WorksheetMover : WorksheetCopier
     {

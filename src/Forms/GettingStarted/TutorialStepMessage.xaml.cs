@@ -279,7 +279,7 @@ namespace RalteTra.Forms.GettingStarted
                     scaleTutorial.NextStep();
                 }
 
-                if (tutorial is UpdateChartValuesTutorial || tutorial is InsertEmbeddedChartTutorial)
+                if (tutorial is RalteTra.GettingStarted.Tutorials.UpdateChartValuesTutorial || tutorial is InsertEmbeddedChartTutorial)
                 {
                     tutorialController.StartNextTutorial();
                 }

@@ -51,13 +51,13 @@ namespace RalteTra.Forms.Standards
             // constructor selects by casting the pattern to an index.
             var items = new[]{
                 
-                new { Pic = this.Resources["SolidLine"] as System.Windows.Media.ImageSource, Style = Scenario.LinePattern.SolidLine },
-                new { Pic = this.Resources["DoubleLine"] as System.Windows.Media.ImageSource, Style = Scenario.LinePattern.DoubleLine },
+                new { Pic = this.Owner.Resources["SolidLine"] as System.Windows.Media.ImageSource, Style = Scenario.LinePattern.SolidLine },
+                new { Pic = this.Owner.Resources["DoubleLine"] as System.Windows.Media.ImageSource, Style = Scenario.LinePattern.DoubleLine },
                 
-                new { Pic = this.Resources["RoundDot"] as System.Windows.Media.ImageSource, Style = Scenario.LinePattern.RoundDot },
-                new { Pic = this.Resources["SquareDot"] as System.Windows.Media.ImageSource, Style = Scenario.LinePattern.SquareDot },
+                new { Pic = this.Owner.Resources["RoundDot"] as System.Windows.Media.ImageSource, Style = Scenario.LinePattern.RoundDot },
+                new { Pic = this.Owner.Resources["SquareDot"] as System.Windows.Media.ImageSource, Style = Scenario.LinePattern.SquareDot },
 
-                new { Pic = this.Resources["DashLine"] as System.Windows.Media.ImageSource, Style = Scenario.LinePattern.DashLine},
+                new { Pic = this.Owner.Resources["DashLine"] as System.Windows.Media.ImageSource, Style = Scenario.LinePattern.DashLine},
 
             };
 

@@ -441,7 +441,10 @@ namespace RalteTra.Forms.Standards
 		{
 			if (e.Key == Key.Return)
 			{
-				if (StyleCombo.SelectedIndex == 0)
+				// The combo's own index is -1 while the typed name matches no style, so the style
+				// being edited gives the index.
+				var index = AddinModule.CurrentInstance.Styles.IndexOf(selectedStyle);
+				if (index == 0)
 				{
 					new MessageBox(Notifications.CannotRenameTheDefaultStyle, this).ShowDialog();
 					return;
@@ -457,7 +460,6 @@ namespace RalteTra.Forms.Standards
 					return;
 				}
 
-				var index = StyleCombo.SelectedIndex;
 				if (index != -1)
 				{
 					AddinModule.CurrentInstance.Styles[index].Name = name;
@@ -688,6 +690,7 @@ namespace RalteTra.Forms.Standards
 
 			LineColor.Fill = StyleHelpers.ConvertColorToBrush(selectedStyle.lineColor);
 			AxisColor.Fill = StyleHelpers.ConvertColorToBrush(selectedStyle.axisColor);
+			SemanticAxisColor.Fill = StyleHelpers.ConvertColorToBrush(selectedStyle.axisColor);
 			MarkerColor.Fill = StyleHelpers.ConvertColorToBrush(selectedStyle.markerColor);
 
 			// Index 1 means per-scenario colours and 0 means a single colour, matching the order

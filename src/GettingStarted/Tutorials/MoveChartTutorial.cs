@@ -82,7 +82,7 @@ namespace RalteTra.GettingStarted.Tutorials
 
         public override bool ShouldPerformOnWorkbookActivate()
         {
-            return gettingStarted.ShouldShowAbsoluteFormatTutorial() && ChartHelpers.GetActiveChart() != null;
+            return gettingStarted.ShouldShowMoveChartTutorial() && ChartHelpers.GetActiveChart() != null;
         }
 
         protected override TutorialStep1 GetFirstStep()
