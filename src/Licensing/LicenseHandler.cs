@@ -142,9 +142,9 @@ namespace RalteTra.Licensing
                     // disabled on every check either way.
                     if (AddinModule.CurrentInstance.userSettings.NotifiedAboutExpiry == false)
                     {
-                        AddinModule.CurrentInstance.DisableZebra();
-                        AddinModule.CurrentInstance.userSettings.NotifiedAboutExpiry = true;
                         new Expired(false) { Topmost = true }.ShowDialog();
+                        AddinModule.CurrentInstance.userSettings.NotifiedAboutExpiry = true;
+                        AddinModule.CurrentInstance.DisableZebra();
                     }
                     else
                         AddinModule.CurrentInstance.DisableZebra();
@@ -171,9 +171,9 @@ namespace RalteTra.Licensing
                 case LicenseStatus.EvaluationExpired:
                     if (AddinModule.CurrentInstance.userSettings.NotifiedAboutExpiry == false)
                     {
-                        AddinModule.CurrentInstance.DisableZebra();
-                        AddinModule.CurrentInstance.userSettings.NotifiedAboutExpiry = true;
                         new Expired(true) { Topmost = true }.ShowDialog();
+                        AddinModule.CurrentInstance.userSettings.NotifiedAboutExpiry = true;
+                        AddinModule.CurrentInstance.DisableZebra();
                     }
                     else
                         AddinModule.CurrentInstance.DisableZebra();

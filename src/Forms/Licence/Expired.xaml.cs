@@ -5,8 +5,8 @@ using RalteTra.Helpers;
 namespace RalteTra.Forms.Licence
 {
     /// <summary>
-    /// Tells the user that the trial or the licence has expired, and offers to buy a licence or
-    /// to enter a licence code.
+    /// Tells the user that the trial or the licence has expired, and offers to buy a licence
+    /// (the ribbon's Activate button takes a new code).
     /// </summary>
     public partial class Expired : Window
     {
@@ -21,12 +21,6 @@ namespace RalteTra.Forms.Licence
         {
             Process.Start(new ProcessStartInfo("https://shop.vendor.example/buy"));
             Close();
-        }
-
-        private void ActivateLicence_Click(object sender, RoutedEventArgs e)
-        {
-            Close();
-            AddinModule.StartActivation();
         }
     }
 }
