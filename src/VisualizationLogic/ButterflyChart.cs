@@ -59,9 +59,7 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		public override void ApplyStyleToAxis() {
-			var axis = GetCategoryAxis();
-			SeriesFormatting.StyleAxis(axis, Style, data.HasCategories);
-			Helpers.Helpers.ReleaseComObject(axis);
+			StyleCategoryAxis();
 		}
 
 		// Each side is one series in its scenario's colour; a point legend has nothing to add.
@@ -136,7 +134,7 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		/// <summary>
-		/// Each side in the colour of its column's scenario, highlighted categories in the
+		/// Each side in the fill of its column's scenario, highlighted categories in the
 		/// highlight colour.
 		/// </summary>
 		protected override void ApplyChartStyle() {
@@ -144,17 +142,18 @@ namespace RalteTra.VisualizationLogic {
 			try {
 				Series side;
 				if (series.TryGetValue("Left", out side)) {
-					SeriesFormatting.SetFill(side, SeriesFormatting.ScenarioStyle(Style, data.BaseColumn?.scenario ?? Scenario.PreviousYear).color);
+					SeriesFormatting.FormatScenarioFill(side, Style, data.BaseColumn?.scenario ?? Scenario.PreviousYear);
 					SeriesFormatting.ColorHighlightedPoints(this, side, Style.highlight);
 				}
 				if (series.TryGetValue("Right", out side)) {
-					SeriesFormatting.SetFill(side, SeriesFormatting.ScenarioStyle(Style, data.ComparisonColumn1?.scenario ?? Scenario.Actual).color);
+					SeriesFormatting.FormatScenarioFill(side, Style, data.ComparisonColumn1?.scenario ?? Scenario.Actual);
 					SeriesFormatting.ColorHighlightedPoints(this, side, Style.highlight);
 				}
 				SeriesFormatting.ApplyLabelFonts(series, Style, false, "Left", "Right");
 			} finally {
 				SeriesFormatting.ReleaseAll(series);
 			}
+			StyleCategoryAxisLine();
 		}
 
 		public override void AddMissingNamesForSharePoint(Worksheet worksheet) {

@@ -29,6 +29,30 @@ namespace RalteTra.VisualizationLogic {
 			Helpers.Helpers.ReleaseComObject(valueAxis);
 		}
 
+		/// <summary>
+		/// The scenario whose scenario axis the category axis is, or null for a plain axis.
+		/// </summary>
+		protected virtual Scenario? AxisScenario => null;
+
+		/// <summary>
+		/// The category axis in the style: its line (see AxisScenario) and its labels' font.
+		/// </summary>
+		protected void StyleCategoryAxis() {
+			var axis = GetCategoryAxis();
+			SeriesFormatting.StyleAxis(axis, Style, AxisScenario, data.HasCategories);
+			Helpers.Helpers.ReleaseComObject(axis);
+		}
+
+		/// <summary>
+		/// Only the category axis line in the style, as a style change restyles it; the labels
+		/// keep their font and size, which hide and show the categories.
+		/// </summary>
+		protected void StyleCategoryAxisLine() {
+			var axis = GetCategoryAxis();
+			SeriesFormatting.StyleAxisLine(axis, Style, AxisScenario);
+			Helpers.Helpers.ReleaseComObject(axis);
+		}
+
 		protected void AddHighlightedCategory(string category) {
 			highlights.Add(category);
 			HasHighlight = true;

@@ -42,6 +42,16 @@ namespace RalteTra.VisualizationLogic {
 		private string ValuesName => IsDeviation ? "ComparisonColumn1" : "Segment1";
 
 		/// <summary>
+		/// The scenario of the plotted values.
+		/// </summary>
+		private Scenario ValuesScenario => (IsDeviation ? data.ComparisonColumn1 : data.segments.FirstOrDefault())?.scenario ?? Scenario.Actual;
+
+		/// <summary>
+		/// The steps stand on running totals, not on the axis: a plain axis.
+		/// </summary>
+		protected override Scenario? AxisScenario => null;
+
+		/// <summary>
 		/// The function arguments shared by all the waterfall names: values, base ("" when there
 		/// is none), bridge, absolute and the two breaks.
 		/// </summary>
@@ -187,10 +197,10 @@ namespace RalteTra.VisualizationLogic {
 
 		/// <summary>
 		/// Rising steps take the positive colour, falling ones the negative colour (swapped by the
-		/// KPI meaning); the parts of a structure and the totals take the actual colour.
+		/// KPI meaning); the parts of a structure and the totals take the fill of the values'
+		/// scenario.
 		/// </summary>
 		protected override void ApplyChartStyle() {
-			var rising = IsDeviation || IsBridge ? GetPositiveColor(0) : Style.actual.color;
 			var series = GetSeries();
 			try {
 				Series s;
@@ -198,18 +208,23 @@ namespace RalteTra.VisualizationLogic {
 					SeriesFormatting.Hide(s);
 				}
 				foreach (var seriesName in new[] { "Positive", "ReversedPositive" }.Where(series.ContainsKey)) {
-					SeriesFormatting.SetFill(series[seriesName], rising);
+					if (IsDeviation || IsBridge) {
+						SeriesFormatting.SetFill(series[seriesName], GetPositiveColor(0));
+					} else {
+						SeriesFormatting.FormatScenarioFill(series[seriesName], Style, ValuesScenario);
+					}
 				}
 				foreach (var seriesName in new[] { "Negative", "ReversedNegative" }.Where(series.ContainsKey)) {
 					SeriesFormatting.SetFill(series[seriesName], GetNegativeColor(0));
 				}
 				if (series.TryGetValue("Fix", out s)) {
-					SeriesFormatting.SetFill(s, Style.actual.color);
+					SeriesFormatting.FormatScenarioFill(s, Style, ValuesScenario);
 				}
 				ApplyLabelFonts(series, "Positive", "Negative", "Fix");
 			} finally {
 				ReleaseAll(series);
 			}
+			StyleCategoryAxisLine();
 		}
 
 		/// <summary>

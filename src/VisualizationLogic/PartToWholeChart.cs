@@ -197,9 +197,7 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		public override void ApplyStyleToAxis() {
-			var axis = GetCategoryAxis();
-			SeriesFormatting.StyleAxis(axis, Style, data.HasCategories);
-			Helpers.Helpers.ReleaseComObject(axis);
+			StyleCategoryAxis();
 		}
 
 		// The hover highlight is not offered on these charts; the list is only kept.
@@ -268,7 +266,7 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		/// <summary>
-		/// The parts in shades from the actual colour (first part) towards white; the total and
+		/// The parts in shades from the actual fill colour (first part) towards white; the total and
 		/// legend lines are not drawn, only their labels.
 		/// </summary>
 		protected override void ApplyChartStyle() {
@@ -278,7 +276,7 @@ namespace RalteTra.VisualizationLogic {
 				for (var i = 0; i < count; i++) {
 					Series part;
 					if (series.TryGetValue(data.series[i].header, out part)) {
-						SeriesFormatting.SetFill(part, Shade(Style.actual.color, count == 1 ? 0 : 0.7 * i / (count - 1)));
+						SeriesFormatting.SetFill(part, Shade(Style.ActualFillColor, count == 1 ? 0 : 0.7 * i / (count - 1)));
 					}
 				}
 				foreach (var line in series.Where(s => s.Key == "Sum" || s.Value.ChartType == XlChartType.xlLine)) {
@@ -289,6 +287,7 @@ namespace RalteTra.VisualizationLogic {
 			} finally {
 				SeriesFormatting.ReleaseAll(series);
 			}
+			StyleCategoryAxisLine();
 		}
 
 		/// <summary>

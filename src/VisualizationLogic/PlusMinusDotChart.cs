@@ -64,11 +64,13 @@ namespace RalteTra.VisualizationLogic {
 			var vertical = IsVerticalChart();
 			var values = "=" + Ref(vertical ? "DotPositions" : valuesSuffix);
 			var xValues = "=" + Ref(vertical ? valuesSuffix : "DotPositions");
-			var series = SeriesFormatting.AddSeries(chart, seriesName, XlChartType.xlXYScatter, values, xValues);
-			series.MarkerStyle = XlMarkerStyle.xlMarkerStyleCircle;
-			series.MarkerSize = Math.Max(2, Style.markerSize);
-			return series;
+			return SeriesFormatting.AddSeries(chart, seriesName, XlChartType.xlXYScatter, values, xValues);
 		}
+
+		/// <summary>
+		/// Pins, not blocks: the variance shape does not apply.
+		/// </summary>
+		protected override bool HasDeviationBlocks => false;
 
 		protected override void SetChartFormat() {
 			base.SetChartFormat();
@@ -84,20 +86,23 @@ namespace RalteTra.VisualizationLogic {
 			try {
 				Series dots;
 				if (series.TryGetValue("PositiveDots", out dots)) {
-					ColorDots(dots, GetPositiveColor(0));
+					FormatDots(dots, GetPositiveColor(0));
 				}
 				if (series.TryGetValue("NegativeDots", out dots)) {
-					ColorDots(dots, GetNegativeColor(0));
+					FormatDots(dots, GetNegativeColor(0));
 				}
 			} finally {
 				ReleaseAll(series);
 			}
 		}
 
-		private static void ColorDots(Series dots, System.Drawing.Color color) {
-			var rgb = System.Drawing.ColorTranslator.ToOle(color);
-			dots.MarkerBackgroundColor = rgb;
-			dots.MarkerForegroundColor = rgb;
+		/// <summary>
+		/// The dots are markers of the comparison's scenario, in the variance colour of their
+		/// sign when the style uses variance colours for markers.
+		/// </summary>
+		private void FormatDots(Series dots, System.Drawing.Color varianceColor) {
+			SeriesFormatting.FormatScenarioMarkers(dots, Style, data.ComparisonColumn1?.scenario ?? Scenario.Actual, Style.markerSize,
+				Style.useVarianceColorsForMarkers ? varianceColor : (System.Drawing.Color?)null);
 		}
 
 		/// <summary>

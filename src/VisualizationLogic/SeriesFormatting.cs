@@ -258,14 +258,11 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		/// <summary>
-		/// The style's axis colour on the axis line and, with categories shown, its axis font on
-		/// the category labels.
+		/// The axis line as in <see cref="StyleAxisLine"/> and, with categories shown, the style's
+		/// axis font on the category labels.
 		/// </summary>
-		internal static void StyleAxis(Axis axis, Style style, bool hasCategories) {
-			var format = axis.Format;
-			var line = format.Line;
-			line.Visible = MsoTriState.msoTrue;
-			line.ForeColor.RGB = ColorTranslator.ToOle(style.axisColor);
+		internal static void StyleAxis(Axis axis, Style style, Scenario? scenario, bool hasCategories) {
+			StyleAxisLine(axis, style, scenario);
 			if (hasCategories && style.axisFontSettings != null) {
 				var font = axis.TickLabels.Font;
 				font.Size = style.axisFontSettings.Size;
@@ -276,8 +273,191 @@ namespace RalteTra.VisualizationLogic {
 					font.Name = style.axisFontSettings.Font.Name;
 				}
 			}
+		}
+
+		/// <summary>
+		/// The axis line: the scenario axis of <paramref name="scenario"/> (the scenario's axis
+		/// colour, with its line pattern and weight or the axis' own ones), or without a scenario
+		/// the plain axis in the style's axis colour and weight. A weight of 0 hides the line.
+		/// </summary>
+		internal static void StyleAxisLine(Axis axis, Style style, Scenario? scenario) {
+			var color = style.axisColor;
+			var pattern = Standards.Scenario.LinePattern.SolidLine;
+			var weight = style.axisWeight;
+			if (scenario != null) {
+				var settings = ScenarioStyle(style, scenario.Value);
+				color = SemanticAxisColor(style, scenario.Value);
+				pattern = style.GetSemanticAxisPattern(settings);
+				weight = style.GetSemanticAxisWeight(settings);
+			}
+			var format = axis.Format;
+			var line = format.Line;
+			line.Visible = weight > 0 ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+			if (weight > 0) {
+				line.ForeColor.RGB = ColorTranslator.ToOle(color);
+				line.Weight = weight;
+				SetLinePattern(line, pattern);
+			}
 			Helpers.Helpers.ReleaseComObject(line);
 			Helpers.Helpers.ReleaseComObject(format);
+		}
+
+		/// <summary>
+		/// The columns, bars or areas of a scenario: the style's fill colour of the scenario in
+		/// its fill pattern (solid, stripes, or white for an empty one) and, with a border or a
+		/// pattern other than solid, an outline in the same colour.
+		/// </summary>
+		internal static void FormatScenarioFill(Series series, Style style, Scenario scenario) {
+			var settings = ScenarioStyle(style, scenario);
+			var color = ColorTranslator.ToOle(FillColor(style, scenario));
+			var format = series.Format;
+			var fill = format.Fill;
+			var line = format.Line;
+			fill.Visible = MsoTriState.msoTrue;
+			var stripes = StripePattern(settings.pattern);
+			if (stripes != null) {
+				fill.Patterned(stripes.Value);
+				fill.ForeColor.RGB = color;
+				fill.BackColor.RGB = ColorTranslator.ToOle(Color.White);
+			} else {
+				fill.Solid();
+				fill.ForeColor.RGB = settings.pattern == Standards.Scenario.Pattern.Empty ? ColorTranslator.ToOle(Color.White) : color;
+			}
+			// A pattern other than solid needs its outline to show the column's edge.
+			var solid = settings.pattern == Standards.Scenario.Pattern.SolidColor;
+			var outlined = !solid || settings.border > 0;
+			line.Visible = outlined ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+			if (outlined) {
+				line.ForeColor.RGB = color;
+				line.Weight = solid ? settings.border : Math.Max(settings.border, 1);
+				line.DashStyle = MsoLineDashStyle.msoLineSolid;
+				line.Style = MsoLineStyle.msoLineSingle;
+			}
+			Helpers.Helpers.ReleaseComObject(line);
+			Helpers.Helpers.ReleaseComObject(fill);
+			Helpers.Helpers.ReleaseComObject(format);
+		}
+
+		/// <summary>
+		/// The stripes of a striped fill, densest first; null for a solid or empty fill.
+		/// </summary>
+		internal static MsoPatternType? StripePattern(Standards.Scenario.Pattern pattern) {
+			switch (pattern) {
+			case Standards.Scenario.Pattern.DenseStripes:
+				return MsoPatternType.msoPatternDarkUpwardDiagonal;
+			case Standards.Scenario.Pattern.MediumStripes:
+				return MsoPatternType.msoPatternLightUpwardDiagonal;
+			case Standards.Scenario.Pattern.WideStripes:
+				return MsoPatternType.msoPatternWideUpwardDiagonal;
+			default:
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// The line of a scenario: the style's line colour of the scenario, its line weight and
+		/// its line pattern.
+		/// </summary>
+		internal static void FormatScenarioLine(Series series, Style style, Scenario scenario) {
+			var settings = ScenarioStyle(style, scenario);
+			SetLine(series, LineColor(style, scenario), settings.lineWeight);
+			var format = series.Format;
+			var line = format.Line;
+			SetLinePattern(line, settings.linePattern);
+			Helpers.Helpers.ReleaseComObject(line);
+			Helpers.Helpers.ReleaseComObject(format);
+		}
+
+		/// <summary>
+		/// A line pattern of the style on an Excel line: a double line is a solid thin-thin
+		/// compound line, the others a single line with their dashes.
+		/// </summary>
+		internal static void SetLinePattern(LineFormat line, Standards.Scenario.LinePattern pattern) {
+			line.Style = pattern == Standards.Scenario.LinePattern.DoubleLine ? MsoLineStyle.msoLineThinThin : MsoLineStyle.msoLineSingle;
+			line.DashStyle = DashStyle(pattern);
+		}
+
+		internal static MsoLineDashStyle DashStyle(Standards.Scenario.LinePattern pattern) {
+			switch (pattern) {
+			case Standards.Scenario.LinePattern.RoundDot:
+				return MsoLineDashStyle.msoLineRoundDot;
+			case Standards.Scenario.LinePattern.SquareDot:
+				return MsoLineDashStyle.msoLineSquareDot;
+			case Standards.Scenario.LinePattern.DashLine:
+				return MsoLineDashStyle.msoLineDash;
+			default:
+				return MsoLineDashStyle.msoLineSolid;
+			}
+		}
+
+		/// <summary>
+		/// The markers of a scenario: its marker shape, filled in the style's marker colour of
+		/// the scenario (or in <paramref name="color"/> when given), at the given size (Excel
+		/// draws markers from size 2).
+		/// </summary>
+		internal static void FormatScenarioMarkers(Series series, Style style, Scenario scenario, int size, Color? color = null) {
+			var rgb = ColorTranslator.ToOle(color ?? MarkerColor(style, scenario));
+			series.MarkerStyle = MarkerStyle(ScenarioStyle(style, scenario).markerShape);
+			series.MarkerSize = Math.Max(2, size);
+			series.MarkerForegroundColor = rgb;
+			series.MarkerBackgroundColor = rgb;
+		}
+
+		internal static XlMarkerStyle MarkerStyle(Standards.Scenario.Shape shape) {
+			switch (shape) {
+			case Standards.Scenario.Shape.Rhombus:
+				return XlMarkerStyle.xlMarkerStyleDiamond;
+			case Standards.Scenario.Shape.Square:
+				return XlMarkerStyle.xlMarkerStyleSquare;
+			case Standards.Scenario.Shape.TriangleUp:
+				return XlMarkerStyle.xlMarkerStyleTriangle;
+			case Standards.Scenario.Shape.Dash:
+				return XlMarkerStyle.xlMarkerStyleDash;
+			default:
+				return XlMarkerStyle.xlMarkerStyleCircle;
+			}
+		}
+
+		/// <summary>
+		/// The style's colours of a series' scenario for columns, lines, markers and the scenario
+		/// axis; they are the scenario's own colour or the one common colour, as the style says.
+		/// </summary>
+		internal static Color FillColor(Style style, Scenario scenario) {
+			return Pick(scenario, style.PreviousYearFillColor, style.ActualFillColor, style.ForecastFillColor, style.TargetFillColor);
+		}
+
+		internal static Color LineColor(Style style, Scenario scenario) {
+			return Pick(scenario, style.PreviousYearLineColor, style.ActualLineColor, style.ForecastLineColor, style.TargetLineColor);
+		}
+
+		internal static Color MarkerColor(Style style, Scenario scenario) {
+			return Pick(scenario, style.PreviousYearMarkerColor, style.ActualMarkerColor, style.ForecastMarkerColor, style.TargetMarkerColor);
+		}
+
+		internal static Color SemanticAxisColor(Style style, Scenario scenario) {
+			return Pick(scenario, style.PreviousYearSemanticAxisColor, style.ActualSemanticAxisColor, style.ForecastSemanticAxisColor, style.TargetSemanticAxisColor);
+		}
+
+		private static Color Pick(Scenario scenario, Color previousYear, Color actual, Color forecast, Color target) {
+			switch (scenario) {
+			case Scenario.PreviousYear:
+				return previousYear;
+			case Scenario.Forecast:
+				return forecast;
+			case Scenario.Target:
+				return target;
+			default:
+				return actual;
+			}
+		}
+
+		/// <summary>
+		/// The gap width (percent of a column) of variance blocks of the given shape: a full
+		/// block is as wide as a column with a gap of 50, a half block half as wide. Excel has
+		/// no pentagon column, so a pentagon arrow is drawn as a full block.
+		/// </summary>
+		internal static int DeviationGapWidth(DeviationShapes shape) {
+			return shape == DeviationShapes.HalfBlock ? 200 : 50;
 		}
 
 		/// <summary>

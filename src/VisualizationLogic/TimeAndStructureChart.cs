@@ -7,9 +7,7 @@ using RalteTra.DataParsing.ColumnTypes;
 using RalteTra.DataParsing.VisualizationData.ChartDataHandlers;
 using RalteTra.Helpers;
 using RalteTra.Helpers.Sorters;
-using Color = System.Drawing.Color;
 using Style = RalteTra.Standards.Style;
-using StyleScenario = RalteTra.Standards.Scenario;
 
 namespace RalteTra.VisualizationLogic {
 	/// <summary>
@@ -353,9 +351,9 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		/// <summary>
-		/// Each scenario in its style: solid scenarios filled, the others outlined; lines and
-		/// dots in the scenario colour. Highlighted categories of the main scenario take the
-		/// highlight colour; arrows are coloured by whether the change is good or bad.
+		/// Each scenario in its style (see FormatSegment). Highlighted categories of the main
+		/// scenario take the highlight colour; arrows are coloured by whether the change is good
+		/// or bad. Then the line of the scenario axis.
 		/// </summary>
 		protected override void ApplyChartStyle() {
 			var series = GetSeries();
@@ -367,7 +365,7 @@ namespace RalteTra.VisualizationLogic {
 					if (!series.TryGetValue(segment, out s)) {
 						continue;
 					}
-					FormatSegment(s, SeriesFormatting.ScenarioStyle(Style, data.segments[number - 1].scenario));
+					FormatSegment(s, data.segments[number - 1].scenario);
 					if (number == MainSegmentNumber) {
 						ColorHighlightedPoints(s);
 					}
@@ -384,36 +382,29 @@ namespace RalteTra.VisualizationLogic {
 			} finally {
 				ReleaseAll(series);
 			}
+			if (!IsScatter) {
+				StyleCategoryAxisLine();
+			}
 		}
 
-		private void FormatSegment(Series series, StyleScenario scenario) {
-			var solid = scenario.pattern == StyleScenario.Pattern.SolidColor;
+		/// <summary>
+		/// Columns and bars in the scenario's fill, pattern and border; lines in its line colour,
+		/// pattern and weight with inner-size markers at their points; dots as its markers
+		/// without a connecting line.
+		/// </summary>
+		private void FormatSegment(Series series, Scenario scenario) {
 			if (HasColumns) {
-				var format = series.Format;
-				var fill = format.Fill;
-				var line = format.Line;
-				fill.Visible = solid ? MsoTriState.msoTrue : MsoTriState.msoFalse;
-				fill.ForeColor.RGB = System.Drawing.ColorTranslator.ToOle(scenario.color);
-				// A scenario that is not solid shows as an outline.
-				line.Visible = solid ? MsoTriState.msoFalse : MsoTriState.msoTrue;
-				line.ForeColor.RGB = System.Drawing.ColorTranslator.ToOle(scenario.color);
-				line.Weight = Math.Max(scenario.border, 1);
-				Release(line);
-				Release(fill);
-				Release(format);
+				SeriesFormatting.FormatScenarioFill(series, Style, scenario);
 			} else if (ChartShape == ChartShape.Line) {
-				SeriesFormatting.SetLine(series, scenario.color, 2);
+				SeriesFormatting.FormatScenarioLine(series, Style, scenario);
+				SeriesFormatting.FormatScenarioMarkers(series, Style, scenario, Style.innerMarkerSize);
 			} else {
-				// Dots: no connecting line, round markers in the scenario colour.
 				var format = series.Format;
 				var line = format.Line;
 				line.Visible = MsoTriState.msoFalse;
 				Release(line);
 				Release(format);
-				series.MarkerStyle = XlMarkerStyle.xlMarkerStyleCircle;
-				series.MarkerSize = (int)Style.markerSize;
-				series.MarkerForegroundColor = System.Drawing.ColorTranslator.ToOle(scenario.color);
-				series.MarkerBackgroundColor = System.Drawing.ColorTranslator.ToOle(solid ? scenario.color : Color.White);
+				SeriesFormatting.FormatScenarioMarkers(series, Style, scenario, Style.markerSize);
 			}
 		}
 
@@ -436,7 +427,7 @@ namespace RalteTra.VisualizationLogic {
 					Release(fill);
 					Release(format);
 				} else {
-					point.MarkerStyle = XlMarkerStyle.xlMarkerStyleCircle;
+					// The point keeps its scenario's marker shape.
 					point.MarkerForegroundColor = color;
 					point.MarkerBackgroundColor = color;
 				}
@@ -475,10 +466,13 @@ namespace RalteTra.VisualizationLogic {
 			if (IsScatter) {
 				return;
 			}
-			var axis = GetCategoryAxis();
-			SeriesFormatting.StyleAxis(axis, Style, data.HasCategories);
-			Release(axis);
+			StyleCategoryAxis();
 		}
+
+		/// <summary>
+		/// The category axis is the scenario axis of the main scenario.
+		/// </summary>
+		protected override Scenario? AxisScenario => data.segments.Count == 0 ? (Scenario?)null : data.segments[MainSegmentNumber - 1].scenario;
 
 		/// <summary>
 		/// Replaces the names this chart calculates with worksheet functions by their current

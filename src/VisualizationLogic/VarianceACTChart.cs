@@ -62,6 +62,11 @@ namespace RalteTra.VisualizationLogic {
 
 		protected override bool SupportsHighlights => true;
 
+		/// <summary>
+		/// The stacks stand on the axis from 0, not from the base: a plain axis.
+		/// </summary>
+		protected override Scenario? AxisScenario => null;
+
 		protected override void SetChartFormat() {
 			var series = GetSeries();
 			try {
@@ -88,7 +93,7 @@ namespace RalteTra.VisualizationLogic {
 			try {
 				Series actual;
 				if (series.TryGetValue("Actual", out actual)) {
-					SeriesFormatting.SetFill(actual, Style.actual.color);
+					SeriesFormatting.FormatScenarioFill(actual, Style, data.ComparisonColumn1?.scenario ?? Scenario.Actual);
 					SeriesFormatting.ColorHighlightedPoints(this, actual, Style.highlight);
 				}
 				Series positive;
@@ -103,6 +108,7 @@ namespace RalteTra.VisualizationLogic {
 			} finally {
 				ReleaseAll(series);
 			}
+			StyleCategoryAxisLine();
 		}
 
 		/// <summary>

@@ -29,6 +29,11 @@ namespace RalteTra.VisualizationLogic {
 
 		private string ComparisonName => IsPlusMinus ? "Value1" : "ComparisonColumn1";
 
+		/// <summary>
+		/// Only the PlusMinus areas stand on the axis as deviations from the base.
+		/// </summary>
+		protected override Scenario? AxisScenario => IsPlusMinus ? base.AxisScenario : null;
+
 		public override bool ParseData() {
 			if (!base.ParseData()) {
 				return false;
@@ -115,15 +120,16 @@ namespace RalteTra.VisualizationLogic {
 					SeriesFormatting.SetFill(s, GetNegativeColor(0));
 				}
 				if (series.TryGetValue("Base", out s)) {
-					SeriesFormatting.SetLine(s, Style.target.color, 1.5f);
+					SeriesFormatting.FormatScenarioLine(s, Style, data.BaseColumn?.scenario ?? Scenario.Target);
 				}
 				if (series.TryGetValue("Comparison", out s)) {
-					SeriesFormatting.SetLine(s, Style.actual.color, 1.5f);
+					SeriesFormatting.FormatScenarioLine(s, Style, data.ComparisonColumn1?.scenario ?? Scenario.Actual);
 				}
 				ApplyLabelFonts(series, "Positive", "Negative", "Base", "Comparison");
 			} finally {
 				ReleaseAll(series);
 			}
+			StyleCategoryAxisLine();
 		}
 
 		/// <summary>

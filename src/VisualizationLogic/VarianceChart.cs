@@ -189,10 +189,19 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		public override void ApplyStyleToAxis() {
-			var axis = GetCategoryAxis();
-			SeriesFormatting.StyleAxis(axis, Style, data.HasCategories);
-			Helpers.Helpers.ReleaseComObject(axis);
+			StyleCategoryAxis();
 		}
+
+		/// <summary>
+		/// The deviations stand on the axis as measured from the base, so the axis is drawn as
+		/// the base scenario's axis.
+		/// </summary>
+		protected override Scenario? AxisScenario => data.BaseColumn?.scenario ?? Scenario.PreviousYear;
+
+		/// <summary>
+		/// The deviations are blocks, as wide as the style's variance shape says.
+		/// </summary>
+		protected virtual bool HasDeviationBlocks => true;
 
 		// These charts show one deviation series; a point legend has nothing to name.
 		public override void ShowFirstPointLegend() { }
@@ -268,6 +277,12 @@ namespace RalteTra.VisualizationLogic {
 			} finally {
 				ReleaseAll(series);
 			}
+			if (HasDeviationBlocks) {
+				ChartGroup group = (ChartGroup)chart.ChartGroups(1);
+				group.GapWidth = SeriesFormatting.DeviationGapWidth(Style.deviationShape);
+				Helpers.Helpers.ReleaseComObject(group);
+			}
+			StyleCategoryAxisLine();
 		}
 
 		/// <summary>

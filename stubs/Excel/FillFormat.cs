@@ -8,8 +8,11 @@ namespace Microsoft.Office.Interop.Excel
     {
         MsoTriState Visible { get; set; }
         ColorFormat ForeColor { get; }
+        ColorFormat BackColor { get; }
         float Transparency { get; set; }
+        MsoPatternType Pattern { get; }
         void Solid();
+        void Patterned(MsoPatternType Pattern);
     }
 
     /// <summary>The in-memory fill format.</summary>
@@ -17,11 +20,20 @@ namespace Microsoft.Office.Interop.Excel
     {
         public MsoTriState Visible { get; set; } = MsoTriState.msoTrue;
         public ColorFormat ForeColor { get; } = new ColorFormatClass();
+        public ColorFormat BackColor { get; } = new ColorFormatClass();
         public float Transparency { get; set; }
+        public MsoPatternType Pattern { get; private set; } = MsoPatternType.msoPatternMixed;
 
         public void Solid()
         {
             Visible = MsoTriState.msoTrue;
+            Pattern = MsoPatternType.msoPatternMixed;
+        }
+
+        public void Patterned(MsoPatternType Pattern)
+        {
+            Visible = MsoTriState.msoTrue;
+            this.Pattern = Pattern;
         }
     }
 }

@@ -11,6 +11,8 @@ namespace Microsoft.Office.Interop.Excel
         ColorFormat ForeColor { get; }
         float Transparency { get; set; }
         MsoArrowheadStyle EndArrowheadStyle { get; set; }
+        MsoLineDashStyle DashStyle { get; set; }
+        MsoLineStyle Style { get; set; }
     }
 
     /// <summary>The in-memory line format.</summary>
@@ -21,5 +23,7 @@ namespace Microsoft.Office.Interop.Excel
         public ColorFormat ForeColor { get; } = new ColorFormatClass();
         public float Transparency { get; set; }
         public MsoArrowheadStyle EndArrowheadStyle { get; set; } = MsoArrowheadStyle.msoArrowheadNone;
+        public MsoLineDashStyle DashStyle { get; set; } = MsoLineDashStyle.msoLineSolid;
+        public MsoLineStyle Style { get; set; } = MsoLineStyle.msoLineSingle;
     }
 }

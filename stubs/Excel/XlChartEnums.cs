@@ -77,6 +77,9 @@ namespace Microsoft.Office.Interop.Excel
     {
         xlMarkerStyleNone = -4142,
         xlMarkerStyleDash = -4115,
+        xlMarkerStyleSquare = 1,
+        xlMarkerStyleDiamond = 2,
+        xlMarkerStyleTriangle = 3,
         xlMarkerStyleCircle = 8
     }
 

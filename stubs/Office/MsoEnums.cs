@@ -68,4 +68,26 @@ namespace Microsoft.Office.Core
         msoThemeHyperlink = 11,
         msoThemeFollowedHyperlink = 12
     }
+
+    public enum MsoLineDashStyle
+    {
+        msoLineSolid = 1,
+        msoLineSquareDot = 2,
+        msoLineRoundDot = 3,
+        msoLineDash = 4
+    }
+
+    public enum MsoLineStyle
+    {
+        msoLineSingle = 1,
+        msoLineThinThin = 2
+    }
+
+    public enum MsoPatternType
+    {
+        msoPatternMixed = -2,
+        msoPatternDarkUpwardDiagonal = 16,
+        msoPatternLightUpwardDiagonal = 22,
+        msoPatternWideUpwardDiagonal = 26
+    }
 }
