@@ -21,6 +21,8 @@ using RalteTra.Logging;
 
 namespace RalteTra.Forms.VisualizationSettings.CommonForms
 {
+    using CommonControls = RalteTra.Localizations.CommonControls;
+
     public partial class ChartDataEditorForm : IRefreshable
     {
         #region Fields
@@ -105,7 +107,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
 
                 if (!chartData.HasTitle)
                 {
-                    EditTitle.Content = Localizations.CommonControls.AddTitle;
+                    EditTitle.Content = CommonControls.AddTitle;
                 }
                 RemoveTitle.Visibility = (chartData.HasTitle) ? Visibility.Visible : Visibility.Collapsed;
                 RemoveCategories.Visibility = Visibility.Collapsed;
@@ -123,7 +125,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
             ReducePartToWholeData.Visibility = (isPartToWholeHorizontalChart) ? Visibility.Visible : Visibility.Collapsed;
             PartToWholeRowsCount.Visibility = (isPartToWholeHorizontalChart) ? Visibility.Visible : Visibility.Collapsed;
             PartToWholeRowsControl.Visibility = (isPartToWholeHorizontalChart) ? Visibility.Visible : Visibility.Collapsed;
-            DataRowsOrColumns.Text = isPartToWholeHorizontalChart ? Localizations.CommonControls.DataColumns : Localizations.CommonControls.DataRows;
+            DataRowsOrColumns.Text = isPartToWholeHorizontalChart ? CommonControls.DataColumns : CommonControls.DataRows;
             if (isPartToWholeHorizontalChart)
             {
                 PartToWholeRowsCount.Text = chartData.series.Count.ToString();
@@ -220,8 +222,8 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                     segmentsCount++;
                 }
             }
-            AddCategoriesListBoxItem(Localizations.CommonControls.ChartCategories, $"{chartNamePrefix}CategoriesColumn");
-            AddCategoriesListBoxItem(Localizations.CommonControls.ChartCategoriesClass, $"{chartNamePrefix}CategoriesClass1");
+            AddCategoriesListBoxItem(CommonControls.ChartCategories, $"{chartNamePrefix}CategoriesColumn");
+            AddCategoriesListBoxItem(CommonControls.ChartCategoriesClass, $"{chartNamePrefix}CategoriesClass1");
         }
 
         /// <summary>
@@ -736,11 +738,11 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
             {
                 return;
             }
-            if (IsCategoryTypeListBoxItem(listBox) && Edit.Content.ToString() == Localizations.CommonControls.AddCategory)
+            if (IsCategoryTypeListBoxItem(listBox) && Edit.Content.ToString() == CommonControls.AddCategory)
             {
                 AddCategories();
             }
-            else if (IsCategoryTypeListBoxItem(listBox) && Edit.Content.ToString() == Localizations.CommonControls.AddCategoryClass)
+            else if (IsCategoryTypeListBoxItem(listBox) && Edit.Content.ToString() == CommonControls.AddCategoryClass)
             {
                 AddCategories(addCategoryClass: true);
             }
@@ -869,7 +871,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                             ClearRectangles();
                         }
                         Edit.IsEnabled = true;
-                        Edit.Content = (_range == null) ? GetEditButtonCaption(listBox.Content.ToString()) : Localizations.CommonControls.Edit;
+                        Edit.Content = (_range == null) ? GetEditButtonCaption(listBox.Content.ToString()) : CommonControls.Edit;
                         RemoveCategories.Visibility = (IsCategoryTypeListBoxItem(listBox) && _range != null) ? Visibility.Visible : Visibility.Collapsed;
                     }
                     else 
@@ -898,27 +900,27 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
 
         private bool IsCategoryListBoxItem(ListBoxItem item)
         {
-            return item?.Content.ToString() == Localizations.CommonControls.ChartCategories;
+            return item?.Content.ToString() == CommonControls.ChartCategories;
         }
 
         private bool IsCategoryClassListBoxItem(ListBoxItem item)
         {
-            return item?.Content.ToString() == Localizations.CommonControls.ChartCategoriesClass;
+            return item?.Content.ToString() == CommonControls.ChartCategoriesClass;
         }
 
         private string GetEditButtonCaption(string selectedItem)
         {
-            if (selectedItem == Localizations.CommonControls.ChartCategories)
+            if (selectedItem == CommonControls.ChartCategories)
             {
-                return Localizations.CommonControls.AddCategory;
+                return CommonControls.AddCategory;
             }
-            else if (selectedItem == Localizations.CommonControls.ChartCategoriesClass)
+            else if (selectedItem == CommonControls.ChartCategoriesClass)
             {
-                return Localizations.CommonControls.AddCategoryClass;
+                return CommonControls.AddCategoryClass;
             }
             else
             {
-                return Localizations.CommonControls.Edit;
+                return CommonControls.Edit;
             }
         }
 
@@ -940,7 +942,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 // only allow users to edit the title if there is the Excel name for the title
                 if (nonDeletableChartNameTitle != null)
                 {
-                    var inputResult = AddinModule.CurrentInstance.ExcelApp.InputBox(string.Empty, Title: Localizations.CommonControls.EditTitle, Default: nonDeletableChartNameTitle.RefersTo, Type: 0);
+                    var inputResult = AddinModule.CurrentInstance.ExcelApp.InputBox(string.Empty, Title: CommonControls.EditTitle, Default: nonDeletableChartNameTitle.RefersTo, Type: 0);
                     if (inputResult != null)
                     {
                         LogHelper.Write(DebugLogger.LogOutput.ChartSettingAction, "Edit chart title", chart);
@@ -969,7 +971,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 }
                 else
                 {
-                    var titleText = AddinModule.CurrentInstance.ExcelApp.InputBox(string.Empty, Title: Localizations.CommonControls.EditTitle, Type: 0);
+                    var titleText = AddinModule.CurrentInstance.ExcelApp.InputBox(string.Empty, Title: CommonControls.EditTitle, Type: 0);
                     if (titleText != null && titleText is string)
                     {
                         LogHelper.Write(DebugLogger.LogOutput.ChartSettingAction, "Add chart title", chart);
@@ -986,7 +988,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                         chartData.HasTitle = true;
                         chartData.SaveData(chart.id);
                         GetChartDataRanges();
-                        EditTitle.Content = Localizations.CommonControls.EditTitle;
+                        EditTitle.Content = CommonControls.EditTitle;
                         RemoveTitle.Visibility = Visibility.Visible;
                     }
                 }
@@ -1022,7 +1024,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 chartData.SaveData(chart.id);
 
                 RemoveTitle.Visibility = Visibility.Collapsed;
-                EditTitle.Content = Localizations.CommonControls.AddTitle;
+                EditTitle.Content = CommonControls.AddTitle;
                 GetChartDataRanges();
                 SetChartDataRectangles();
             }
@@ -1276,7 +1278,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 DoNotHide = true;
                 IsEnabled = false;
                 chartSettingsButtons.IsEnabled = false;
-                var caption = (addCategoryClass) ? Localizations.CommonControls.AddCategoryClass : Localizations.CommonControls.AddCategory;
+                var caption = (addCategoryClass) ? CommonControls.AddCategoryClass : CommonControls.AddCategory;
                 var inputResult = AddinModule.CurrentInstance.ExcelApp.InputBox(string.Empty, Title: caption, Type: 8) as Range;
                 if (inputResult != null)
                 {

@@ -23,6 +23,8 @@ using static RalteTra.Helpers.ReportHelpers;
 
 namespace RalteTra.Forms.VisualizationSettings.CommonForms
 {
+    using CommonControls = RalteTra.Localizations.CommonControls;
+
     /// <summary>
     ///   Interaction logic for DifferenceHighlightForm.xaml
     /// </summary>
@@ -64,9 +66,9 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 // catch below.
                 chart = GetActiveChart();
 
-                AddKpiComboItem(Localizations.CommonControls.IncreaseIsGood, KpiMeaning.PositiveIsGood);
-                AddKpiComboItem(Localizations.CommonControls.IncreaseIsBad, KpiMeaning.NegativeIsGood);
-                AddKpiComboItem(Localizations.CommonControls.IncreaseIsNeutral, KpiMeaning.Neutral);
+                AddKpiComboItem(CommonControls.IncreaseIsGood, KpiMeaning.PositiveIsGood);
+                AddKpiComboItem(CommonControls.IncreaseIsBad, KpiMeaning.NegativeIsGood);
+                AddKpiComboItem(CommonControls.IncreaseIsNeutral, KpiMeaning.Neutral);
                 // Must run after the three AddKpiComboItem calls, because index 0 only exists once
                 // they have filled the list.
                 KpiCombobox.SelectedItem = KpiCombobox.Items[0];
