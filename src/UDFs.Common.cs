@@ -19,7 +19,7 @@ namespace RalteTra
         /// </summary>
         public static object MaxFromScenarios(object series1, object series2 = null, object series3 = null, object series4 = null)
         {
-            return UDFWrapper.SafelyRunUdf(() => (object)Numbers(series1, series2, series3, series4).Concat(new[] { 0.0 }).Max());
+            return UDFWrapper.SafelyRunUdf(() => (object)VarianceMath.Max(new[] { series1, series2, series3, series4 }.SelectMany(UdfValues.ToNumbers)));
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace RalteTra
         /// </summary>
         public static object MinFromScenarios(object series1, object series2 = null, object series3 = null, object series4 = null)
         {
-            return UDFWrapper.SafelyRunUdf(() => (object)Numbers(series1, series2, series3, series4).Concat(new[] { 0.0 }).Min());
+            return UDFWrapper.SafelyRunUdf(() => (object)VarianceMath.Min(new[] { series1, series2, series3, series4 }.SelectMany(UdfValues.ToNumbers)));
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace RalteTra
             format = string.IsNullOrEmpty(format) ? "#,##0" : format.Replace("|", "\"");
             if (absolute)
             {
-                return FormatNumber(difference, Signed(format));
+                return FormatNumber(difference, ChartHelpers.GetUdfLabelFormat(format));
             }
             if (from == 0)
             {
@@ -104,8 +104,8 @@ namespace RalteTra
             }
             var relative = difference / Math.Abs(from);
             return format.Contains("%")
-                ? FormatNumber(relative, Signed(format))
-                : FormatNumber(relative * 100, Signed(format)) + "%";
+                ? FormatNumber(relative, ChartHelpers.GetUdfLabelFormat(format))
+                : FormatNumber(relative * 100, ChartHelpers.GetUdfLabelFormat(format)) + "%";
         }
 
         /// <summary>
@@ -134,28 +134,12 @@ namespace RalteTra
         internal static string CategoryText(object category)
         {
             var number = DataHandler.ToDouble(category);
-            return number != null && !(category is bool) ? number.Value.ToString(CultureInfo.InvariantCulture) : category?.ToString();
-        }
-
-        internal static IEnumerable<double> Numbers(params object[] arguments)
-        {
-            return arguments.SelectMany(a => DataHandler.ToArray(a).Cast<object>())
-                .Select(v => v is bool ? null : DataHandler.ToDouble(v))
-                .Where(v => v != null)
-                .Select(v => v.Value);
+            return number != null ? number.Value.ToString(CultureInfo.InvariantCulture) : category?.ToString();
         }
 
         private static double? FirstNumber(object argument)
         {
-            return Numbers(argument).Cast<double?>().FirstOrDefault();
-        }
-
-        /// <summary>
-        /// A format that writes "+" before positive values, e.g. "0.0" gives "+0.0;-0.0;0.0".
-        /// </summary>
-        private static string Signed(string format)
-        {
-            return format.Contains(";") ? format : "+" + format + ";-" + format + ";" + format;
+            return UdfValues.ToNumbers(argument).FirstOrDefault(v => v != null);
         }
 
         private static string FormatNumber(double value, string format)

@@ -20,7 +20,7 @@ namespace RalteTra
         {
             return UDFWrapper.SafelyRunUdf(() =>
             {
-                var slices = ContributionMath.Break(ContributionMath.Slices(ContributionMath.Steps(UdfValues.ToNumbers(values), UdfValues.ToNumbers(baseValues), bridge, absolute), bridge), positiveBreak, negativeBreak);
+                var slices = ContributionSlices(values, baseValues, bridge, absolute, positiveBreak, negativeBreak);
                 var bounds = slices.SelectMany(s => new double?[] { s.Min, s.Max });
                 return (object)(max ? VarianceMath.Max(bounds) : VarianceMath.Min(bounds));
             });
@@ -78,9 +78,18 @@ namespace RalteTra
         {
             return UDFWrapper.SafelyRunUdf(() =>
             {
-                var slices = ContributionMath.Break(ContributionMath.Slices(ContributionMath.Steps(UdfValues.ToNumbers(values), UdfValues.ToNumbers(baseValues), bridge, absolute), bridge), positiveBreak, negativeBreak);
+                var slices = ContributionSlices(values, baseValues, bridge, absolute, positiveBreak, negativeBreak);
                 return UdfValues.ToColumn(ContributionMath.Parts(slices, bridge, part));
             });
+        }
+
+        /// <summary>
+        /// The waterfall slices as drawn: the steps of the values, filled cumulatively and cut by
+        /// the breaks.
+        /// </summary>
+        private static List<ContributionSlice> ContributionSlices(object values, object baseValues, bool bridge, bool absolute, double positiveBreak, double negativeBreak)
+        {
+            return ContributionMath.Break(ContributionMath.Slices(ContributionMath.Steps(UdfValues.ToNumbers(values), UdfValues.ToNumbers(baseValues), bridge, absolute), bridge), positiveBreak, negativeBreak);
         }
 
         /// <summary>
@@ -124,7 +133,7 @@ namespace RalteTra
         {
             return UDFWrapper.SafelyRunUdf(() =>
             {
-                var slices = ContributionMath.Break(ContributionMath.Slices(ContributionMath.Steps(UdfValues.ToNumbers(values), UdfValues.ToNumbers(baseValues), bridge, absolute), bridge), positiveBreak, negativeBreak);
+                var slices = ContributionSlices(values, baseValues, bridge, absolute, positiveBreak, negativeBreak);
                 var ends = slices.Select((s, i) => (double?)(ContributionMath.IsTotal(i, slices.Count, bridge) ? (s.Max > 0 ? s.Max : s.Min) : s.IsBaseValueMax ? s.Min : s.Max)).ToArray();
                 return UdfValues.At(ends, DifferencePosition(categories, values, category, index));
             });

@@ -29,7 +29,7 @@ namespace RalteTra
             var arrow = dh.Count + 0.5 + (offset ? connectorWidth : 0);
             var from = DifferenceCategoryPosition(categories, category1, index1, dh) + connectorWidth / 2;
             var to = DifferenceCategoryPosition(categories, category2, index2, dh) + connectorWidth / 2;
-            return DifferencePoints(from, arrow, arrow, arrow, arrow, arrow, arrow, to);
+            return ToColumn(from, arrow, arrow, arrow, arrow, arrow, arrow, to);
         }
 
         /// <summary>
@@ -45,11 +45,11 @@ namespace RalteTra
         {
             if (from == null || to == null)
             {
-                return DifferencePoints(DataHandler.NA, DataHandler.NA, DataHandler.NA, DataHandler.NA, DataHandler.NA, DataHandler.NA, DataHandler.NA, DataHandler.NA);
+                return ToColumn(DataHandler.NA, DataHandler.NA, DataHandler.NA, DataHandler.NA, DataHandler.NA, DataHandler.NA, DataHandler.NA, DataHandler.NA);
             }
             var start = from.Value;
             var end = to.Value;
-            return DifferencePoints(start, start, start, end < start ? end : start, start, end > start ? end : start, end, end);
+            return ToColumn(start, start, start, end < start ? end : start, start, end > start ? end : start, end, end);
         }
 
         /// <summary>
@@ -72,16 +72,6 @@ namespace RalteTra
         {
             var text = CategoryText(DataHandler.ToArray(category)[0, 0]) ?? string.Empty;
             return DifferenceHighlightHelper.GetDifferenceHighlightHelper(categories, categories, text, (int)index, dh).GetDifferenceHighlightValueIndex() + 1;
-        }
-
-        private static object[,] DifferencePoints(params object[] values)
-        {
-            var result = new object[values.Length, 1];
-            for (var i = 0; i < values.Length; i++)
-            {
-                result[i, 0] = values[i];
-            }
-            return result;
         }
     }
 }

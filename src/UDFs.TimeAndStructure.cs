@@ -53,7 +53,7 @@ namespace RalteTra
                 result.Add(hasArrow ? (object)to.Value : DataHandler.NA);
                 result.Add(DataHandler.NA);
             }
-            return ToColumn(result);
+            return ToColumn(result.ToArray());
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace RalteTra
                     result.Add((double)i);
                     result.Add(DataHandler.NA);
                 }
-                return ToColumn(result);
+                return ToColumn(result.ToArray());
             });
         }
 
@@ -119,10 +119,10 @@ namespace RalteTra
             });
         }
 
-        private static object[,] ToColumn(IList<object> values)
+        private static object[,] ToColumn(params object[] values)
         {
-            var result = new object[values.Count, 1];
-            for (var i = 0; i < values.Count; i++)
+            var result = new object[values.Length, 1];
+            for (var i = 0; i < values.Length; i++)
             {
                 result[i, 0] = values[i];
             }

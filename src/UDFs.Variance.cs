@@ -180,11 +180,6 @@ namespace RalteTra
         internal static class UdfValues
         {
             /// <summary>
-            /// The cell value that leaves a point out of a chart series.
-            /// </summary>
-            internal static readonly object NotAvailable = DataHandler.NA;
-
-            /// <summary>
             /// The values of a range (by rows, so a row or a column gives its cells in order) or of
             /// a single value. Blanks, texts and errors become null.
             /// </summary>
@@ -193,9 +188,9 @@ namespace RalteTra
                 var array = values as Array;
                 if (array == null)
                 {
-                    return new[] { ToNumber(values) };
+                    return new[] { DataHandler.ToDouble(values) };
                 }
-                return array.Cast<object>().Select(ToNumber).ToArray();
+                return array.Cast<object>().Select(DataHandler.ToDouble).ToArray();
             }
 
             /// <summary>
@@ -203,16 +198,7 @@ namespace RalteTra
             /// </summary>
             internal static object At(double?[] values, int position)
             {
-                return position >= 0 && position < values.Length && values[position] != null ? (object)values[position].Value : NotAvailable;
-            }
-
-            internal static double? ToNumber(object value)
-            {
-                if (value is double || value is int || value is float || value is decimal || value is long || value is short)
-                {
-                    return Convert.ToDouble(value);
-                }
-                return null;
+                return position >= 0 && position < values.Length && values[position] != null ? (object)values[position].Value : DataHandler.NA;
             }
 
             /// <summary>
@@ -221,10 +207,10 @@ namespace RalteTra
             internal static object[,] ToColumn(double?[] values)
             {
                 var result = new object[Math.Max(values.Length, 1), 1];
-                result[0, 0] = NotAvailable;
+                result[0, 0] = DataHandler.NA;
                 for (var i = 0; i < values.Length; i++)
                 {
-                    result[i, 0] = values[i].HasValue ? (object)values[i].Value : NotAvailable;
+                    result[i, 0] = values[i].HasValue ? (object)values[i].Value : DataHandler.NA;
                 }
                 return result;
             }

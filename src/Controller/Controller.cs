@@ -33,10 +33,6 @@ namespace RalteTra.Controller
                 new Forms.MessageBox(Notifications.InvalidChartData).ShowDialog();
                 return;
             }
-            if (AddinModule.CurrentInstance.visualizations == null)
-            {
-                AddinModule.CurrentInstance.visualizations = new Dictionary<int, Chart>();
-            }
             var style = AddinModule.CurrentInstance.DefaultStyle;
             var state = new ExcelState();
             var invalidData = false;

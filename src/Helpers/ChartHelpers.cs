@@ -377,7 +377,7 @@ namespace RalteTra.Helpers
 
         public static Worksheet GetActiveExcelWorksheet()
         {
-            return AddinModule.CurrentInstance.ExcelApp.ActiveSheet as Worksheet;
+            return WorksheetHelpers.GetActiveWorksheet();
         }
     }
 }

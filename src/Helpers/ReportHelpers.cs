@@ -6,6 +6,7 @@ using Microsoft.Office.Interop.Excel;
 using RalteTra.Localizations;
 using RalteTra.Logging;
 using RalteTra.Reporting;
+using RalteTra.Reporting.Layouting;
 
 namespace RalteTra.Helpers
 {
@@ -58,10 +59,6 @@ namespace RalteTra.Helpers
             {
                 report = new SmallMultiples(reportId, ids, 0);
             }
-            if (AddinModule.CurrentInstance.reports == null)
-            {
-                AddinModule.CurrentInstance.reports = new Dictionary<int, Report>();
-            }
             // Registered first: joining a chart asks its report whether to show gridlines.
             AddinModule.CurrentInstance.reports[reportId] = report;
             report.Create();
@@ -71,9 +68,8 @@ namespace RalteTra.Helpers
 
         private static bool IsStandaloneChart(int chartId)
         {
-            VisualizationLogic.Chart chart = null;
-            return AddinModule.CurrentInstance.visualizations != null &&
-                   AddinModule.CurrentInstance.visualizations.TryGetValue(chartId, out chart) && chart.IsStandaloneChart;
+            VisualizationLogic.Chart chart;
+            return AddinModule.CurrentInstance.visualizations.TryGetValue(chartId, out chart) && chart.IsStandaloneChart;
         }
 
         /// <summary>
@@ -81,27 +77,9 @@ namespace RalteTra.Helpers
         /// </summary>
         private static List<int> GetSelectedChartIds()
         {
-            var ids = new List<int>();
-            ShapeRange shapes = null;
-            try
-            {
-                shapes = AddinModule.CurrentInstance.ExcelApp.Selection.ShapeRange;
-                for (var i = 1; i <= shapes.Count; i++)
-                {
-                    Shape shape = shapes.Item(i);
-                    ids.Add(ChartHelpers.GetChartId(shape.Name));
-                    Helpers.ReleaseComObject(shape);
-                }
-            }
-            catch (Exception e)
-            {
-                // A selection without shapes (cells) has no ShapeRange.
-                LogHelper.Write(DebugLogger.LogOutput.Other, "No shapes selected: " + e.Message);
-            }
-            finally
-            {
-                Helpers.ReleaseComObject(shapes);
-            }
+            var shapes = SelectedShapes.Get();
+            var ids = shapes.Select(shape => ChartHelpers.GetChartId(shape.Name)).ToList();
+            SelectedShapes.Release(shapes);
             return ids;
         }
 
@@ -174,8 +152,8 @@ namespace RalteTra.Helpers
 
         public static Report GetReportFromId(int reportId)
         {
-            Report report = null;
-            AddinModule.CurrentInstance.reports?.TryGetValue(reportId, out report);
+            Report report;
+            AddinModule.CurrentInstance.reports.TryGetValue(reportId, out report);
             return report;
         }
 
@@ -185,10 +163,6 @@ namespace RalteTra.Helpers
         internal static Shape GetReportShape(int reportId)
         {
             var worksheet = WorksheetHelpers.GetActiveWorksheet();
-            if (worksheet == null)
-            {
-                return null;
-            }
             Shapes shapes = null;
             try
             {
@@ -217,12 +191,7 @@ namespace RalteTra.Helpers
                 ReleaseCurrentlyLoadedReports();
             }
             var reports = new Dictionary<int, Report>();
-            var visualizations = AddinModule.CurrentInstance.visualizations;
-            if (visualizations == null)
-            {
-                return reports;
-            }
-            foreach (var reportId in visualizations.Values.Where(chart => chart.IsInReport).Select(chart => chart.ReportId).Distinct())
+            foreach (var reportId in AddinModule.CurrentInstance.visualizations.Values.Where(chart => chart.IsInReport).Select(chart => chart.ReportId).Distinct())
             {
                 try
                 {
@@ -270,10 +239,6 @@ namespace RalteTra.Helpers
         public static void ReleaseCurrentlyLoadedReports()
         {
             var reports = AddinModule.CurrentInstance.reports;
-            if (reports == null)
-            {
-                return;
-            }
             foreach (var smallMultiples in reports.Values.OfType<SmallMultiples>())
             {
                 Helpers.ReleaseComObject(smallMultiples.group);

@@ -15,6 +15,10 @@ namespace RalteTra.Helpers
             return ADXAddinModule.CurrentInstance != null && AreUdfCalculationsDisabled();
         }
 
+        /// <summary>
+        /// A method of its own, so the AddinModule class is only loaded once the add-in module
+        /// exists.
+        /// </summary>
         private static bool AreUdfCalculationsDisabled()
         {
             return AddinModule.CurrentInstance.disableUdfCalculations;

@@ -15,7 +15,7 @@ namespace RalteTra.Helpers
         /// <summary>
         /// The worksheet-scoped name that holds a worksheet's id.
         /// </summary>
-        private const string WorksheetIdName = "ZebraID";
+        internal const string WorksheetIdName = "ZebraID";
 
         /// <summary>
         /// Id of the "New" command of the worksheet menu; Excel disables it while a cell is edited.

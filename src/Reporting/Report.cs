@@ -50,8 +50,8 @@ namespace RalteTra.Reporting
         /// </summary>
         public Chart GetVisualization(int index)
         {
-            Chart chart = null;
-            AddinModule.CurrentInstance.visualizations?.TryGetValue(chartIds[index], out chart);
+            Chart chart;
+            AddinModule.CurrentInstance.visualizations.TryGetValue(chartIds[index], out chart);
             return chart;
         }
 
@@ -103,6 +103,25 @@ namespace RalteTra.Reporting
             return "ReportType:" + ReportType + " Charts:" + string.Join(";", chartIds);
         }
 
+        /// <summary>
+        /// Puts the charts in one Excel group named "RE&lt;id&gt;" and gives the group back.
+        /// </summary>
+        protected Microsoft.Office.Interop.Excel.Shape GroupCharts(IEnumerable<int> ids)
+        {
+            var worksheet = WorksheetHelpers.GetActiveWorksheet();
+            try
+            {
+                object[] shapeNames = ids.Select(chartId => (object)("VI" + chartId)).ToArray();
+                var group = worksheet.Shapes.Range[shapeNames].Group();
+                group.Name = "RE" + id;
+                return group;
+            }
+            finally
+            {
+                Helpers.Helpers.ReleaseComObject(worksheet);
+            }
+        }
+
         public void SaveCustomProperties()
         {
             CustomPropertiesHelpers.AddCustomProperty("RE" + id, ToString());
@@ -125,7 +144,7 @@ namespace RalteTra.Reporting
             WorksheetHelpers.DeleteNameFromActiveWorksheet(name + "VisibleMax");
             WorksheetHelpers.DeleteNameFromActiveWorksheet(name + "VisibleMin");
             CustomPropertiesHelpers.DeleteCustomProperty("RE" + id);
-            AddinModule.CurrentInstance.reports?.Remove(id);
+            AddinModule.CurrentInstance.reports.Remove(id);
         }
 
         /// <summary>

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
-using Microsoft.Office.Interop.Excel;
 using RalteTra.Helpers;
 
 namespace RalteTra.Reporting
@@ -42,23 +40,7 @@ namespace RalteTra.Reporting
 
         public void GroupTheCharts()
         {
-            var worksheet = WorksheetHelpers.GetActiveWorksheet();
-            if (worksheet == null)
-            {
-                return;
-            }
-            Shape group = null;
-            try
-            {
-                object[] shapeNames = chartIds.Select(chartId => (object)("VI" + chartId)).ToArray();
-                group = worksheet.Shapes.Range[shapeNames].Group();
-                group.Name = "RE" + id;
-            }
-            finally
-            {
-                Helpers.Helpers.ReleaseComObject(group);
-                Helpers.Helpers.ReleaseComObject(worksheet);
-            }
+            Helpers.Helpers.ReleaseComObject(GroupCharts(chartIds));
         }
 
         public void UngroupTheCharts()

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Microsoft.Office.Interop.Excel;
-using RalteTra.Helpers;
 using Chart = RalteTra.VisualizationLogic.Chart;
 
 namespace RalteTra.Reporting
@@ -72,7 +71,7 @@ namespace RalteTra.Reporting
 
         public void SetColumns(int columns)
         {
-            Columns = Math.Max(1, Math.Min(columns, chartIds.Count));
+            Columns = columns;
             SaveCustomProperties();
             Layout();
         }
@@ -121,7 +120,9 @@ namespace RalteTra.Reporting
                 ShowAxisAndLegend(charts[i], i % Columns == 0, i % Columns == Columns - 1 || i == charts.Count - 1);
                 charts[i].SetFormat();
             }
-            GroupTheCharts(charts);
+            group = GroupCharts(charts.Select(chart => chart.id));
+            left = group.Left;
+            top = group.Top;
         }
 
         private static void ShowAxisAndLegend(Chart chart, bool firstColumn, bool lastColumn)
@@ -158,23 +159,6 @@ namespace RalteTra.Reporting
                 {
                     chart.RemoveLastPointLegend();
                 }
-            }
-        }
-
-        private void GroupTheCharts(List<Chart> charts)
-        {
-            var worksheet = WorksheetHelpers.GetActiveWorksheet();
-            try
-            {
-                object[] shapeNames = charts.Select(chart => (object)("VI" + chart.id)).ToArray();
-                group = worksheet.Shapes.Range[shapeNames].Group();
-                group.Name = "RE" + id;
-                left = group.Left;
-                top = group.Top;
-            }
-            finally
-            {
-                Helpers.Helpers.ReleaseComObject(worksheet);
             }
         }
 

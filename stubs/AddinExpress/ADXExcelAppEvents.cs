@@ -35,19 +35,9 @@ namespace AddinExpress.MSO
         public event ADXExcelSheetBeforeDelete_EventHandler SheetBeforeDelete;
         public event EventHandler CommandBarsUpdate;
 
-        public void RaiseSheetSelectionChange(object sheet, object range)
-        {
-            if (On) SheetSelectionChange?.Invoke(this, sheet, range);
-        }
-
         public void RaiseSheetActivate(object sheet)
         {
             if (On) SheetActivate?.Invoke(this, sheet);
-        }
-
-        public void RaiseSheetDeactivate(object sheet)
-        {
-            if (On) SheetDeactivate?.Invoke(this, sheet);
         }
 
         public void RaiseWorkbookOpen(object workbook)
@@ -58,39 +48,6 @@ namespace AddinExpress.MSO
         public void RaiseWorkbookActivate(object workbook)
         {
             if (On) WorkbookActivate?.Invoke(this, workbook);
-        }
-
-        public void RaiseWorkbookDeactivate(object workbook)
-        {
-            if (On) WorkbookDeactivate?.Invoke(this, workbook);
-        }
-
-        /// <summary>Raises WorkbookBeforeClose; returns true when a handler cancelled the close.</summary>
-        public bool RaiseWorkbookBeforeClose(object workbook)
-        {
-            var e = new ADXHostBeforeActionEventArgs(workbook);
-            if (On) WorkbookBeforeClose?.Invoke(this, e);
-            return e.Cancel;
-        }
-
-        public void RaiseAfterCalculate()
-        {
-            if (On) AfterCalculate?.Invoke(this, EventArgs.Empty);
-        }
-
-        public void RaiseProtectedViewWindowBeforeClose(object window)
-        {
-            if (On) ProtectedViewWindowBeforeClose?.Invoke(this, new ADXExcelProtectedViewWindowBeforeCloseEventArgs(window));
-        }
-
-        public void RaiseSheetBeforeDelete(object sheet)
-        {
-            if (On) SheetBeforeDelete?.Invoke(this, sheet);
-        }
-
-        public void RaiseCommandBarsUpdate()
-        {
-            if (On) CommandBarsUpdate?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -6,13 +6,5 @@ namespace AddinExpress.MSO
     /// <summary>Stand-in for the arguments of Excel's ProtectedViewWindowBeforeClose event.</summary>
     public class ADXExcelProtectedViewWindowBeforeCloseEventArgs : EventArgs
     {
-        public ADXExcelProtectedViewWindowBeforeCloseEventArgs(object window)
-        {
-            Window = window;
-        }
-
-        public object Window { get; private set; }
-
-        public bool Cancel { get; set; }
     }
 }

@@ -13,7 +13,5 @@ namespace AddinExpress.MSO
 
         /// <summary>The host object the event is about (for WorkbookBeforeClose, the workbook).</summary>
         public object HostObject { get; private set; }
-
-        public bool Cancel { get; set; }
     }
 }

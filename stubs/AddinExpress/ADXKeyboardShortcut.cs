@@ -15,7 +15,6 @@ namespace AddinExpress.MSO
             container?.Add(this);
         }
 
-        public string ShortcutText { get; set; }
         public ADXOfficeHostApp SupportedApps { get; set; }
 
         public event ADXAction_EventHandler Action;

@@ -20,8 +20,6 @@ namespace AddinExpress.MSO
         public string Id { get; set; }
         public ADXRibbons Ribbons { get; set; }
         public string Caption { get; set; }
-        public string ScreenTip { get; set; }
-        public string SuperTip { get; set; }
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
         public int Image { get; set; } = -1;

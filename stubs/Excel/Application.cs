@@ -51,9 +51,6 @@ namespace Microsoft.Office.Interop.Excel
             set { Microsoft.Office.Core.OfficeClipboard.Content = value; }
         }
 
-        /// <summary>The files the stand-in was asked to export to (it cannot render them).</summary>
-        public List<string> ExportedFiles { get; } = new List<string>();
-
         public Window ActiveWindow { get; private set; }
         public bool EnableEvents { get; set; }
         public bool ScreenUpdating { get; set; }
@@ -79,12 +76,10 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Excel's version number as Excel gives it: "16.0" (Excel 2016 and later).</summary>
         public string Version { get; } = "16.0";
 
-        /// <summary>Answers the input boxes; there is no user, so by default every input box is cancelled (Excel returns False).</summary>
-        public Func<string, object> InputBoxAnswer { get; set; } = prompt => false;
-
+        /// <summary>There is no user to answer: every input box is cancelled (Excel returns False).</summary>
         public dynamic InputBox(string Prompt, object Title = null, object Default = null, object Left = null, object Top = null, object HelpFile = null, object HelpContextID = null, object Type = null)
         {
-            return InputBoxAnswer(Prompt);
+            return false;
         }
 
         /// <summary>The stand-in has no window handle of its own.</summary>

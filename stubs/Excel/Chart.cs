@@ -1,5 +1,5 @@
 // Stands in for Microsoft.Office.Interop.Excel.Chart (Excel object model) with an in-memory implementation:
-// an embedded chart with its series, axes, title, chart and plot areas, and the chart events (Raise* fire them as Excel would).
+// an embedded chart with its series, axes, title, chart and plot areas, and the chart events (RaiseResize fires Resize as Excel would).
 using System;
 using System.Collections.Generic;
 using Microsoft.Office.Core;
@@ -197,10 +197,9 @@ namespace Microsoft.Office.Interop.Excel
             return true;
         }
 
-        /// <summary>The stand-in cannot render a PDF: it records the export in the application's list of exported files.</summary>
+        /// <summary>The stand-in cannot render a PDF: the export does nothing.</summary>
         public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null)
         {
-            chartObject.Sheet.Workbook.App.ExportedFiles.Add(Convert.ToString(Filename));
         }
 
         public event ChartEvents_ResizeEventHandler Resize;
@@ -209,8 +208,5 @@ namespace Microsoft.Office.Interop.Excel
         public event ChartEvents_DeactivateEventHandler Deactivate;
 
         public void RaiseResize() => Resize?.Invoke();
-        public void RaiseMouseDown(int button, int shift, int x, int y) => MouseDown?.Invoke(button, shift, x, y);
-        public void RaiseMouseMove(int button, int shift, int x, int y) => MouseMove?.Invoke(button, shift, x, y);
-        public void RaiseDeactivate() => Deactivate?.Invoke();
     }
 }

@@ -1,8 +1,6 @@
 // Stands in for the chart event delegates of the Excel object model (Microsoft.Office.Interop.Excel.ChartEvents_*).
 namespace Microsoft.Office.Interop.Excel
 {
-    public delegate void ChartEvents_ActivateEventHandler();
-
     public delegate void ChartEvents_DeactivateEventHandler();
 
     public delegate void ChartEvents_ResizeEventHandler();

@@ -10,6 +10,6 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>The in-memory dialogs.</summary>
     public class DialogsClass : Dialogs
     {
-        public Dialog this[XlBuiltInDialog Index] => new DialogClass(Index);
+        public Dialog this[XlBuiltInDialog Index] => new DialogClass();
     }
 }

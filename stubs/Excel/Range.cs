@@ -247,10 +247,9 @@ namespace Microsoft.Office.Interop.Excel
             return true;
         }
 
-        /// <summary>The stand-in cannot render a PDF: it records the export in the application's list of exported files.</summary>
+        /// <summary>The stand-in cannot render a PDF: the export does nothing.</summary>
         public void ExportAsFixedFormat(XlFixedFormatType Type, object Filename = null, object Quality = null, object IncludeDocProperties = null, object IgnorePrintAreas = null, object From = null, object To = null, object OpenAfterPublish = null, object FixedFormatExtClassPtr = null)
         {
-            Sheet.Workbook.App.ExportedFiles.Add(Convert.ToString(Filename));
         }
 
         public string get_Address(object RowAbsolute = null, object ColumnAbsolute = null, XlReferenceStyle ReferenceStyle = XlReferenceStyle.xlA1, object External = null, object RelativeTo = null)

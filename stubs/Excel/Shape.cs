@@ -56,9 +56,6 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>The shapes of a group; null for other shapes.</summary>
         public List<ShapeClass> GroupMembers { get; internal set; }
 
-        /// <summary>What a pasted picture shows.</summary>
-        public object Picture { get; set; }
-
         public string Name
         {
             get { return ChartObject != null ? ChartObject.Name : name; }

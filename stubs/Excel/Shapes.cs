@@ -54,12 +54,10 @@ namespace Microsoft.Office.Interop.Excel
             return Add("TextBox", Left, Top, Width, Height);
         }
 
-        /// <summary>A pasted picture of what the clipboard held.</summary>
-        internal Shape AddPicture(object content)
+        /// <summary>A pasted picture.</summary>
+        internal Shape AddPicture()
         {
-            var shape = (ShapeClass)Add("Picture", 0, 0, 100, 100);
-            shape.Picture = content;
-            return shape;
+            return Add("Picture", 0, 0, 100, 100);
         }
 
         internal void AddForChart(ChartObjectClass chartObject)

@@ -14,11 +14,8 @@ namespace Microsoft.Office.Interop.Excel
     {
         public Font Font { get; } = new FontClass();
         public string NumberFormat { get; set; } = "General";
-        public bool Deleted { get; private set; }
-
         public dynamic Delete()
         {
-            Deleted = true;
             return true;
         }
     }

@@ -140,10 +140,9 @@ namespace Microsoft.Office.Interop.Excel
             application.Selection = activeSheet?.Cells[1, 1];
         }
 
-        /// <summary>The stand-in cannot write a workbook file: it records the copy in the application's list of exported files.</summary>
+        /// <summary>The stand-in cannot write a workbook file: the copy is not saved.</summary>
         public void SaveCopyAs(object Filename)
         {
-            application.ExportedFiles.Add(System.Convert.ToString(Filename));
         }
 
         public void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null)

@@ -117,10 +117,10 @@ namespace Microsoft.Office.Interop.Excel
             Workbook.RemoveSheet(this);
         }
 
-        /// <summary>Pastes what the stand-in's clipboard holds as a picture shape.</summary>
+        /// <summary>Adds a picture shape, as pasting the clipboard would.</summary>
         public void Paste(object Destination = null, object Link = null)
         {
-            ((ShapesClass)Shapes).AddPicture(Workbook.App.Clipboard);
+            ((ShapesClass)Shapes).AddPicture();
         }
 
         public dynamic ChartObjects(object Index = null)

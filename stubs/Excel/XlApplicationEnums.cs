@@ -10,7 +10,6 @@ namespace Microsoft.Office.Interop.Excel
     {
         xlCalculationAutomatic = -4105,
         xlCalculationManual = -4135,
-        xlCalculationSemiautomatic = 2
     }
 
     public enum XlApplicationInternational
@@ -25,31 +24,25 @@ namespace Microsoft.Office.Interop.Excel
     public enum XlFixedFormatType
     {
         xlTypePDF = 0,
-        xlTypeXPS = 1
     }
 
     public enum XlPictureAppearance
     {
         xlScreen = 1,
-        xlPrinter = 2
     }
 
     public enum XlCopyPictureFormat
     {
-        xlBitmap = 2,
         xlPicture = -4147
     }
 
     public enum XlReferenceStyle
     {
         xlA1 = 1,
-        xlR1C1 = -4150
     }
 
     public enum XlWindowState
     {
-        xlMaximized = -4137,
-        xlMinimized = -4140,
         xlNormal = -4143
     }
 }

@@ -4,32 +4,25 @@ namespace Microsoft.Office.Interop.Excel
     public enum XlAxisGroup
     {
         xlPrimary = 1,
-        xlSecondary = 2
     }
 
     public enum XlAxisType
     {
         xlCategory = 1,
         xlValue = 2,
-        xlSeriesAxis = 3
     }
 
     public enum XlCategoryType
     {
         xlCategoryScale = 2,
-        xlTimeScale = 3,
         xlAutomaticScale = -4105
     }
 
     public enum XlChartItem
     {
-        xlDataLabel = 0,
         xlChartArea = 2,
         xlSeries = 3,
-        xlChartTitle = 4,
         xlPlotArea = 19,
-        xlAxis = 21,
-        xlLegend = 24,
         xlNothing = 28
     }
 
@@ -54,7 +47,6 @@ namespace Microsoft.Office.Interop.Excel
         xlLabelPositionAbove = 0,
         xlLabelPositionOutsideEnd = 2,
         xlLabelPositionInsideEnd = 3,
-        xlLabelPositionBelow = 1,
         xlLabelPositionLeft = -4131,
         xlLabelPositionRight = -4152
     }
@@ -87,14 +79,12 @@ namespace Microsoft.Office.Interop.Excel
     {
         xlTickLabelPositionNone = -4142,
         xlTickLabelPositionLow = -4134,
-        xlTickLabelPositionHigh = -4127,
         xlTickLabelPositionNextToAxis = 4
     }
 
     public enum XlTickMark
     {
         xlTickMarkNone = -4142,
-        xlTickMarkInside = 2,
         xlTickMarkOutside = 3
     }
 }

@@ -3,10 +3,8 @@ namespace Microsoft.Office.Interop.Excel
 {
     public enum XlBorderWeight
     {
-        xlHairline = 1,
         xlThin = 2,
         xlMedium = -4138,
-        xlThick = 4
     }
 
     public enum XlBordersIndex

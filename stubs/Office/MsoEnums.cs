@@ -5,18 +5,13 @@ namespace Microsoft.Office.Core
     {
         msoTrue = -1,
         msoFalse = 0,
-        msoCTrue = 1,
-        msoTriStateToggle = -3,
-        msoTriStateMixed = -2
     }
 
     public enum MsoAlignCmd
     {
         msoAlignLefts = 0,
-        msoAlignCenters = 1,
         msoAlignRights = 2,
         msoAlignTops = 3,
-        msoAlignMiddles = 4,
         msoAlignBottoms = 5
     }
 

@@ -3,8 +3,6 @@ namespace Microsoft.Office.Core
 {
     public enum XlHAlign
     {
-        xlHAlignCenter = -4108,
         xlHAlignLeft = -4131,
-        xlHAlignRight = -4152
     }
 }

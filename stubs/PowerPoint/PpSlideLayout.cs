@@ -3,9 +3,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 {
     public enum PpSlideLayout
     {
-        ppLayoutTitle = 1,
-        ppLayoutText = 2,
-        ppLayoutTitleOnly = 11,
         ppLayoutBlank = 12
     }
 }

@@ -4,20 +4,12 @@ namespace Microsoft.Office.Interop.PowerPoint
     /// <summary>Stand-in for a slide.</summary>
     public interface Slide
     {
-        PpSlideLayout Layout { get; }
         Shapes Shapes { get; }
     }
 
     /// <summary>The in-memory slide.</summary>
     public class SlideClass : Slide
     {
-        public SlideClass(PpSlideLayout layout)
-        {
-            Layout = layout;
-            Shapes = new ShapesClass();
-        }
-
-        public PpSlideLayout Layout { get; private set; }
-        public Shapes Shapes { get; private set; }
+        public Shapes Shapes { get; } = new ShapesClass();
     }
 }

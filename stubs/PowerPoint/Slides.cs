@@ -24,7 +24,7 @@ namespace Microsoft.Office.Interop.PowerPoint
         /// <summary>Inserts a slide at the 1-based index.</summary>
         public Slide Add(int Index, PpSlideLayout Layout)
         {
-            var slide = new SlideClass(Layout);
+            var slide = new SlideClass();
             items.Insert(System.Math.Max(0, System.Math.Min(Index - 1, items.Count)), slide);
             return slide;
         }

@@ -80,5 +80,19 @@ namespace RalteTra.Tests
             Assert.False(DataHandler.IsColumnPresent(new object[,] { { "#NA" } }));
             Assert.True(DataHandler.IsColumnPresent(new object[,] { { "Jan" } }));
         }
+
+        [Fact]
+        public void ArraysFromComAreReadFromZero()
+        {
+            // Excel gives the values of a range as an array that starts at 1.
+            var values = (object[,])System.Array.CreateInstance(typeof(object), new[] { 2, 1 }, new[] { 1, 1 });
+            values[1, 1] = "Jan";
+            values[2, 1] = 5.0;
+
+            var array = DataHandler.ToArray(values);
+
+            Assert.Equal("Jan", array[0, 0]);
+            Assert.Equal(5.0, array[1, 0]);
+        }
     }
 }

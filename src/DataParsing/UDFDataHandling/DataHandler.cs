@@ -90,7 +90,7 @@ namespace RalteTra.DataParsing.UDFDataHandling
         /// </summary>
         public static object[,] ToArray(object argument)
         {
-            if (argument is object[,] array)
+            if (argument is object[,] array && array.GetLowerBound(0) == 0 && array.GetLowerBound(1) == 0)
             {
                 return array;
             }
@@ -125,8 +125,6 @@ namespace RalteTra.DataParsing.UDFDataHandling
                     return f;
                 case decimal m:
                     return (double)m;
-                case bool b:
-                    return b ? 1 : 0;
                 case DateTime date:
                     return date.ToOADate();
                 default:

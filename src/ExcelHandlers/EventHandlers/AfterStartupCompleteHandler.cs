@@ -46,7 +46,7 @@ namespace RalteTra.ExcelHandlers.EventHandlers
             }
 
             EventHandlerHelpers.LoadStyles();
-            addin.DefaultStyle = addin.defaultStyle;
+            addin.scenarioAliases = StyleHelpers.LoadScenarioAliases();
             EventHandlerHelpers.LoadGlossary();
 
             SetVersionAndTabCaption();

@@ -18,8 +18,6 @@ namespace RalteTra.ExcelHandlers.WorksheetCopy
     /// </summary>
     public abstract class WorksheetCopier
     {
-        private const string WorksheetIdName = "ZebraID";
-
         /// <summary>
         /// A sheet qualifier ('Sheet 1', Sheet1, [Book1.xlsx]Sheet1, 'C:\[Book 1.xlsx]Sheet1',
         /// Book1.xlsx) in front of one of the add-in's names.
@@ -80,17 +78,17 @@ namespace RalteTra.ExcelHandlers.WorksheetCopy
         /// </summary>
         internal static Worksheet FindSheetWithTheSameId(Worksheet worksheet, Workbook workbook)
         {
-            WorksheetCopyInfo info = new WorksheetCopyInfo(worksheet);
-            if (info.id == null)
+            string id = GetId(worksheet);
+            if (id == null)
                 return null;
 
             bool sameWorkbook = ((Workbook)worksheet.Parent).FullName == workbook.FullName;
             foreach (object sheet in workbook.Worksheets)
             {
                 Worksheet other = sheet as Worksheet;
-                if (other == null || (sameWorkbook && other.Name == info.name))
+                if (other == null || (sameWorkbook && other.Name == worksheet.Name))
                     continue;
-                if (GetId(other) == info.id)
+                if (GetId(other) == id)
                     return other;
             }
             return null;
@@ -148,7 +146,7 @@ namespace RalteTra.ExcelHandlers.WorksheetCopy
 
         private static void SetNewId(Worksheet worksheet)
         {
-            worksheet.Names.Add(WorksheetIdName, "=\"" + Guid.NewGuid().ToString("N") + "\"", false);
+            worksheet.Names.Add(WorksheetHelpers.WorksheetIdName, "=\"" + Guid.NewGuid().ToString("N") + "\"", false);
         }
 
         private static bool HasForeignReference(string formula, string sheetName)

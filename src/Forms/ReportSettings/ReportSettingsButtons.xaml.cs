@@ -36,10 +36,6 @@ namespace RalteTra.Forms.ReportSettings
 
         private void ShowReportSettings_Click(object sender, RoutedEventArgs e)
         {
-            if (report == null)
-            {
-                return;
-            }
             if (reportSettings == null)
             {
                 reportSettings = new ReportSettings(this, report, tutorialController);
@@ -77,7 +73,7 @@ namespace RalteTra.Forms.ReportSettings
         /// </summary>
         public void RefreshPosition()
         {
-            if (report?.group == null)
+            if (report.group == null)
             {
                 return;
             }

@@ -7,7 +7,8 @@ using RalteTra.Logging;
 namespace RalteTra.Reporting.Layouting
 {
     /// <summary>
-    /// The shapes selected on the active sheet, for the layouters.
+    /// The shapes selected on the active sheet, for the layouters and for making a report of
+    /// the selected charts.
     /// </summary>
     internal static class SelectedShapes
     {

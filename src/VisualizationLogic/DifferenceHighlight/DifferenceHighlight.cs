@@ -173,7 +173,7 @@ namespace RalteTra.VisualizationLogic.DifferenceHighlight {
 			var occurrences = new Dictionary<string, int>();
 			foreach (var value in categories) {
 				var number = value is DateTime ? ((DateTime) value).ToOADate() : value as double?;
-				var category = number?.ToString(CultureInfo.InvariantCulture) ?? value?.ToString() ?? string.Empty;
+				var category = UDFs.CategoryText(value) ?? string.Empty;
 				var text = number != null && chart.data.dateCategories ? DateTime.FromOADate(number.Value).ToShortDateString() : number?.ToString() ?? category;
 				var key = category.Trim().ToUpper();
 				occurrences.TryGetValue(key, out var occurrence);

@@ -175,7 +175,7 @@ namespace RalteTra.DataParsing.VisualizationData.ChartDataHandlers
             }
             else
             {
-                var numbers = "{" + string.Join(Helpers.Helpers.GetExcelRowSeparator().ToString(), Enumerable.Range(1, Math.Max(Count, 1))) + "}";
+                var numbers = "{" + string.Join(Helpers.Helpers.GetExcelRowSeparator(), Enumerable.Range(1, Math.Max(Count, 1))) + "}";
                 WorksheetHelpers.AddNameToActiveWorksheet(chartName + "CategoriesColumn", numbers, true);
             }
             if (HasCategoriesClass1)
