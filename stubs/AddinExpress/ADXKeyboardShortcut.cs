@@ -17,6 +17,8 @@ namespace AddinExpress.MSO
 
         public ADXOfficeHostApp SupportedApps { get; set; }
 
+        public string ShortcutText { get; set; }
+
         public event ADXAction_EventHandler Action;
     }
 }

@@ -2,6 +2,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Excel
 {
@@ -19,9 +20,13 @@ namespace Microsoft.Office.Interop.Excel
 
         public int Count => items.Count;
 
-        /// <summary>Adds an add-in file to the list (not installed yet); its title is the file name without extension.</summary>
+        /// <summary>Adds an existing add-in file to the list (not installed yet); its title is the file name without extension.</summary>
         public AddIn Add(string Filename, object CopyFile = null)
         {
+            if (!File.Exists(Filename))
+            {
+                throw new COMException("'" + Filename + "' could not be found.");
+            }
             var addIn = new AddInClass(Path.GetFileNameWithoutExtension(Filename), Filename);
             items.Add(addIn);
             return addIn;

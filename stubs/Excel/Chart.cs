@@ -207,6 +207,6 @@ namespace Microsoft.Office.Interop.Excel
         public event ChartEvents_MouseMoveEventHandler MouseMove;
         public event ChartEvents_DeactivateEventHandler Deactivate;
 
-        public void RaiseResize() => Resize?.Invoke();
+        internal void RaiseResize() => Resize?.Invoke();
     }
 }

@@ -1,3 +1,5 @@
+using System.Resources;
+using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
 using RalteTra.ExcelHandlers.WorksheetCopy;
 using RalteTra.Helpers;
@@ -133,6 +135,20 @@ namespace RalteTra.Tests
         {
             Assert.True(SharePointImporter.IsWebAddress("https://site/Shared Documents/Sales.xlsx"));
             Assert.False(SharePointImporter.IsWebAddress("C:\\Reports\\Sales.xlsx"));
+        }
+
+        [Theory]
+        [InlineData("BigIcons", 17, 32)]
+        [InlineData("SmallIcons", 33, 16)]
+        [InlineData("CommentsIcons", 28, 32)]
+        public void TheRibbonsImageListsHoldAnImageForEveryKeyTheDesignerNames(string list, int count, int size)
+        {
+            var resources = new ResourceManager("RalteTra.AddinModule", typeof(UDFs).Assembly);
+            var images = new ImageList { ImageStream = (ImageListStreamer)resources.GetObject(list + ".ImageStream") };
+
+            Assert.Equal(count, images.Images.Count);
+            Assert.Equal(size, images.ImageSize.Width);
+            images.Images.SetKeyName(count - 1, "last");
         }
     }
 }

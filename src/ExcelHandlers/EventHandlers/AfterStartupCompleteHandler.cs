@@ -27,37 +27,44 @@ namespace RalteTra.ExcelHandlers.EventHandlers
         {
             AddinModule addin = AddinModule.CurrentInstance;
 
-            addin.userSettings = new UserSettings();
-            addin.LocalizeRibbon();
-            addin.SetSlideSizeValues();
-
-            addin.tutorialController = new TutorialController(addin.userSettings.gettingStarted);
-            addin.calculationEngineChecker = new CalculationEngineChecker(addin.ExcelApp.AddIns);
-            addin.ChartMover = new ChartMover();
-            addin.ReportMover = new ReportMover();
-            addin.visualizations = new Dictionary<int, VisualizationLogic.Chart>();
-            addin.reports = new Dictionary<int, Reporting.Report>();
-            addin.MissingStyles = new List<string>();
-
-            using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
+            // The licence check runs whatever fails before it, so a damaged settings, style or
+            // glossary file can't leave the ribbon enabled without a licence.
+            try
             {
-                addin.dpiX = (int)graphics.DpiX;
-                addin.dpiY = (int)graphics.DpiY;
+                addin.userSettings = new UserSettings();
+                addin.LocalizeRibbon();
+                addin.SetSlideSizeValues();
+
+                addin.tutorialController = new TutorialController(addin.userSettings.gettingStarted);
+                addin.calculationEngineChecker = new CalculationEngineChecker(addin.ExcelApp.AddIns);
+                addin.ChartMover = new ChartMover();
+                addin.ReportMover = new ReportMover();
+                addin.visualizations = new Dictionary<int, VisualizationLogic.Chart>();
+                addin.reports = new Dictionary<int, Reporting.Report>();
+                addin.MissingStyles = new List<string>();
+
+                using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
+                {
+                    addin.dpiX = (int)graphics.DpiX;
+                    addin.dpiY = (int)graphics.DpiY;
+                }
+
+                EventHandlerHelpers.LoadStyles();
+                addin.scenarioAliases = StyleHelpers.LoadScenarioAliases();
+                EventHandlerHelpers.LoadGlossary();
+
+                SetVersionAndTabCaption();
             }
-
-            EventHandlerHelpers.LoadStyles();
-            addin.scenarioAliases = StyleHelpers.LoadScenarioAliases();
-            EventHandlerHelpers.LoadGlossary();
-
-            SetVersionAndTabCaption();
-
-            if (LicenseHandler.IsFirstTimeRun())
+            finally
             {
-                LicenseHandler.HandleFirstRun(IsNormalRelease);
+                if (LicenseHandler.IsFirstTimeRun())
+                {
+                    LicenseHandler.HandleFirstRun(IsNormalRelease);
+                }
+                addin.license = LicenseHandler.GetActiveLicense();
+                LicenseHandler.CheckLicenseStatus();
+                SetRibbonLicenceLabels();
             }
-            addin.license = LicenseHandler.GetActiveLicense();
-            LicenseHandler.CheckLicenseStatus();
-            SetRibbonLicenceLabels();
         }
 
         /// <summary>
