@@ -119,6 +119,50 @@ namespace RalteTra.Tests
         }
 
         [Fact]
+        public void HeadersNameTheScenariosWhateverTheirOrder()
+        {
+            var range = Cells(new object[,] { { null, "AC", "PY", "BU" }, { "Jan", 1.0, 2.0, 3.0 }, { "Feb", 4.0, 5.0, 6.0 }, { "Mar", 7.0, 8.0, 9.0 } });
+
+            var data = new VisualizationDataOrganizer(range, StyleHelpers.GetDefaultStyleByName("Default")).Organize(ChartTask.Variance);
+
+            Assert.Equal("$B$2:$B$4", data.actual.columnRange.get_Address());
+            Assert.Equal("$C$2:$C$4", data.previousYear.columnRange.get_Address());
+            Assert.Equal("$D$2:$D$4", data.target.columnRange.get_Address());
+            Assert.Null(data.forecast);
+            Assert.Empty(data.series);
+        }
+
+        [Fact]
+        public void ALoneValueColumnWithoutAScenarioIsTheActual()
+        {
+            var data = Parse(new object[,] { { null, "Sales" }, { "Jan", 1.0 }, { "Feb", 2.0 } }, ChartTask.Structure);
+
+            Assert.Equal(Scenario.Actual, data.columns[0].scenario);
+            Assert.Same(data.columns[0], data.actual);
+            Assert.Null(data.previousYear);
+        }
+
+        [Fact]
+        public void PartToWholeStacksTheValueColumnsUpToEight()
+        {
+            var values = new object[11, 10];
+            for (var row = 0; row < 11; row++)
+            {
+                values[row, 0] = "Item " + row;
+                for (var column = 1; column < 10; column++)
+                {
+                    values[row, column] = row == 0 ? "Part " + column : (object)(double)(row * column);
+                }
+            }
+
+            var data = Parse(values, ChartTask.PartToWhole);
+
+            Assert.Equal(9, data.columns.Count);
+            Assert.Equal(data.columns.GetRange(0, 8), data.series);
+            Assert.Equal("$B$2:$B$11", data.series[0].columnRange.get_Address());
+        }
+
+        [Fact]
         public void SelectionThatCannotMakeAChart()
         {
             Assert.Null(new VisualizationDataOrganizer((Range)Cells(new object[,] { { 1.0 } }).Cells[1, 1], null).Organize(ChartTask.PlusMinus));

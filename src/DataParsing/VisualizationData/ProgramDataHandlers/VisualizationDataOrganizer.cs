@@ -28,7 +28,8 @@ namespace RalteTra.DataParsing.VisualizationData.ProgramDataHandlers
         }
 
         /// <summary>
-        /// The scenario order given to value columns whose headers name no scenario.
+        /// The scenario order given to two or more value columns whose headers name no scenario;
+        /// a lone value column stays the actual.
         /// </summary>
         private static readonly Scenario[] ScenariosByPosition = { Scenario.PreviousYear, Scenario.Actual, Scenario.Forecast, Scenario.Target };
 
@@ -128,7 +129,7 @@ namespace RalteTra.DataParsing.VisualizationData.ProgramDataHandlers
             {
                 data.columns.Add(new SeriesColumn(hasHeaders ? Cell(headerRow, c) : null, Line(c, firstDataRow), style));
             }
-            if (!data.columns.Any(c => c.scenarioFromHeader))
+            if (data.columns.Count > 1 && !data.columns.Any(c => c.scenarioFromHeader))
             {
                 for (var i = 0; i < data.columns.Count; i++)
                 {
@@ -138,6 +139,11 @@ namespace RalteTra.DataParsing.VisualizationData.ProgramDataHandlers
             foreach (var column in data.columns)
             {
                 data.SetScenarioColumn(column);
+            }
+            if (task == ChartTask.PartToWhole)
+            {
+                // The parts of a part-to-whole chart are its value columns, up to the 8 its worksheet functions take.
+                data.series.AddRange(data.columns.Take(8));
             }
             data.HasDataInPercents = IsPercentFormat(Cell(firstDataRow, valueColumns[0]));
             return data;
