@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using RalteTra.Logging;
@@ -150,7 +151,7 @@ namespace RalteTra.Helpers
 
         /// <summary>
         /// Splits a stored "Key:Value Key:Value" text into its pairs (the value is what follows
-        /// the first colon); null for no text.
+        /// the first colon, spaces included, up to the next " Key:"); null for no text.
         /// </summary>
         internal static Dictionary<string, string> ParseProperties(string text)
         {
@@ -159,7 +160,7 @@ namespace RalteTra.Helpers
                 return null;
             }
             var properties = new Dictionary<string, string>();
-            foreach (var pair in text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (var pair in Regex.Split(text, @" +(?=\w+:)"))
             {
                 var colon = pair.IndexOf(':');
                 if (colon > 0)

@@ -361,8 +361,8 @@ namespace RalteTra.Reporting
         }
 
         /// <summary>
-        /// Recalculates the highlight at <paramref name="position"/> in every chart, after
-        /// <paramref name="changedHighlight"/> was changed in one of them.
+        /// Gives the highlight at <paramref name="position"/> in every chart the scenarios of
+        /// <paramref name="changedHighlight"/>, changed in one of them, and recalculates it.
         /// </summary>
         public void SetDifferenceHighlightParameters(DifferenceHighlight changedHighlight, int position)
         {
@@ -371,6 +371,7 @@ namespace RalteTra.Reporting
                 var differenceHighlight = chart.GetDifferenceHighlightFromPosition(position);
                 if (differenceHighlight != null)
                 {
+                    differenceHighlight.TakeScenarios(changedHighlight);
                     chart.SetDifferenceHighlightParameters(differenceHighlight.index);
                 }
             }

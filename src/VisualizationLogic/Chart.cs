@@ -690,7 +690,7 @@ namespace RalteTra.VisualizationLogic {
 				// This matters because the text is used as the key in the highlight set.
 				return ((DateTime)category).ToOADate().ToString(CultureInfo.InvariantCulture);
 			}
-			return category?.ToString();
+			return UDFs.CategoryText(category);
 		}
 
 		public string GetTitle() {

@@ -170,7 +170,7 @@ namespace RalteTra.VisualizationLogic {
 		internal static string[] ToTexts(object values) {
 			var array = values as Array;
 			var items = array == null ? new[] { values } : array.Cast<object>().ToArray();
-			return items.Select(v => v is double ? ((double)v).ToString(System.Globalization.CultureInfo.InvariantCulture) : v?.ToString()).ToArray();
+			return items.Select(UDFs.CategoryText).ToArray();
 		}
 
 		/// <summary>

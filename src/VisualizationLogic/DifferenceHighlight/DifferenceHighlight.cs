@@ -160,6 +160,18 @@ namespace RalteTra.VisualizationLogic.DifferenceHighlight {
 		}
 
 		/// <summary>
+		/// Takes the From and To scenarios of the highlight in the same slot of another chart of
+		/// the report; the charts of a report share their layout, so the data columns carry over.
+		/// </summary>
+		public void TakeScenarios(DifferenceHighlight highlight) {
+			from.differenceScenario = highlight.from.differenceScenario;
+			from.dataColumn = highlight.from.dataColumn;
+			to.differenceScenario = highlight.to.differenceScenario;
+			to.dataColumn = highlight.to.dataColumn;
+			SaveProperties();
+		}
+
+		/// <summary>
 		/// One entry per category (a repeated category gets its occurrence in brackets, e.g.
 		/// "Jan (2)"), then the relative entries: the last category and the one before. Numbers
 		/// and dates are matched by their invariant text, as the worksheet functions do.

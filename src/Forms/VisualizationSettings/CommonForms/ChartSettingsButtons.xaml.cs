@@ -456,7 +456,9 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
             {
                 Window window = visibleWindows.First();
 
-                if (window is IRefreshable)
+                if (window is MoveChart)
+                    ShowClickedWindowAndHideRest(window, MoveChartButton);
+                else if (window is IRefreshable)
                     (window as IRefreshable).RefreshPosition();
             }
         }
