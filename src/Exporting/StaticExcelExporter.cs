@@ -31,6 +31,11 @@ namespace RalteTra.Exporting
                 return;
             }
             var extension = Path.GetExtension(workbook.Name);
+            if (extension.Length == 0)
+            {
+                // A workbook never saved ("Book1") has no extension yet; its format is Excel's default workbook.
+                extension = ".xlsx";
+            }
             var fileName = PDFExporter.AskForFileName(Path.GetFileNameWithoutExtension(workbook.Name) + " (static)" + extension, "Excel|*" + extension);
             if (fileName == null)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using RalteTra.Helpers;
@@ -8,7 +9,7 @@ namespace RalteTra.Reporting
 {
     /// <summary>
     /// Inserts the comment markers and symbols of the ribbon's Comment gallery at the selected
-    /// cell: numbered markers 1 to 10, an oval, a text box, the scenarios PY, AC, FC and BU, the
+    /// cell: numbered markers 1 to 10, an oval, a text box, the scenarios PY, AC, FC and PL, the
     /// symbols delta, sum, average and dot, and arrows in eight directions.
     /// </summary>
     public static class Commenting
@@ -50,7 +51,7 @@ namespace RalteTra.Reporting
                 case 14:
                     return NewShape(MsoAutoShapeType.msoShapeRectangle, "FC", 30, 20);
                 case 15:
-                    return NewShape(MsoAutoShapeType.msoShapeRectangle, "BU", 30, 20);
+                    return NewShape(MsoAutoShapeType.msoShapeRectangle, "PL", 30, 20);
                 case 16:
                     return NewTextBox("\u0394", 20, 20);
                 case 17:
@@ -92,7 +93,8 @@ namespace RalteTra.Reporting
 
         /// <summary>
         /// Draws the gallery item at the top left corner of the selected cells and selects it,
-        /// so it can be moved at once. Nothing happens when no cells are selected.
+        /// so it can be moved at once; its text takes the default style's comments font.
+        /// Nothing happens when no cells are selected.
         /// </summary>
         public static void InsertAComment(int galleryIndex)
         {
@@ -115,7 +117,14 @@ namespace RalteTra.Reporting
                     : shapes.AddShape(item.ShapeType, left, top, item.Width, item.Height);
                 if (item.Text != null)
                 {
-                    shape.TextFrame2.TextRange.Text = item.Text;
+                    var textRange = shape.TextFrame2.TextRange;
+                    var font = AddinModule.CurrentInstance.DefaultStyle.commentsFontSettings;
+                    textRange.Text = item.Text;
+                    textRange.Font.Name = font.Font?.Name ?? "Calibri";
+                    textRange.Font.Size = font.Size;
+                    textRange.Font.Bold = font.IsBold ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+                    textRange.Font.Italic = font.IsItalic ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+                    textRange.Font.Fill.ForeColor.RGB = ColorTranslator.ToOle(font.Color);
                 }
                 shape.Rotation = item.Rotation;
                 shape.Select();

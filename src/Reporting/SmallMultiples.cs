@@ -243,10 +243,18 @@ namespace RalteTra.Reporting
             base.Ungroup();
         }
 
+        /// <summary>
+        /// The columns are clamped to the charts that stay before the report is saved, and the
+        /// grid is laid out again without the removed chart.
+        /// </summary>
         public override void RemoveChartFromReport(int chartId)
         {
+            Columns = Math.Min(Columns, Math.Max(1, chartIds.Count - 1));
             base.RemoveChartFromReport(chartId);
-            Columns = Math.Min(Columns, Math.Max(1, chartIds.Count));
+            if (chartIds.Count >= 2)
+            {
+                Layout();
+            }
         }
 
         internal void ChangeShouldOffsetDifferenceHighlight(bool shouldOffsetDifferenceHighlight)

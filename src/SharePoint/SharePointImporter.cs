@@ -28,12 +28,42 @@ namespace RalteTra.SharePoint
         }
 
         /// <summary>
-        /// Recalculates all formulas and names of the open workbooks, so the add-in's charts
+        /// Has each chart on each sheet of the active workbook add the names it is missing, then
+        /// recalculates all formulas and names of the open workbooks, so the add-in's charts
         /// show their values again before they are loaded.
         /// </summary>
         public static void ImportWorkbook()
         {
-            AddinModule.CurrentInstance.ExcelApp.CalculateFull();
+            var excelApp = AddinModule.CurrentInstance.ExcelApp;
+            Workbook workbook = WorkbookHelpers.GetActiveWorkbook();
+            Worksheet activeSheet = WorksheetHelpers.GetActiveWorksheet();
+            bool oldEnableEvents = excelApp.EnableEvents;
+            try
+            {
+                // The charts and their names are read from the active sheet, so each sheet is
+                // activated in turn, with the add-in's sheet events off.
+                excelApp.EnableEvents = false;
+                foreach (object sheet in workbook.Worksheets)
+                {
+                    Worksheet worksheet = sheet as Worksheet;
+                    if (worksheet == null)
+                        continue;
+
+                    worksheet.Activate();
+                    foreach (var chart in ChartHelpers.LoadCharts(false, false).Values)
+                    {
+                        chart.AddMissingNamesForSharePoint(worksheet);
+                        chart.ReleaseObjects();
+                    }
+                }
+                activeSheet?.Activate();
+            }
+            finally
+            {
+                excelApp.EnableEvents = oldEnableEvents;
+                Helpers.Helpers.ReleaseComObject(workbook);
+            }
+            excelApp.CalculateFull();
         }
 
         internal static bool IsWebAddress(string fullName)

@@ -113,7 +113,7 @@ namespace RalteTra.Tests
             Assert.Equal("10", Commenting.GetCommentItem(9).Text);
             Assert.Equal(MsoAutoShapeType.msoShapeOval, Commenting.GetCommentItem(10).ShapeType);
             Assert.True(Commenting.GetCommentItem(11).IsTextBox);
-            Assert.Equal(new[] { "PY", "AC", "FC", "BU" }, Enumerable.Range(12, 4).Select(i => Commenting.GetCommentItem(i).Text));
+            Assert.Equal(new[] { "PY", "AC", "FC", "PL" }, Enumerable.Range(12, 4).Select(i => Commenting.GetCommentItem(i).Text));
             Assert.Equal("\u0394", Commenting.GetCommentItem(16).Text);
             Assert.Equal(MsoAutoShapeType.msoShapeLeftArrow, Commenting.GetCommentItem(20).ShapeType);
             var bottomLeft = Commenting.GetCommentItem(27);
