@@ -110,11 +110,14 @@ namespace RalteTra.Controller
         /// </summary>
         public static Chart LoadChart(Dictionary<string, string> properties, Dictionary<string, string> dataProperties, Microsoft.Office.Interop.Excel.Chart chart, int id)
         {
-            if (!properties.TryGetValue("ChartTask", out var taskText) || !Enum.TryParse(taskText, out ChartTask task))
+            string taskText;
+            ChartTask task;
+            if (!properties.TryGetValue("ChartTask", out taskText) || !Enum.TryParse(taskText, out task))
             {
                 return null;
             }
-            properties.TryGetValue("ChartOrientation", out var orientation);
+            string orientation;
+            properties.TryGetValue("ChartOrientation", out orientation);
             switch (task)
             {
                 case ChartTask.Structure:

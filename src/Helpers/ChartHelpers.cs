@@ -35,7 +35,8 @@ namespace RalteTra.Helpers
                 }
                 var id = GetChartId(activeChart);
                 var visualizations = AddinModule.CurrentInstance.visualizations;
-                return visualizations != null && visualizations.TryGetValue(id, out var chart) ? chart : null;
+                Chart chart;
+                return visualizations != null && visualizations.TryGetValue(id, out chart) ? chart : null;
             }
             catch (Exception e)
             {
@@ -85,7 +86,8 @@ namespace RalteTra.Helpers
             {
                 return -1;
             }
-            return int.TryParse(chartObjectName.Substring(2), out var id) ? id : -1;
+            int id;
+            return int.TryParse(chartObjectName.Substring(2), out id) ? id : -1;
         }
 
         /// <summary>
@@ -259,7 +261,8 @@ namespace RalteTra.Helpers
 
         public static void ApplyFontToDataLabels(Dictionary<string, Series> series, string seriesName, Style style, bool italic, bool bold)
         {
-            if (series.TryGetValue(seriesName, out var found))
+            Series found;
+            if (series.TryGetValue(seriesName, out found))
             {
                 ApplyFontToDataLabels(found, style, italic, bold);
             }
@@ -286,7 +289,8 @@ namespace RalteTra.Helpers
 
         public static void SetDataLabelsColor(Dictionary<string, Series> series, string seriesName, Color fill, Standards.Scenario.Pattern pattern, Color font)
         {
-            if (series.TryGetValue(seriesName, out var found))
+            Series found;
+            if (series.TryGetValue(seriesName, out found))
             {
                 SetDataLabelsColor(found, fill, pattern, font);
             }

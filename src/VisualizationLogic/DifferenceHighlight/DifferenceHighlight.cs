@@ -188,7 +188,8 @@ namespace RalteTra.VisualizationLogic.DifferenceHighlight {
 				var category = UDFs.CategoryText(value) ?? string.Empty;
 				var text = number != null && chart.data.dateCategories ? DateTime.FromOADate(number.Value).ToShortDateString() : number?.ToString() ?? category;
 				var key = category.Trim().ToUpper();
-				occurrences.TryGetValue(key, out var occurrence);
+				int occurrence;
+				occurrences.TryGetValue(key, out occurrence);
 				occurrences[key] = ++occurrence;
 				entries.Add(new DifferenceComboEntry(occurrence > 1 ? $"{text} ({occurrence})" : text, DifferenceType.Category, category, occurrence));
 			}
@@ -225,22 +226,29 @@ namespace RalteTra.VisualizationLogic.DifferenceHighlight {
 		}
 
 		internal static DifferenceComboEntry ParsePoint(Dictionary<string, string> properties, int number) {
-			properties.TryGetValue("Category" + number, out var category);
+			string category;
+			properties.TryGetValue("Category" + number, out category);
 			var point = new DifferenceComboEntry(null, ParseEnum(properties, "Type" + number, DifferenceType.Relative),
 				Uri.UnescapeDataString(category ?? string.Empty), ParseInt(properties, "Index" + number, 0));
 			point.differenceScenario = ParseEnum(properties, "Scenario" + number, default(Scenario));
-			if (properties.TryGetValue("DataColumn" + number, out var value) && Enum.TryParse(value, out DataColumn dataColumn)) {
+			string value;
+			DataColumn dataColumn;
+			if (properties.TryGetValue("DataColumn" + number, out value) && Enum.TryParse(value, out dataColumn)) {
 				point.dataColumn = dataColumn;
 			}
 			return point;
 		}
 
 		private static int ParseInt(Dictionary<string, string> properties, string key, int defaultValue) {
-			return properties.TryGetValue(key, out var value) && int.TryParse(value, out var result) ? result : defaultValue;
+			string value;
+			int result;
+			return properties.TryGetValue(key, out value) && int.TryParse(value, out result) ? result : defaultValue;
 		}
 
 		private static T ParseEnum<T>(Dictionary<string, string> properties, string key, T defaultValue) where T : struct {
-			return properties.TryGetValue(key, out var value) && Enum.TryParse(value, out T result) ? result : defaultValue;
+			string value;
+			T result;
+			return properties.TryGetValue(key, out value) && Enum.TryParse(value, out result) ? result : defaultValue;
 		}
 	}
 }

@@ -75,7 +75,8 @@ namespace RalteTra.DataParsing.VisualizationData.ChartDataHandlers
         public VisualizationData(Dictionary<string, string> properties)
         {
             columnsPerChart = GetInt(properties, "ColumnsPerChart");
-            if (properties.TryGetValue("Orientation", out var orientation))
+            string orientation;
+            if (properties.TryGetValue("Orientation", out orientation))
             {
                 Orientation = (VisualizationDataOrganizer.CategoriesLocation)Enum.Parse(typeof(VisualizationDataOrganizer.CategoriesLocation), orientation);
             }
@@ -230,27 +231,45 @@ namespace RalteTra.DataParsing.VisualizationData.ChartDataHandlers
         }
 
         /// <summary>
+        /// A column a difference highlight can compare, with the name of its header and its data
+        /// column.
+        /// </summary>
+        public class HighlightColumn
+        {
+            public string headerName;
+            public SeriesColumn column;
+            public DataColumn dataColumn;
+
+            public HighlightColumn(string headerName, SeriesColumn column, DataColumn dataColumn)
+            {
+                this.headerName = headerName;
+                this.column = column;
+                this.dataColumn = dataColumn;
+            }
+        }
+
+        /// <summary>
         /// The columns a difference highlight can compare, with the name of their header and
         /// their data column.
         /// </summary>
-        public IEnumerable<(string headerName, SeriesColumn column, DataColumn dataColumn)> GetSeriesColumns(Chart chart)
+        public IEnumerable<HighlightColumn> GetSeriesColumns(Chart chart)
         {
             for (var i = 0; i < segments.Count && i < 4; i++)
             {
-                yield return ($"Segment{i + 1}Header", segments[i], DataColumn.Segment1 + i);
+                yield return new HighlightColumn($"Segment{i + 1}Header", segments[i], DataColumn.Segment1 + i);
             }
             // Variance area plus-minus charts name their base "Base" and their comparisons "Value<n>".
             var plusMinusArea = ChartHelpers.IsVarianceAreaPlusMinusChart(chart);
             if (BaseColumn != null)
             {
-                yield return (plusMinusArea ? "BaseHeader" : "BaseColumnHeader", BaseColumn, DataColumn.BaseColumn);
+                yield return new HighlightColumn(plusMinusArea ? "BaseHeader" : "BaseColumnHeader", BaseColumn, DataColumn.BaseColumn);
             }
             var comparisons = new[] { ComparisonColumn1, ComparisonColumn2, ComparisonColumn3 };
             for (var i = 0; i < comparisons.Length; i++)
             {
                 if (comparisons[i] != null)
                 {
-                    yield return (plusMinusArea && HasBase ? $"Value{i + 1}Header" : $"ComparisonColumn{i + 1}Header", comparisons[i], DataColumn.ComparisonColumn1 + i);
+                    yield return new HighlightColumn(plusMinusArea && HasBase ? $"Value{i + 1}Header" : $"ComparisonColumn{i + 1}Header", comparisons[i], DataColumn.ComparisonColumn1 + i);
                 }
             }
         }
@@ -270,7 +289,8 @@ namespace RalteTra.DataParsing.VisualizationData.ChartDataHandlers
         private static List<SeriesColumn> LoadColumns(Dictionary<string, string> properties, string key, string prefix, string suffix)
         {
             var result = new List<SeriesColumn>();
-            if (!properties.TryGetValue(key, out var value) || string.IsNullOrEmpty(value))
+            string value;
+            if (!properties.TryGetValue(key, out value) || string.IsNullOrEmpty(value))
             {
                 return result;
             }
@@ -284,7 +304,8 @@ namespace RalteTra.DataParsing.VisualizationData.ChartDataHandlers
 
         private static SeriesColumn LoadColumn(Dictionary<string, string> properties, string key, string prefix)
         {
-            if (!properties.TryGetValue(key, out var value) || string.IsNullOrEmpty(value))
+            string value;
+            if (!properties.TryGetValue(key, out value) || string.IsNullOrEmpty(value))
             {
                 return null;
             }
@@ -319,12 +340,15 @@ namespace RalteTra.DataParsing.VisualizationData.ChartDataHandlers
 
         private static bool GetBool(Dictionary<string, string> properties, string key)
         {
-            return properties.TryGetValue(key, out var value) && value == "True";
+            string value;
+            return properties.TryGetValue(key, out value) && value == "True";
         }
 
         private static int GetInt(Dictionary<string, string> properties, string key)
         {
-            return properties.TryGetValue(key, out var value) && int.TryParse(value, out var number) ? number : 0;
+            string value;
+            int number;
+            return properties.TryGetValue(key, out value) && int.TryParse(value, out number) ? number : 0;
         }
     }
 }
