@@ -1,127 +1,112 @@
-using System.Collections.Generic;
 using System.Linq;
-using RalteTra.VisualizationLogic;
+using RalteTra.DataParsing.UDFDataHandling;
 using Xunit;
-using ContributionMath = RalteTra.UDFs.ContributionMath;
-using PartToWholeMath = RalteTra.UDFs.PartToWholeMath;
-using VarianceMath = RalteTra.UDFs.VarianceMath;
 
 namespace RalteTra.Tests
 {
     public class ContributionTests
     {
-        private static readonly double?[] NoBase = { null };
-
-        private static string Describe(IEnumerable<ContributionCumulative> slices)
-        {
-            return string.Join(" ", slices.Select(s => $"[{s.Min},{s.Max}{(s.IsBaseValueMax ? " down" : "")}]"));
-        }
+        private static readonly object NA = DataHandler.NA;
 
         [Fact]
-        public void EachStepFillsTheSliceFromTheRunningTotal()
+        public void WaterfallDrawsEachStepFromTheRunningTotal()
         {
-            var slices = ContributionMath.Slices(ContributionMath.Steps(new double?[] { 10, -3, null, 5 }, NoBase, false, true), false);
+            // Running totals 10, 7, 7 (a blank is a step of 0) and 12.
+            var values = new object[,] { { 10.0 }, { -3.0 }, { null }, { 5.0 } };
 
-            Assert.Equal("[0,10] [7,10 down] [7,7] [7,12]", Describe(slices));
-        }
-
-        [Fact]
-        public void WaterfallFunctionsDrawTheSlices()
-        {
-            var values = new object[,] { { 10.0 }, { -3.0 } };
-
-            Assert.Equal(new object[] { 0.0, 7.0 }, ((object[,])UDFs.ContributionOffset(values, "", false, true, 0, 0)).Cast<object>());
-            Assert.Equal(12.0, UDFs.ContributionCumulative(new object[,] { { 10.0 }, { 2.0 } }, "", false, true, 0, 0, true));
-        }
-
-        [Fact]
-        public void DeviationStepsAreComparisonMinusBase()
-        {
-            var comparison = new double?[] { 12, 8 };
-            var baseValues = new double?[] { 10, 10 };
-
-            Assert.Equal(new double[] { 2, -2 }, ContributionMath.Steps(comparison, baseValues, false, true));
-            Assert.Equal(new double[] { 10, -10 }, ContributionMath.Steps(comparison, baseValues, false, false));
+            Assert.Equal(new object[] { 0.0, 7.0, 7.0, 7.0 }, ((object[,])UDFs.ContributionOffset(values, "", false, true, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { 10.0, NA, 0.0, 5.0 }, ((object[,])UDFs.ContributionPositive(values, "", false, true, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { NA, 3.0, NA, NA }, ((object[,])UDFs.ContributionNegative(values, "", false, true, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { NA, NA, NA, NA }, ((object[,])UDFs.ContributionFix(values, "", false, true, 0, 0)).Cast<object>());
+            Assert.Equal(12.0, UDFs.ContributionCumulative(values, "", false, true, 0, 0, true));
+            Assert.Equal(0.0, UDFs.ContributionCumulative(values, "", false, true, 0, 0, false));
         }
 
         [Fact]
         public void BridgeRunsFromOneTotalToTheNext()
         {
-            var slices = ContributionMath.Slices(new double[] { 100, 20, -30, 90 }, true);
+            var values = new object[,] { { 200.0 }, { 20.0 }, { -30.0 }, { 190.0 } };
 
-            Assert.Equal("[0,100] [100,120] [90,120 down] [0,90]", Describe(slices));
-            Assert.Equal(new double?[] { 100, null, null, 90 }, ContributionMath.Parts(slices, true, ContributionMath.Part.Fix));
-            Assert.Equal(new double?[] { null, 100, 90, null }, ContributionMath.Parts(slices, true, ContributionMath.Part.Offset));
-            Assert.Equal(new double?[] { null, 20, null, null }, ContributionMath.Parts(slices, true, ContributionMath.Part.Positive));
-            Assert.Equal(new double?[] { null, null, 30, null }, ContributionMath.Parts(slices, true, ContributionMath.Part.Negative));
+            Assert.Equal(new object[] { 200.0, NA, NA, 190.0 }, ((object[,])UDFs.ContributionFix(values, "", true, true, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { NA, 200.0, 190.0, NA }, ((object[,])UDFs.ContributionOffset(values, "", true, true, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { NA, 20.0, NA, NA }, ((object[,])UDFs.ContributionPositive(values, "", true, true, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { NA, NA, 30.0, NA }, ((object[,])UDFs.ContributionNegative(values, "", true, true, 0, 0)).Cast<object>());
+            // Relative steps of a bridge are in percent of its first total.
+            Assert.Equal(new object[] { 100.0, NA, NA, 95.0 }, ((object[,])UDFs.ContributionFix(values, "", true, false, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { NA, 10.0, NA, NA }, ((object[,])UDFs.ContributionPositive(values, "", true, false, 0, 0)).Cast<object>());
         }
 
         [Fact]
-        public void StepBelowZeroHangsFromItsOffset()
+        public void DeviationStepsAreComparisonMinusBaseAndRelativeToTheBaseTotal()
         {
-            var slices = ContributionMath.Slices(new double[] { -5, -3 }, false);
+            var comparison = new object[,] { { 12.0 }, { 8.0 } };
+            var baseValues = new object[,] { { 10.0 }, { 10.0 } };
 
-            Assert.Equal(new double?[] { 0, -5 }, ContributionMath.Parts(slices, false, ContributionMath.Part.Offset));
-            Assert.Equal(new double?[] { -5, -3 }, ContributionMath.Parts(slices, false, ContributionMath.Part.Negative));
+            Assert.Equal(new object[] { 2.0, NA }, ((object[,])UDFs.ContributionPositive(comparison, baseValues, false, true, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { NA, 2.0 }, ((object[,])UDFs.ContributionNegative(comparison, baseValues, false, true, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { 10.0, NA }, ((object[,])UDFs.ContributionPositive(comparison, baseValues, false, false, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { NA, 10.0 }, ((object[,])UDFs.ContributionNegative(comparison, baseValues, false, false, 0, 0)).Cast<object>());
         }
 
         [Fact]
-        public void StepAcrossZeroIsTwoVisibleParts()
+        public void StepsBelowZeroHangFromTheirOffsetAndAStepAcrossZeroIsTwoParts()
         {
-            var slices = ContributionMath.Slices(new double[] { 5, -8 }, false);
+            // Running totals -5, -8, 2 (rising across 0) and -4 (falling across 0).
+            var values = new object[,] { { -5.0 }, { -3.0 }, { 10.0 }, { -6.0 } };
 
-            Assert.Equal(new double?[] { 0, null }, ContributionMath.Parts(slices, false, ContributionMath.Part.Offset));
-            Assert.Equal(new double?[] { null, 5 }, ContributionMath.Parts(slices, false, ContributionMath.Part.Negative));
-            Assert.Equal(new double?[] { null, -3 }, ContributionMath.Parts(slices, false, ContributionMath.Part.ReversedNegative));
+            Assert.Equal(new object[] { 0.0, -5.0, NA, NA }, ((object[,])UDFs.ContributionOffset(values, "", false, true, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { -5.0, -3.0, NA, 2.0 }, ((object[,])UDFs.ContributionNegative(values, "", false, true, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { NA, NA, NA, -4.0 }, ((object[,])UDFs.ContributionReversedNegative(values, "", false, true, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { NA, NA, 2.0, NA }, ((object[,])UDFs.ContributionPositive(values, "", false, true, 0, 0)).Cast<object>());
+            Assert.Equal(new object[] { NA, NA, -8.0, NA }, ((object[,])UDFs.ContributionReversedPositive(values, "", false, true, 0, 0)).Cast<object>());
         }
 
         [Fact]
         public void BreakCutsTheAxisBetweenZeroAndTheBreak()
         {
-            var slices = ContributionMath.Slices(new double[] { 100, 20, -150 }, false);
+            // Slices 0..100, 100..120 and -30..120; a break at 80 leaves 0..20, 20..40 and -30..40.
+            var values = new object[,] { { 100.0 }, { 20.0 }, { -150.0 } };
 
-            Assert.Equal("[0,20] [20,40] [-30,40 down]", Describe(ContributionMath.Break(slices, 80, 0)));
-            Assert.Equal("[0,100] [100,120] [-20,120 down]", Describe(ContributionMath.Break(slices, 0, -10)));
+            Assert.Equal(new object[] { 0.0, 20.0, NA }, ((object[,])UDFs.ContributionOffset(values, "", false, true, 80, 0)).Cast<object>());
+            Assert.Equal(40.0, UDFs.ContributionCumulative(values, "", false, true, 80, 0, true));
+            Assert.Equal(-30.0, UDFs.ContributionCumulative(values, "", false, true, 80, 0, false));
+            Assert.Equal(-20.0, UDFs.ContributionCumulative(values, "", false, true, 0, -10, false));
+            Assert.Equal(new object[] { NA, NA, -20.0 }, ((object[,])UDFs.ContributionReversedNegative(values, "", false, true, 0, -10)).Cast<object>());
+            // A bound between 0 and the break goes to 0: 50..100 becomes 0..20.
+            Assert.Equal(new object[] { 0.0, 0.0 }, ((object[,])UDFs.ContributionOffset(new object[,] { { 100.0 }, { -50.0 } }, "", false, true, 80, 0)).Cast<object>());
         }
 
         [Fact]
-        public void RangeOfTheRunningTotalsProposesTheBreak()
+        public void PartToWholeSumsPerCategoryAndStacksEachSignApart()
         {
-            var range = ContributionMath.Range(new double[] { 100, -10, -5 }, false);
+            var first = new object[,] { { 1.0 }, { -2.0 }, { null } };
+            var second = new object[,] { { 3.0 }, { 6.0 }, { null } };
 
-            Assert.Equal(85, range.Min);
-            Assert.Equal(100, range.Max);
-            Assert.True(range.IsBaseValueMax);
-        }
-
-        [Fact]
-        public void PartToWholeSumsAndStacksPerCategory()
-        {
-            var columns = PartToWholeMath.Columns(new object[,] { { 1.0 }, { -2.0 }, { null } }, new object[,] { { 3.0 }, { 4.0 }, { null } }, null, null);
-
-            Assert.Equal(2, columns.Count);
-            Assert.Equal(new double?[] { 4, 2, null }, PartToWholeMath.Sums(columns));
-            Assert.Equal(new double?[] { 4, 4, 0 }, PartToWholeMath.SignedSums(columns, true));
-            Assert.Equal(new double?[] { 0, -2, 0 }, PartToWholeMath.SignedSums(columns, false));
+            Assert.Equal(new object[] { 4.0, 4.0, NA }, ((object[,])UDFs.PartToWholeSum(first, second)).Cast<object>());
+            Assert.Equal(6.0, UDFs.PartToWholeMax(first, second));
+            Assert.Equal(-2.0, UDFs.PartToWholeMin(first, second));
         }
 
         [Fact]
         public void PartToWholeLegendStandsInTheMiddleOfItsPart()
         {
-            var columns = new List<double?[]> { new double?[] { 1, 2 }, new double?[] { 3, 4 } };
+            var first = new object[,] { { -1.0 }, { 2.0 } };
+            var second = new object[,] { { 3.0 }, { 4.0 } };
 
-            Assert.Equal(new double?[] { null, 4 }, PartToWholeMath.Legend(columns, 1, true));
-            Assert.Equal(new double?[] { 0.5, null }, PartToWholeMath.Legend(columns, 0, false));
+            Assert.Equal(new object[] { NA, 4.0 }, ((object[,])UDFs.PartToWholeLegend(2, true, first, second)).Cast<object>());
+            Assert.Equal(new object[] { NA, 1.0 }, ((object[,])UDFs.PartToWholeLegend(1, true, first, second)).Cast<object>());
+            // The negative part of the first series is not under the second one.
+            Assert.Equal(new object[] { 1.5, NA }, ((object[,])UDFs.PartToWholeLegend(2, false, first, second)).Cast<object>());
         }
 
         [Fact]
-        public void ButterflyLeftSideRunsBelowZeroAndTheRightSideAbove()
+        public void ButterflyLeftSideRunsBelowZero()
         {
-            var baseValues = new double?[] { 3, 7, null };
+            var baseValues = new object[,] { { 3.0 }, { 7.0 }, { null } };
 
-            Assert.Equal(-7, VarianceMath.InvertedBound(baseValues, false));
-            Assert.Equal(0, VarianceMath.InvertedBound(baseValues, true));
-            Assert.Equal(5, VarianceMath.Max(new double?[] { 2, 5 }));
+            Assert.Equal(-7.0, UDFs.MinInv(baseValues));
+            Assert.Equal(0.0, UDFs.MaxInv(baseValues));
+            Assert.Equal(4.0, UDFs.MaxInv(new object[,] { { -4.0 }, { 2.0 } }));
         }
     }
 }

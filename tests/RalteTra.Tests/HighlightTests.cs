@@ -4,7 +4,6 @@ using System.Text;
 using RalteTra.Constants.ChartConstant;
 using RalteTra.DataParsing.UDFDataHandling;
 using RalteTra.Helpers.DifferenceHighlight;
-using RalteTra.Helpers.Sorters;
 using RalteTra.VisualizationLogic;
 using RalteTra.VisualizationLogic.DifferenceHighlight;
 using Xunit;
@@ -13,16 +12,6 @@ namespace RalteTra.Tests
 {
     public class HighlightTests
     {
-        private static object[,] Cells(params object[] values)
-        {
-            var cells = (object[,])System.Array.CreateInstance(typeof(object), new[] { values.Length, 1 }, new[] { 1, 1 });
-            for (var i = 0; i < values.Length; i++)
-            {
-                cells[i + 1, 1] = values[i];
-            }
-            return cells;
-        }
-
         private static object[,] Column(params object[] values)
         {
             var column = new object[values.Length, 1];
@@ -36,37 +25,6 @@ namespace RalteTra.Tests
         private static int Index(object[,] categories, string category, int index)
         {
             return DifferenceHighlightHelper.GetDifferenceHighlightHelper(categories, categories, category, index, new DataHandler(categories)).GetDifferenceHighlightValueIndex();
-        }
-
-        [Fact]
-        public void AverageFirstAndLastSkipEmptyAndTextCells()
-        {
-            var values = Cells(null, "n/a", 2.0, 4.0, "x", 9.0, null);
-
-            Assert.Equal(5.0, new AverageSorter().GetValue(values, 1, 7));
-            Assert.Equal(2.0, new FirstSorter().GetValue(values, 1, 7));
-            Assert.Equal(9.0, new LastSorter().GetValue(values, 1, 7));
-            Assert.Equal(4.0, new LastSorter().GetValue(values, 1, 5));
-        }
-
-        [Fact]
-        public void SortersGiveZeroWithoutNumbers()
-        {
-            var values = Cells(null, "text");
-
-            Assert.Equal(0, new AverageSorter().GetValue(values, 1, 2));
-            Assert.Equal(0, new FirstSorter().GetValue(values, 1, 2));
-            Assert.Equal(0, new LastSorter().GetValue(values, 1, 2));
-        }
-
-        [Fact]
-        public void FactoryNamesTheSortersAndFallsBackToMax()
-        {
-            Assert.IsType<AverageSorter>(SorterFactory.CreateSorter("Average"));
-            Assert.IsType<FirstSorter>(SorterFactory.CreateSorter("First"));
-            Assert.IsType<LastSorter>(SorterFactory.CreateSorter("Last"));
-            Assert.IsType<MaxSorter>(SorterFactory.CreateSorter("Median"));
-            Assert.IsType<MaxSorter>(SorterFactory.CreateSorter(null));
         }
 
         [Fact]
@@ -111,19 +69,42 @@ namespace RalteTra.Tests
         [Fact]
         public void DifferenceSeriesRunsFromTheFromBarToTheArrowAndBack()
         {
-            var x = UDFs.DifferenceXValues(Column("Jan", "Feb", "Mar", "Apr"), "Feb", 1, "Apr", 1, 0.5, false);
-            Assert.Equal(new object[] { 2.25, 4.5, 4.5, 4.5, 4.5, 4.5, 4.5, 4.25 }, x.Cast<object>().ToArray());
+            var x = UDFs.DifferenceX(Column("Jan", "Feb", "Mar", "Apr"), "Feb", 1, "Apr", 1, 0.5, false);
+            Assert.Equal(new object[] { 2.25, 4.5, 4.5, 4.5, 4.5, 4.5, 4.5, 4.25 }, x.Cast<object>());
 
-            var offset = UDFs.DifferenceXValues(Column("Jan", "Feb"), "Jan", 1, "Feb", 1, 0.5, true);
+            var offset = UDFs.DifferenceX(Column("Jan", "Feb"), "Jan", 1, "Feb", 1, 0.5, true);
             Assert.Equal(3.0, offset[1, 0]);
         }
 
         [Fact]
-        public void DifferenceArrowGoesDownOrUpFromTheFromValue()
+        public void DifferenceArrowGoesDownOrUpFromTheFromValueWithTheLabelHalfway()
         {
-            Assert.Equal(new object[] { 10.0, 10.0, 10.0, 10.0, 10.0, 15.0, 15.0, 15.0 }, UDFs.DifferenceYValues(10, 15).Cast<object>().ToArray());
-            Assert.Equal(new object[] { 10.0, 10.0, 10.0, 4.0, 10.0, 10.0, 4.0, 4.0 }, UDFs.DifferenceYValues(10, 4).Cast<object>().ToArray());
-            Assert.Same(DataHandler.NA, UDFs.DifferenceYValues(null, 4)[0, 0]);
+            Assert.Equal(new object[] { 10.0, 10.0, 10.0, 10.0, 10.0, 15.0, 15.0, 15.0 }, UDFs.DifferenceY(10.0, 15.0).Cast<object>());
+            Assert.Equal(new object[] { 10.0, 10.0, 10.0, 4.0, 10.0, 10.0, 4.0, 4.0 }, UDFs.DifferenceY(10.0, 4.0).Cast<object>());
+            Assert.Same(DataHandler.NA, UDFs.DifferenceY(null, 4.0)[0, 0]);
+            Assert.Equal(7.0, UDFs.DifferenceLabelY(10.0, 4.0));
+        }
+
+        [Fact]
+        public void EachChartsDifferenceHighlightEndsAtTheValueItDraws()
+        {
+            var categories = Column("Jan", "Feb", "Mar");
+            var baseValues = Column(200.0, 200.0, 200.0);
+            var actual = Column(240.0, 150.0, null);
+
+            Assert.Equal(-50.0, UDFs.PlusMinusDifferenceY(categories, baseValues, actual, "Feb", 1, true));
+            Assert.Same(DataHandler.NA, UDFs.PlusMinusDifferenceY(categories, baseValues, actual, "Mar", 1, true));
+            // The integrated variance column ends at the larger of base and actual.
+            Assert.Equal(240.0, UDFs.VarianceActHDifferenceY(categories, baseValues, actual, "Jan", 1));
+            Assert.Equal(200.0, UDFs.VarianceActHDifferenceY(categories, baseValues, actual, "Feb", 1));
+            Assert.Equal(150.0, UDFs.VarianceAreaDifferenceY(categories, baseValues, actual, "Feb", 1, false, true));
+            Assert.Equal(-25.0, UDFs.VarianceAreaDifferenceY(categories, baseValues, actual, "Feb", 1, true, false));
+            // The waterfall's running total after the step.
+            Assert.Equal(7.0, UDFs.ContributionDifferenceY(categories, Column(10.0, -3.0, 5.0), "", false, true, 0, 0, "Feb", 1));
+            Assert.Equal(9.0, UDFs.PartToWholeDifferenceY(categories, "Mar", 1, Column(1.0, 2.0, 3.0), Column(4.0, 5.0, 6.0)));
+            Assert.Equal(150.0, UDFs.TimeAndStructureDifferenceY(categories, actual, "feb", 1));
+            // Without categories the index is the position; there is no point past the last.
+            Assert.Same(DataHandler.NA, UDFs.TimeAndStructureDifferenceY(new object[,] { { 1.0 } }, actual, "", 5));
         }
 
         [Fact]

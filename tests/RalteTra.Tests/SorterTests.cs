@@ -16,18 +16,30 @@ namespace RalteTra.Tests
         }
 
         [Fact]
-        public void MaxAndMinSkipEmptyAndTextCells()
+        public void EachSortMetricSkipsEmptyAndTextCells()
         {
-            var values = Column(3.0, null, "n/a", -2.0, 7.5);
+            var values = Column(null, "n/a", 2.0, 9.0, "x", -4.0, 5.0, null);
 
-            Assert.Equal(7.5, new MaxSorter().GetValue(values, 1, 5));
-            Assert.Equal(-2.0, new MinSorter().GetValue(values, 1, 5));
+            Assert.Equal(9.0, SorterFactory.CreateSorter("Max").GetValue(values, 1, 8));
+            Assert.Equal(-4.0, SorterFactory.CreateSorter("Min").GetValue(values, 1, 8));
+            Assert.Equal(3.0, SorterFactory.CreateSorter("Average").GetValue(values, 1, 8));
+            Assert.Equal(2.0, SorterFactory.CreateSorter("First").GetValue(values, 1, 8));
+            Assert.Equal(9.0, SorterFactory.CreateSorter("First").GetValue(values, 4, 8));
+            Assert.Equal(5.0, SorterFactory.CreateSorter("Last").GetValue(values, 1, 8));
+            // An unknown metric ranks by the maximum.
+            Assert.Equal(9.0, SorterFactory.CreateSorter("Median").GetValue(values, 1, 8));
         }
 
         [Fact]
-        public void MaxKeepsItsStartWhenNoCellIsNumeric()
+        public void WithoutNumbersMaxAndMinKeepTheirStartAndTheOthersGiveZero()
         {
-            Assert.Equal(double.MinValue, new MaxSorter().GetValue(Column(null, "x"), 1, 2));
+            var values = Column(null, "text");
+
+            Assert.Equal(double.MinValue, SorterFactory.CreateSorter("Max").GetValue(values, 1, 2));
+            Assert.Equal(double.MaxValue, SorterFactory.CreateSorter("Min").GetValue(values, 1, 2));
+            Assert.Equal(0, SorterFactory.CreateSorter("Average").GetValue(values, 1, 2));
+            Assert.Equal(0, SorterFactory.CreateSorter("First").GetValue(values, 1, 2));
+            Assert.Equal(0, SorterFactory.CreateSorter("Last").GetValue(values, 1, 2));
         }
     }
 }

@@ -1,110 +1,76 @@
 using System.Linq;
 using RalteTra.DataParsing.UDFDataHandling;
 using Xunit;
-using VarianceMath = RalteTra.UDFs.VarianceMath;
-using UdfValues = RalteTra.UDFs.UdfValues;
 
 namespace RalteTra.Tests
 {
     public class VarianceTests
     {
+        private static readonly object NA = DataHandler.NA;
+
         [Fact]
         public void PlusMinusFunctionsSplitTheDeviationsBySign()
         {
-            var baseValues = new object[,] { { 100.0 }, { 100.0 }, { null } };
-            var actual = new object[,] { { 110.0 }, { 90.0 }, { 5.0 } };
+            var baseValues = new object[,] { { 200.0 }, { 200.0 }, { null }, { 200.0 } };
+            var actual = new object[,] { { 250.0 }, { 150.0 }, { 5.0 }, { "n/a" } };
 
-            var positive = (object[,])UDFs.PlusMinusPositive(baseValues, actual, false);
-            var negative = (object[,])UDFs.PlusMinusNegative(baseValues, actual, false);
-
-            Assert.Equal(new object[] { 10.0, DataHandler.NA, DataHandler.NA }, positive.Cast<object>());
-            Assert.Equal(new object[] { DataHandler.NA, -10.0, DataHandler.NA }, negative.Cast<object>());
+            Assert.Equal(new object[] { 50.0, NA, NA, NA }, ((object[,])UDFs.PlusMinusPositive(baseValues, actual, true)).Cast<object>());
+            Assert.Equal(new object[] { NA, -50.0, NA, NA }, ((object[,])UDFs.PlusMinusNegative(baseValues, actual, true)).Cast<object>());
+            Assert.Equal(new object[] { 25.0, NA, NA, NA }, ((object[,])UDFs.PlusMinusPositive(baseValues, actual, false)).Cast<object>());
+            Assert.Equal(new object[] { NA, -25.0, NA, NA }, ((object[,])UDFs.PlusMinusNegative(baseValues, actual, false)).Cast<object>());
         }
 
         [Fact]
-        public void AbsoluteDeviationIsComparisonMinusBase()
+        public void RelativeDeviationIsOfTheBaseSizeNoneOnABaseOfZeroAndZeroIsPositive()
         {
-            Assert.Equal(20, VarianceMath.Deviation(100, 120, true));
-            Assert.Equal(-20, VarianceMath.Deviation(100, 80, true));
+            var baseValues = new object[,] { { -100.0 }, { 0.0 }, { 10.0 } };
+            var actual = new object[,] { { -50.0 }, { 5.0 }, { 10.0 } };
+
+            Assert.Equal(new object[] { 50.0, NA, 0.0 }, ((object[,])UDFs.PlusMinusPositive(baseValues, actual, false)).Cast<object>());
+            Assert.Equal(new object[] { 50.0, 5.0, 0.0 }, ((object[,])UDFs.PlusMinusPositive(baseValues, actual, true)).Cast<object>());
+            Assert.Equal(new object[] { NA, NA, NA }, ((object[,])UDFs.PlusMinusNegative(baseValues, actual, false)).Cast<object>());
         }
 
         [Fact]
-        public void RelativeDeviationIsInPercentOfTheBaseSize()
+        public void DotChartHoldsOutliersAtTheLimitsAndStandsTheDotsAtTheCategories()
         {
-            Assert.Equal(-25, VarianceMath.Deviation(200, 150, false));
-            Assert.Equal(50, VarianceMath.Deviation(-100, -50, false));
-        }
+            var baseValues = new object[,] { { 10.0 }, { 10.0 }, { 10.0 }, { 10.0 } };
+            var actual = new object[,] { { 15.0 }, { 3.0 }, { 12.0 }, { 9.0 } };
 
-        [Fact]
-        public void BaseOfZeroHasNoRelativeDeviation()
-        {
-            Assert.Null(VarianceMath.Deviation(0, 5, false));
-            Assert.Equal(5, VarianceMath.Deviation(0, 5, true));
-        }
+            Assert.Equal(new object[] { 4.0, NA, 2.0, NA }, ((object[,])UDFs.PlusMinusOutliers(baseValues, actual, true, -3, 4, true)).Cast<object>());
+            Assert.Equal(new object[] { NA, -3.0, NA, -1.0 }, ((object[,])UDFs.PlusMinusOutliers(baseValues, actual, true, -3, 4, false)).Cast<object>());
+            // A limit of 0 is no limit.
+            Assert.Equal(new object[] { 5.0, NA, 2.0, NA }, ((object[,])UDFs.PlusMinusOutliers(baseValues, actual, true, 0, 0, true)).Cast<object>());
+            Assert.Equal(new object[] { NA, -7.0, NA, -1.0 }, ((object[,])UDFs.PlusMinusOutliers(baseValues, actual, true, 0, 0, false)).Cast<object>());
 
-        [Fact]
-        public void BlanksHaveNoDeviation()
-        {
-            Assert.Null(VarianceMath.Deviation(null, 5, true));
-            Assert.Null(VarianceMath.Deviation(5, null, false));
-        }
-
-        [Fact]
-        public void ZeroDeviationGoesToThePositiveSeries()
-        {
-            var deviations = new double?[] { 0, -1, 2 };
-
-            Assert.Equal(new double?[] { 0, null, 2 }, VarianceMath.Positive(deviations));
-            Assert.Equal(new double?[] { null, -1, null }, VarianceMath.Negative(deviations));
-        }
-
-        [Fact]
-        public void OutliersAreHeldAtTheLimits()
-        {
-            Assert.Equal(new double?[] { 4, -3, 2, null }, VarianceMath.Limit(new double?[] { 5, -7, 2, null }, -3, 4));
-            Assert.Equal(new double?[] { 5, -7 }, VarianceMath.Limit(new double?[] { 5, -7 }, 0, 0));
-        }
-
-        [Fact]
-        public void BlanksAndTextsAreNoNumbersAndNoPointBecomesNA()
-        {
-            Assert.Equal(new double?[] { null, null, 2, null }, UdfValues.ToNumbers(new object[,] { { "" }, { "x" }, { 2.0 }, { null } }));
-
-            var column = UdfValues.ToColumn(new double?[] { 1, null });
-
-            Assert.Equal(1.0, column[0, 0]);
-            Assert.Equal(DataHandler.NA, column[1, 0]);
+            Assert.Equal(new object[] { 1.0, 2.0, 3.0, 4.0 }, ((object[,])UDFs.PlusMinusDotYValues(actual, false)).Cast<object>());
+            Assert.Equal(new object[] { 3.5, 2.5, 1.5, 0.5 }, ((object[,])UDFs.PlusMinusDotYValues(actual, true)).Cast<object>());
         }
 
         [Fact]
         public void IntegratedVarianceStacksActualAndDeviation()
         {
-            var baseValues = new double?[] { 100, 100, null };
-            var actual = new double?[] { 120, 80, 50 };
+            var baseValues = new object[,] { { 100.0 }, { 100.0 }, { null } };
+            var actual = new object[,] { { 120.0 }, { 80.0 }, { 50.0 } };
 
-            Assert.Equal(new double?[] { 100, 80, 50 }, VarianceMath.ActualPart(baseValues, actual));
-            Assert.Equal(new double?[] { 20, null, null }, VarianceMath.ActualAboveBase(baseValues, actual));
-            Assert.Equal(new double?[] { null, 20, null }, VarianceMath.ActualAboveBase(actual, baseValues));
+            Assert.Equal(new object[] { 100.0, 80.0, 50.0 }, ((object[,])UDFs.VarianceACTSeries(baseValues, actual)).Cast<object>());
+            Assert.Equal(new object[] { 20.0, NA, NA }, ((object[,])UDFs.VarianceACTPositive(baseValues, actual)).Cast<object>());
+            Assert.Equal(new object[] { NA, 20.0, NA }, ((object[,])UDFs.VarianceACTNegative(baseValues, actual)).Cast<object>());
         }
 
         [Fact]
-        public void AreaBandsAreZeroWhereTheyAreEmpty()
+        public void AreaBandsAreZeroWhereEmptyAndBlanksAreZeroOnlyWhenShown()
         {
-            Assert.Equal(new double?[] { 5, 0, 0 }, VarianceMath.Band(new double?[] { 10, 10, null }, new double?[] { 15, 5, 3 }));
-        }
+            var baseValues = new object[,] { { 200.0 }, { 200.0 }, { null } };
+            var actual = new object[,] { { 250.0 }, { 150.0 }, { 3.0 } };
 
-        [Fact]
-        public void BlanksAreZeroWhenShownAndLeftOutOtherwise()
-        {
-            Assert.Equal(new double?[] { 0, 1 }, VarianceMath.Blanks(new double?[] { null, 1 }, true));
-            Assert.Equal(new double?[] { null, 1 }, VarianceMath.Blanks(new double?[] { null, 1 }, false));
-        }
+            Assert.Equal(new object[] { 50.0, 0.0, 0.0 }, ((object[,])UDFs.AreaPositive(baseValues, actual)).Cast<object>());
+            Assert.Equal(new object[] { 0.0, -50.0, 0.0 }, ((object[,])UDFs.AreaNegative(baseValues, actual)).Cast<object>());
+            Assert.Equal(new object[] { 25.0, 0.0, 0.0 }, ((object[,])UDFs.AreaPlusMinus(baseValues, actual, false, true)).Cast<object>());
+            Assert.Equal(new object[] { 0.0, -25.0, 0.0 }, ((object[,])UDFs.AreaPlusMinus(baseValues, actual, false, false)).Cast<object>());
 
-        [Fact]
-        public void DotsStandAtTheCategoryPositions()
-        {
-            Assert.Equal(new double?[] { 1, 2, 3 }, VarianceMath.DotPositions(3, false));
-            Assert.Equal(new double?[] { 2.5, 1.5, 0.5 }, VarianceMath.DotPositions(3, true));
+            Assert.Equal(new object[] { 200.0, 200.0, 0.0 }, ((object[,])UDFs.AreaBlanks(baseValues, true)).Cast<object>());
+            Assert.Equal(new object[] { 200.0, 200.0, NA }, ((object[,])UDFs.AreaBlanks(baseValues, false)).Cast<object>());
         }
     }
 }
