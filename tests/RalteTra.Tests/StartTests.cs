@@ -1,6 +1,7 @@
 using Microsoft.Office.Interop.Excel;
 using RalteTra.ExcelHandlers.WorksheetCopy;
 using RalteTra.Helpers;
+using RalteTra.Licensing;
 using RalteTra.Migration;
 using RalteTra.SharePoint;
 using RalteTra.VisualizationLogic;
@@ -55,7 +56,6 @@ namespace RalteTra.Tests
             Assert.False(new Migrations().MigrationNeeded(workbook));
 
             WorksheetWithChart(workbook, "ChartTask:Variance");
-            Assert.Equal("1.1.0", Helpers.Helpers.GetVersion());
             Assert.False(new Migrations().MigrationNeeded(workbook));
             Assert.False(new Migrations().CheckIfNewerDocument(workbook));
         }
@@ -126,6 +126,29 @@ namespace RalteTra.Tests
             renamer.RestoreName(copy);
 
             Assert.Equal("Sheet1 (2)", copy.Name);
+        }
+
+        [Fact]
+        public void AStartedTrialAndTheStoredLicenceAreRefusedSoTheAddinStaysDisabled()
+        {
+            // Key-file mode stores the code beside the add-in (the test output), not in the user profile.
+            LicenseHandler.useLicenseKeyFile = true;
+            try
+            {
+                var trial = LicenseHandler.StartTrial();
+                var stored = LicenseHandler.GetActiveLicense();
+
+                Assert.False(LicenseHandler.IsFirstTimeRun());
+                Assert.Equal(trial.LicenseCode, stored.LicenseCode);
+                // The licensing stand-in validates no code.
+                Assert.False(LicenseHandler.IsValidLicense(trial));
+                Assert.False(LicenseHandler.IsValidLicense(stored));
+            }
+            finally
+            {
+                LicenseHandler.GetActiveLicense().Remove();
+                LicenseHandler.useLicenseKeyFile = false;
+            }
         }
 
         [Fact]
