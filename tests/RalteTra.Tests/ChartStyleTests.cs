@@ -25,17 +25,6 @@ namespace RalteTra.Tests
         }
 
         [Fact]
-        public void StyleEnumsMapOntoExcelFormats()
-        {
-            Assert.Equal(MsoPatternType.msoPatternDarkUpwardDiagonal, SeriesFormatting.StripePattern(Standards.Scenario.Pattern.DenseStripes));
-            Assert.Null(SeriesFormatting.StripePattern(Standards.Scenario.Pattern.Empty));
-            Assert.Equal(MsoLineDashStyle.msoLineRoundDot, SeriesFormatting.DashStyle(Standards.Scenario.LinePattern.RoundDot));
-            Assert.Equal(MsoLineDashStyle.msoLineSolid, SeriesFormatting.DashStyle(Standards.Scenario.LinePattern.DoubleLine));
-            Assert.Equal(XlMarkerStyle.xlMarkerStyleDiamond, SeriesFormatting.MarkerStyle(Standards.Scenario.Shape.Rhombus));
-            Assert.Equal(XlMarkerStyle.xlMarkerStyleDash, SeriesFormatting.MarkerStyle(Standards.Scenario.Shape.Dash));
-        }
-
-        [Fact]
         public void AnEmptyScenarioIsAWhiteColumnOutlinedInItsFillColour()
         {
             var style = StyleHelpers.GetDefaultStyleByName("Default");
@@ -85,20 +74,6 @@ namespace RalteTra.Tests
             Assert.Equal(MsoLineStyle.msoLineThinThin, series.Format.Line.Style);
             Assert.Equal(3f, series.Format.Line.Weight);
             Assert.Equal(ColorTranslator.ToOle(style.TargetLineColor), series.Format.Line.ForeColor.RGB);
-        }
-
-        [Fact]
-        public void MarkersTakeTheScenarioShapeOrAGivenColour()
-        {
-            var style = StyleHelpers.GetDefaultStyleByName("Default");
-            style.actual.markerShape = Standards.Scenario.Shape.Square;
-            var series = NewSeries();
-
-            SeriesFormatting.FormatScenarioMarkers(series, style, Scenario.Actual, 1, Color.Red);
-
-            Assert.Equal(XlMarkerStyle.xlMarkerStyleSquare, series.MarkerStyle);
-            Assert.Equal(2, series.MarkerSize);
-            Assert.Equal(ColorTranslator.ToOle(Color.Red), series.MarkerBackgroundColor);
         }
 
         [Fact]

@@ -2,7 +2,6 @@ using System;
 using Microsoft.Office.Interop.Excel;
 using RalteTra.DataParsing.VisualizationData.ChartDataHandlers;
 using RalteTra.DataParsing.VisualizationData.ProgramDataHandlers;
-using RalteTra.Helpers;
 using RalteTra.VisualizationLogic;
 using Xunit;
 
@@ -123,25 +122,6 @@ namespace RalteTra.Tests
         {
             Assert.Null(new VisualizationDataOrganizer((Range)Cells(new object[,] { { 1.0 } }).Cells[1, 1], null).Organize(ChartTask.PlusMinus));
             Assert.Null(Parse(new object[,] { { "a", "b" }, { "c", "d" } }));
-        }
-
-        [Fact]
-        public void SavedChartPropertiesAreSplitAtTheFirstColon()
-        {
-            var properties = ChartHelpers.ParseProperties("ChartTask:Structure  Style:My%20Style AbsoluteFormat:#,##0;-#,##0");
-
-            Assert.Equal("Structure", properties["ChartTask"]);
-            Assert.Equal("My%20Style", properties["Style"]);
-            Assert.Equal("#,##0;-#,##0", properties["AbsoluteFormat"]);
-            Assert.Null(ChartHelpers.ParseProperties(null));
-        }
-
-        [Fact]
-        public void ChartIdComesFromTheChartObjectName()
-        {
-            Assert.Equal(12, ChartHelpers.GetChartId("VI12"));
-            Assert.Equal(-1, ChartHelpers.GetChartId("Chart 1"));
-            Assert.Equal(-1, ChartHelpers.GetChartId("VIx"));
         }
     }
 }

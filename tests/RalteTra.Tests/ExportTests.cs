@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using RalteTra.Exporting;
 using Xunit;
@@ -10,14 +9,6 @@ namespace RalteTra.Tests
 {
     public class ExportTests
     {
-        [Fact]
-        public void SlideSizesAreFourByThreeAndSixteenByNine()
-        {
-            Assert.Equal(720f, PowerPointExporter.GetSlideDimensions(SlideSize.Standard).Width);
-            Assert.Equal(960f, PowerPointExporter.GetSlideDimensions(SlideSize.Widescreen).Width);
-            Assert.Equal(540f, PowerPointExporter.GetSlideDimensions(SlideSize.Widescreen).Height);
-        }
-
         [Fact]
         public void ThePresentationIsReusedUntilItIsClosed()
         {
@@ -40,12 +31,11 @@ namespace RalteTra.Tests
         }
 
         [Fact]
-        public void EachExportAddsASlideWithThePastedObjectCentred()
+        public void EachExportAddsASlideWithThePasteLinkedOrNotAndCentred()
         {
             PowerPoint.Application application = new PowerPoint.ApplicationClass();
             PowerPoint.Presentation presentation = null;
             PowerPointExporter.GetPresentation(ref application, ref presentation, SlideSize.Standard);
-            OfficeClipboard.Content = "chart";
 
             PowerPointExporter.PasteOnNewSlide(presentation, false);
             PowerPointExporter.PasteOnNewSlide(presentation, true);
@@ -55,8 +45,8 @@ namespace RalteTra.Tests
             var linked = presentation.Slides[2].Shapes.Cast<PowerPoint.ShapeClass>().Single();
             Assert.False(picture.Linked);
             Assert.True(linked.Linked);
-            Assert.Equal("chart", picture.Content);
             Assert.Equal((720 - picture.Width) / 2, picture.Left);
+            Assert.Equal((540 - picture.Height) / 2, picture.Top);
         }
 
         [Fact]

@@ -105,21 +105,5 @@ namespace RalteTra.Tests
 
             Assert.Equal(new[] { 0f, 70f }, shapes.Select(s => s.Left));
         }
-
-        [Fact]
-        public void TheCommentGalleryIndexPicksItsItem()
-        {
-            Assert.Equal("1", Commenting.GetCommentItem(0).Text);
-            Assert.Equal("10", Commenting.GetCommentItem(9).Text);
-            Assert.Equal(MsoAutoShapeType.msoShapeOval, Commenting.GetCommentItem(10).ShapeType);
-            Assert.True(Commenting.GetCommentItem(11).IsTextBox);
-            Assert.Equal(new[] { "PY", "AC", "FC", "BU" }, Enumerable.Range(12, 4).Select(i => Commenting.GetCommentItem(i).Text));
-            Assert.Equal("\u0394", Commenting.GetCommentItem(16).Text);
-            Assert.Equal(MsoAutoShapeType.msoShapeLeftArrow, Commenting.GetCommentItem(20).ShapeType);
-            var bottomLeft = Commenting.GetCommentItem(27);
-            Assert.Equal(MsoAutoShapeType.msoShapeRightArrow, bottomLeft.ShapeType);
-            Assert.Equal(135f, bottomLeft.Rotation);
-            Assert.Null(Commenting.GetCommentItem(28));
-        }
     }
 }

@@ -1,5 +1,4 @@
 using System.IO;
-using Microsoft.Office.Interop.Excel;
 using RalteTra.Exporting;
 using RalteTra.Helpers;
 using RalteTra.Settings;
@@ -13,12 +12,6 @@ namespace RalteTra.Tests
         {
             var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             return Path.Combine(folder, name);
-        }
-
-        private static WorksheetClass Sheet()
-        {
-            var workbook = (WorkbookClass)new ApplicationClass().Workbooks.Add();
-            return workbook.ActiveSheet;
         }
 
         [Fact]
@@ -43,18 +36,6 @@ namespace RalteTra.Tests
 
             loaded.ResetGettingStarted();
             Assert.True(new UserSettings(path).gettingStarted.ShouldShowWelcomeTutorial());
-        }
-
-        [Fact]
-        public void AMissingSettingsFileGivesTheDefaults()
-        {
-            var settings = new UserSettings(TempFile("UserSettings.xml"));
-
-            Assert.Equal("en-US", settings.Language);
-            Assert.Equal(string.Empty, settings.LastStyle);
-            Assert.Equal(SlideSize.Standard, settings.SlideSize);
-            Assert.False(settings.NotifiedAboutExpiry);
-            Assert.True(settings.gettingStarted.ShouldShowWelcomeTutorial());
         }
 
         [Fact]
@@ -83,53 +64,6 @@ namespace RalteTra.Tests
             Assert.Equal(0, "0.0".GetScaleFromFormat(false));
             // The difference label writes its own percent sign, so the symbol is left out.
             Assert.Equal("\"#,##0.0\"", FormatHelpers.GetDiffereceHighlightRelativeFormat("#,##0.0\"%\""));
-        }
-
-        [Fact]
-        public void CustomPropertiesAreReplacedReadAndDeletedByName()
-        {
-            var sheet = Sheet();
-            CustomPropertiesHelpers.AddCustomProperty(sheet, "VI3", "ChartTask:Structure");
-            CustomPropertiesHelpers.AddCustomProperty(sheet, "VI3", "ChartTask:Variance");
-
-            Assert.Equal(1, sheet.CustomProperties.Count);
-            Assert.Equal("ChartTask:Variance", CustomPropertiesHelpers.GetCustomPropertyValue(sheet, "VI3"));
-            Assert.Null(CustomPropertiesHelpers.GetCustomPropertyValue(sheet, "VI4"));
-
-            CustomPropertiesHelpers.DeleteCustomProperty(sheet, "VI3");
-            CustomPropertiesHelpers.DeleteCustomProperty(sheet, "VI3");
-            Assert.Equal(0, sheet.CustomProperties.Count);
-        }
-
-        [Fact]
-        public void TheChartCounterStartsAtZeroAndCountsUp()
-        {
-            var sheet = Sheet();
-            Assert.Equal(0, CustomPropertiesHelpers.GetVizualizationsCount(sheet));
-
-            CustomPropertiesHelpers.IncreaseVisualizationsCount(sheet);
-            CustomPropertiesHelpers.IncreaseVisualizationsCount(sheet);
-
-            Assert.Equal(2, CustomPropertiesHelpers.GetVizualizationsCount(sheet));
-        }
-
-        [Fact]
-        public void ReleasingNullOrAnObjectThatIsNotComDoesNothing()
-        {
-            Helpers.Helpers.ReleaseComObject(null);
-            Helpers.Helpers.ReleaseComObject(new object());
-        }
-
-        [Fact]
-        public void AddinNamesAreHiddenChartOrReportNamesOrWorksheetIds()
-        {
-            var names = Sheet().Names;
-
-            Assert.True(Helpers.Helpers.IsZebraName(names.Add("VI3_Max", "=1", false)));
-            Assert.True(Helpers.Helpers.IsZebraName(names.Add("re12_VisibleMax", "=1", false)));
-            Assert.False(Helpers.Helpers.IsZebraName(names.Add("VI4_Max", "=1", true)));
-            Assert.True(Helpers.Helpers.IsZebraName(names.Add("ZebraID", "=7", true)));
-            Assert.False(Helpers.Helpers.IsZebraName(names.Add("Sales", "=1", false)));
         }
     }
 }

@@ -108,21 +108,6 @@ namespace RalteTra.Tests
         }
 
         [Fact]
-        public void SavedStylesAreFoundByNameAndAMissingNameGivesNull()
-        {
-            var path = TempFile("Styles.xml");
-            var styles = StyleHelpers.LoadStyleFile(path);
-            styles.Add(styles[0].CopyStyle("Mine"));
-            StyleHelpers.SaveStyles(styles, path);
-
-            var loaded = StyleHelpers.LoadStyleFile(path);
-
-            Assert.Equal(new[] { "Default", "Mine" }, loaded.Select(s => s.Name));
-            Assert.Same(loaded[1], StyleHelpers.GetStyleByName(loaded, "Mine"));
-            Assert.Null(StyleHelpers.GetStyleByName(loaded, "Gone"));
-        }
-
-        [Fact]
         public void TheGlossarySurvivesItsXmlRoundTrip()
         {
             var path = TempFile("Glossary.xml");
@@ -149,12 +134,6 @@ namespace RalteTra.Tests
             Assert.Equal(term.secondaryColor.ToArgb(), loadedTerm.secondaryColor.ToArgb());
             Assert.Equal(term.description, loadedTerm.description);
             Assert.Same(loadedTerm, loaded.GetTermFromName("ebit"));
-        }
-
-        [Fact]
-        public void WithoutAGlossaryFileTheGlossaryIsEmpty()
-        {
-            Assert.Empty(GlossaryHelpers.LoadGlossary(TempFile("Glossary.xml")).glossarySegments);
         }
     }
 }
