@@ -118,13 +118,14 @@ namespace RalteTra.Reporting
                 if (item.Text != null)
                 {
                     var textRange = shape.TextFrame2.TextRange;
-                    var font = AddinModule.CurrentInstance.DefaultStyle.commentsFontSettings;
+                    var settings = AddinModule.CurrentInstance.DefaultStyle.commentsFontSettings;
                     textRange.Text = item.Text;
-                    textRange.Font.Name = font.Font?.Name ?? "Calibri";
-                    textRange.Font.Size = font.Size;
-                    textRange.Font.Bold = font.IsBold ? MsoTriState.msoTrue : MsoTriState.msoFalse;
-                    textRange.Font.Italic = font.IsItalic ? MsoTriState.msoTrue : MsoTriState.msoFalse;
-                    textRange.Font.Fill.ForeColor.RGB = ColorTranslator.ToOle(font.Color);
+                    var font = textRange.Font;
+                    font.Name = settings.Font?.Name ?? "Calibri";
+                    font.Size = settings.Size;
+                    font.Bold = settings.IsBold ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+                    font.Italic = settings.IsItalic ? MsoTriState.msoTrue : MsoTriState.msoFalse;
+                    font.Fill.ForeColor.RGB = ColorTranslator.ToOle(settings.Color);
                 }
                 shape.Rotation = item.Rotation;
                 shape.Select();
