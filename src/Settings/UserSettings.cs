@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Xml;
 using System.Xml.Linq;
 using RalteTra.Exporting;
 using RalteTra.Helpers;
@@ -9,7 +10,7 @@ namespace RalteTra.Settings
     /// <summary>
     /// The user's settings and getting-started progress. They are kept as UserSettings.xml in the
     /// add-in's local app-data folder and written again on every change, so a change sticks across
-    /// starts. A missing file gives the defaults.
+    /// starts. A missing or damaged file gives the defaults.
     /// </summary>
     public class UserSettings
     {
@@ -32,12 +33,21 @@ namespace RalteTra.Settings
         public UserSettings(string filePath)
         {
             this.filePath = filePath;
-            if (!File.Exists(filePath))
+            XElement settings = null;
+            try
+            {
+                if (File.Exists(filePath))
+                    settings = XElement.Load(filePath);
+            }
+            catch (XmlException)
+            {
+                // A file that can't be parsed is read as a missing one.
+            }
+            if (settings == null)
             {
                 gettingStarted = new GettingStarted.GettingStarted(Save);
                 return;
             }
-            var settings = XElement.Load(filePath);
             language = XMLHelpers.GetStringValue(settings, "Language", language);
             lastStyle = XMLHelpers.GetStringValue(settings, "LastStyle", lastStyle);
             slideSize = (SlideSize)Enum.Parse(typeof(SlideSize), XMLHelpers.GetStringValue(settings, "SlideSize", slideSize.ToString()));

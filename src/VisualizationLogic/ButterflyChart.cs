@@ -38,9 +38,7 @@ namespace RalteTra.VisualizationLogic {
 
 		public override void Plot() {
 			InitializeChart();
-			WorksheetHelpers.AddNameToActiveWorksheet(name + "Left", "-" + chartPrefix + "BaseColumn");
-			SeriesFormatting.AddUdfName(this, "Max", "MaxFromScenarios", chartPrefix + "ComparisonColumn1");
-			SeriesFormatting.AddUdfName(this, "Min", "MinInv", chartPrefix + "BaseColumn");
+			AddCalculatedNames();
 			AddSide("Left", "Left");
 			AddSide("Right", "ComparisonColumn1");
 			FinalizeChart();
@@ -156,8 +154,17 @@ namespace RalteTra.VisualizationLogic {
 			StyleCategoryAxisLine();
 		}
 
+		/// <summary>
+		/// The left side (the base, negated) and the bounds, as Plot writes them.
+		/// </summary>
+		private void AddCalculatedNames() {
+			WorksheetHelpers.AddNameToActiveWorksheet(name + "Left", "-" + chartPrefix + "BaseColumn");
+			SeriesFormatting.AddUdfName(this, "Max", "MaxFromScenarios", chartPrefix + "ComparisonColumn1");
+			SeriesFormatting.AddUdfName(this, "Min", "MinInv", chartPrefix + "BaseColumn");
+		}
+
 		public override void AddMissingNamesForSharePoint(Worksheet worksheet) {
-			SeriesFormatting.AddNamesAsValues(this, worksheet, new[] { "Left", "Max", "Min" });
+			AddCalculatedNames();
 		}
 
 		/// <summary>

@@ -97,7 +97,7 @@ namespace RalteTra.VisualizationLogic {
 			AddUdfName("Min", "ContributionCumulative", Args.Concat(new[] { Bool(false) }).ToArray());
 		}
 
-		protected override IEnumerable<string> CalculatedNames => new[] { "Offset", "Positive", "ReversedPositive", "Negative", "ReversedNegative", "Fix" };
+		private IEnumerable<string> CalculatedNames => new[] { "Offset", "Positive", "ReversedPositive", "Negative", "ReversedNegative", "Fix" };
 
 		/// <summary>
 		/// The offset goes first, so it is the part of each stack next to 0.

@@ -105,9 +105,7 @@ namespace RalteTra.VisualizationLogic {
 			if (IsVerticalChart() || column.headerRange == null) {
 				return;
 			}
-			var legendName = column.header + "Legend";
-			var args = new[] { (index + 1).ToString(CultureInfo.InvariantCulture), lastPointLegend ? "TRUE" : "FALSE" }.Concat(GetSeriesArguments(data.series));
-			SeriesFormatting.AddUdfName(this, legendName, "PartToWholeLegend", args.ToArray());
+			var legendName = AddLegendName(column, index, lastPointLegend);
 			var series = SeriesFormatting.AddSeries(chart, legendName, XlChartType.xlLine, "=" + chartPrefix + legendName, "=" + chartPrefix + "CategoriesColumn");
 			try {
 				series.Name = "=" + chartPrefix + column.header + "Header";
@@ -122,6 +120,17 @@ namespace RalteTra.VisualizationLogic {
 			} finally {
 				Helpers.Helpers.ReleaseComObject(series);
 			}
+		}
+
+		/// <summary>
+		/// Writes VI&lt;id&gt;_&lt;header&gt;Legend, the position of the part's legend point,
+		/// and returns its suffix.
+		/// </summary>
+		private string AddLegendName(SeriesColumn column, int index, bool lastPointLegend) {
+			var legendName = column.header + "Legend";
+			var args = new[] { (index + 1).ToString(CultureInfo.InvariantCulture), lastPointLegend ? "TRUE" : "FALSE" }.Concat(GetSeriesArguments(data.series));
+			SeriesFormatting.AddUdfName(this, legendName, "PartToWholeLegend", args.ToArray());
+			return legendName;
 		}
 
 		/// <summary>
@@ -298,9 +307,20 @@ namespace RalteTra.VisualizationLogic {
 			return Color.FromArgb(towardsWhite(color.R), towardsWhite(color.G), towardsWhite(color.B));
 		}
 
+		/// <summary>
+		/// Writes the bounds, the totals and the legend points as Plot and the legends write them.
+		/// </summary>
 		public override void AddMissingNamesForSharePoint(Worksheet worksheet) {
-			var legends = data.series.Where(c => c.headerRange != null && (HasLastPointLegend || HasFirstPointLegend)).Select(c => c.header + "Legend");
-			SeriesFormatting.AddNamesAsValues(this, worksheet, new[] { "Sum", "Max", "Min" }.Concat(legends));
+			SetPartToWholeMinMaxNames(data.series);
+			constructor.SetSumUdfNames(data.series, AbsoluteFormat);
+			if (IsVerticalChart() || !(HasLastPointLegend || HasFirstPointLegend)) {
+				return;
+			}
+			for (var i = 0; i < data.series.Count; i++) {
+				if (data.series[i].headerRange != null) {
+					AddLegendName(data.series[i], i, HasLastPointLegend);
+				}
+			}
 		}
 
 		/// <summary>

@@ -48,8 +48,6 @@ namespace RalteTra.VisualizationLogic {
 			AddUdfName("DotPositions", "PlusMinusDotYValues", Ref("ComparisonColumn1"), Bool(IsVerticalChart()));
 		}
 
-		protected override IEnumerable<string> CalculatedNames => new[] { "Positive", "Negative", "DotPositions" };
-
 		protected override void AddDataSeries() {
 			base.AddDataSeries();
 			ReleaseSeries(AddDots("PositiveDots", "Positive"));

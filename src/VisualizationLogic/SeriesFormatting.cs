@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Globalization;
 using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using RalteTra.Helpers;
@@ -199,26 +198,6 @@ namespace RalteTra.VisualizationLogic {
 				array.SetValue(values, 1, 1);
 			}
 			return sorter.GetValue(array, 1, array.GetLength(0));
-		}
-
-		/// <summary>
-		/// Replaces the chart's calculated names on <paramref name="worksheet"/> by their current
-		/// values as array constants, since SharePoint does not run the add-in's functions.
-		/// </summary>
-		internal static void AddNamesAsValues(Chart owner, Worksheet worksheet, IEnumerable<string> suffixes) {
-			foreach (var suffix in suffixes) {
-				var values = WorksheetHelpers.GetValuesFromNamedRange(owner.name, suffix);
-				worksheet.Names.Add(owner.name + suffix, "=" + ToArrayConstant(values));
-			}
-		}
-
-		/// <summary>
-		/// An array constant with one row per value, e.g. {1;#N/A;-2.5}.
-		/// </summary>
-		internal static string ToArrayConstant(object values) {
-			var array = values as Array;
-			var items = array == null ? new[] { values } : array.Cast<object>().ToArray();
-			return "{" + string.Join(";", items.Select(v => v is double ? ((double)v).ToString(CultureInfo.InvariantCulture) : "#N/A")) + "}";
 		}
 
 		/// <summary>

@@ -101,12 +101,7 @@ namespace RalteTra.VisualizationLogic {
 
 		public override void Plot() {
 			InitializeChart();
-			var segments = SegmentNames.Select(Ref).ToArray();
-			AddUdfName("Max", "MaxFromScenarios", segments);
-			AddUdfName("Min", "MinFromScenarios", segments);
-			if (IsScatter) {
-				AddUdfName("DotYValues", "TimeAndStructureDotYValues", Ref("CategoriesColumn"));
-			}
+			AddCalculatedNames();
 			foreach (var segment in SegmentNames) {
 				Release(IsScatter
 					? SeriesFormatting.AddSeries(chart, segment, XlChartType.xlXYScatter, "=" + Ref("DotYValues"), "=" + Ref(segment))
@@ -120,13 +115,27 @@ namespace RalteTra.VisualizationLogic {
 				Release(group);
 			}
 			if (HasArrows) {
-				AddUdfName("ArrowsY", "TimeAndStructurePoint", Ref("Segment1"), Ref("Segment2"));
-				AddUdfName("ArrowsX", "TimeAndStructurePointBase", Ref("Segment1"));
 				Release(SeriesFormatting.AddSeries(chart, "ArrowLines", XlChartType.xlXYScatterLinesNoMarkers, "=" + Ref("ArrowsY"), "=" + Ref("ArrowsX")));
 			}
 			FinalizeChart();
 			// The scatter axis stands on the visible minimum, which FinalizeChart names.
 			AddScatterAxis();
+		}
+
+		/// <summary>
+		/// The bounds, the dot heights and the arrows, which the series are drawn from.
+		/// </summary>
+		private void AddCalculatedNames() {
+			var segments = SegmentNames.Select(Ref).ToArray();
+			AddUdfName("Max", "MaxFromScenarios", segments);
+			AddUdfName("Min", "MinFromScenarios", segments);
+			if (IsScatter) {
+				AddUdfName("DotYValues", "TimeAndStructureDotYValues", Ref("CategoriesColumn"));
+			}
+			if (HasArrows) {
+				AddUdfName("ArrowsY", "TimeAndStructurePoint", Ref("Segment1"), Ref("Segment2"));
+				AddUdfName("ArrowsX", "TimeAndStructurePointBase", Ref("Segment1"));
+			}
 		}
 
 		private void AddUdfName(string suffix, string function, params string[] args) {
@@ -475,25 +484,10 @@ namespace RalteTra.VisualizationLogic {
 		protected override Scenario? AxisScenario => data.segments.Count == 0 ? (Scenario?)null : data.segments[MainSegmentNumber - 1].scenario;
 
 		/// <summary>
-		/// Replaces the names this chart calculates with worksheet functions by their current
-		/// values as array constants, since SharePoint does not run the add-in's functions.
+		/// Writes the names the chart calculates with worksheet functions, as Plot writes them.
 		/// </summary>
 		public override void AddMissingNamesForSharePoint(Worksheet worksheet) {
-			var suffixes = new List<string> { "Max", "Min", "MinMax", "LabelOffsetMax", "LabelOffsetMin" };
-			if (IsScatter) {
-				suffixes.Add("DotYValues");
-				suffixes.Add("AxisX");
-			}
-			if (HasArrows) {
-				suffixes.Add("ArrowsY");
-				suffixes.Add("ArrowsX");
-			}
-			foreach (var suffix in suffixes) {
-				var values = WorksheetHelpers.GetValuesFromNamedRange(name, suffix);
-				if (values != null) {
-					worksheet.Names.Add(name + suffix, "=" + SeriesFormatting.ToArrayConstant(values));
-				}
-			}
+			AddCalculatedNames();
 		}
 
 		/// <summary>

@@ -31,8 +31,6 @@ namespace RalteTra.VisualizationLogic {
 			AddUdfName("Min", "MinFromScenarios", Ref("BaseColumn"), Ref("ComparisonColumn1"));
 		}
 
-		protected override IEnumerable<string> CalculatedNames => new[] { "Actual", "Positive", "Negative" };
-
 		protected override void AddDataSeries() {
 			ReleaseSeries(AddSeries("Actual", StackedType, "Actual"));
 			ReleaseSeries(AddSeries("Positive", StackedType, "Positive"));

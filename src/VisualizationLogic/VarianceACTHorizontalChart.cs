@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using Microsoft.Office.Interop.Excel;
 using RalteTra.DataParsing.VisualizationData.ChartDataHandlers;
 using RalteTra.Standards;
@@ -18,8 +17,6 @@ namespace RalteTra.VisualizationLogic {
 
 		public VarianceACTHorizontalChart(Dictionary<string, string> properties, Dictionary<string, string> dataProperties,
 			Microsoft.Office.Interop.Excel.Chart chart, int id) : base(properties, dataProperties, chart, id) { }
-
-		protected override IEnumerable<string> CalculatedNames => base.CalculatedNames.Concat(new[] { "SeriesMax" });
 
 		protected override void AddMinAndMax() {
 			SetVisibleMinOrMax("Max");

@@ -66,10 +66,6 @@ namespace RalteTra.VisualizationLogic {
 			AddUdfName("Min", "MinFromScenarios", Ref(BaseName), Ref(ComparisonName));
 		}
 
-		protected override IEnumerable<string> CalculatedNames => IsPlusMinus
-			? new[] { "Positive", "Negative" }
-			: new[] { "AreaBase", "AreaComparison", "Positive", "Negative" };
-
 		/// <summary>
 		/// PlusMinus: two areas from 0. Otherwise a stack of the base (not seen), the band above
 		/// it and the band below it, under the two lines.

@@ -136,12 +136,6 @@ namespace RalteTra.VisualizationLogic {
 			}
 		}
 
-		/// <summary>
-		/// The names this chart writes through worksheet functions (besides the data ranges and
-		/// the bounds), which a copy for SharePoint needs as values.
-		/// </summary>
-		protected virtual IEnumerable<string> CalculatedNames => new[] { "Positive", "Negative" };
-
 		protected void AddUdfName(string suffix, string function, params string[] args) {
 			SeriesFormatting.AddUdfName(this, suffix, function, args);
 		}
@@ -316,8 +310,12 @@ namespace RalteTra.VisualizationLogic {
 			SeriesFormatting.ShowLabelsAt(this, seriesNames, show);
 		}
 
+		/// <summary>
+		/// Writes the names the chart calculates with worksheet functions, as Plot writes them.
+		/// </summary>
 		public override void AddMissingNamesForSharePoint(Worksheet worksheet) {
-			SeriesFormatting.AddNamesAsValues(this, worksheet, CalculatedNames.Concat(new[] { "Max", "Min" }));
+			AddDataNames();
+			AddMaxAndMinNames();
 		}
 
 		/// <summary>

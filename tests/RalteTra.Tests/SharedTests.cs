@@ -39,6 +39,20 @@ namespace RalteTra.Tests
         }
 
         [Fact]
+        public void ADamagedSettingsFileGivesTheDefaults()
+        {
+            var path = TempFile("UserSettings.xml");
+            new UserSettings(path).Language = "de-DE";
+            File.WriteAllText(path, File.ReadAllText(path).Substring(0, 60));
+
+            var loaded = new UserSettings(path);
+
+            Assert.Equal("en-US", loaded.Language);
+            Assert.False(loaded.NotifiedAboutExpiry);
+            Assert.True(loaded.gettingStarted.ShouldShowWelcomeTutorial());
+        }
+
+        [Fact]
         public void FormatsAreBuiltFromTheControlsAndReadBack()
         {
             var thousands = FormatHelpers.BuildFormat(1, 1, 0, true);
