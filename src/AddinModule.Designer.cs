@@ -333,7 +333,7 @@ namespace RalteTra
             SetCurrentThreadCulture();
             ComponentResourceManager resources = new ComponentResourceManager(typeof(AddinModule));
 
-            resources.ApplyResources(RalteTraRibbon, "VisualizeRibbon");
+            resources.ApplyResources(RalteTraRibbon, "RalteTraRibbon");
             resources.ApplyResources(VisualizeGroup, "VisualizeGroup");
             resources.ApplyResources(Structure, "Structure");
             resources.ApplyResources(Time, "Time");

@@ -19,7 +19,7 @@ namespace RalteTra.ExcelHandlers
 
         /// <summary>
         /// A chart counts as copied when it has no "VI{id}" custom property and none of its SERIES
-        /// formulas names the active sheet, plain or quoted.
+        /// formulas refers to the active sheet ("Sheet1!" or "'Sheet 1'!").
         /// </summary>
         public bool WasChartCopied()
         {
@@ -36,7 +36,7 @@ namespace RalteTra.ExcelHandlers
             }
             
             object seriesCollection = chart.SeriesCollection();
-            string quoteSurroundedActiveWorksheetName = "'" + activeWorksheet.Name + "'";
+            string quoteSurroundedActiveWorksheetName = "'" + activeWorksheet.Name + "'!";
 
             foreach (dynamic item in (IEnumerable) seriesCollection)
             {
@@ -44,7 +44,7 @@ namespace RalteTra.ExcelHandlers
             
                 if (series.Formula.StartsWith("=SERIES("))
                 {
-                    if (series.Formula.Contains(activeWorksheet.Name) || series.Formula.Contains(quoteSurroundedActiveWorksheetName))
+                    if (series.Formula.Contains(activeWorksheet.Name + "!") || series.Formula.Contains(quoteSurroundedActiveWorksheetName))
                     {
                         return false;
                     }

@@ -23,6 +23,7 @@ namespace RalteTra.Helpers
         public void MoveChart(TutorialController tutorialController)
         {
             bool zoomReset = false;
+            double formerZoom = 100;
             dynamic selection = AddinModule.CurrentInstance.ExcelApp.Selection;
             if (this.ShouldMoveChart(selection))
             {
@@ -34,9 +35,8 @@ namespace RalteTra.Helpers
                     {
                         LogHelper.Write(Logging.DebugLogger.LogOutput.ChartSettingAction, "Move chart", chart: chartToMove);
                         excelState.DisableScreenUpdating();
-                        double formerZoom = 100;
                         // Only report charts get the zoom reset to 100 before the move. The old
-                        // zoom is put back after the resize.
+                        // zoom is put back in finally, also when the move fails.
                         if ((chartToMove.IsInReport) && (AddinModule.CurrentInstance.ExcelApp.ActiveWindow.Zoom != 100))
                         {
                             formerZoom = AddinModule.CurrentInstance.ExcelApp.ActiveWindow.Zoom;
@@ -70,9 +70,6 @@ namespace RalteTra.Helpers
                         // Only the flag is cleared, and chartToMove stays set, because
                         // ChartOnResize and the tutorial step below still read it.
                         this.moveInitiated = false;
-
-                        if (zoomReset)
-                            AddinModule.CurrentInstance.ExcelApp.ActiveWindow.Zoom = formerZoom;
                     }
                     catch (Exception ex)
                     {
@@ -80,6 +77,8 @@ namespace RalteTra.Helpers
                     }
                     finally
                     {
+                        if (zoomReset)
+                            AddinModule.CurrentInstance.ExcelApp.ActiveWindow.Zoom = formerZoom;
                         excelState.RestoreScreenUpdating();
                         AddinModule.CurrentInstance.triggerChartEvents = true;
                     }

@@ -155,13 +155,10 @@ namespace RalteTra.Helpers
                 returnText.Append("Policy name: " + wbPermission.PolicyName);
                 returnText.Append("Request permission url: " + wbPermission.RequestPermissionURL);
             }
-            catch (Exception)
+            finally
             {
-                // The COM references are released only on failure, before the exception is
-                // rethrown. The success path returns without releasing them.
                 Helpers.ReleaseComObject(activeWb);
                 Helpers.ReleaseComObject(wbPermission);
-                throw;
             }
             return returnText.ToString();
         }

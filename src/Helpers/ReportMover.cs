@@ -76,7 +76,7 @@ namespace RalteTra.Helpers
             if (ShouldMoveReport(selection))
             {
                 // Chart events are switched off so the resize below does not re-enter the add-in's
-                // chart handlers; they are switched back on only after a successful move.
+                // chart handlers; they are switched back on whether or not the move succeeded.
                 AddinModule.CurrentInstance.triggerChartEvents = false;
                 var excelState = new ExcelHandlers.ExcelState();
                 try
@@ -104,7 +104,6 @@ namespace RalteTra.Helpers
                     }
 
                     MoveInitiated = false;
-                    AddinModule.CurrentInstance.triggerChartEvents = true;
                 }
                 catch (Exception e)
                 {
@@ -115,6 +114,7 @@ namespace RalteTra.Helpers
                 finally
                 {
                     excelState.RestoreScreenUpdating();
+                    AddinModule.CurrentInstance.triggerChartEvents = true;
                 }
                 //The setting "AutoSize" must be called outside the finally block, otherwise it will be set to false in the previous statemnet of reportParent.height / width.
                 reportToMove.ReportOnResize();

@@ -265,9 +265,8 @@ namespace RalteTra.ExcelHandlers.EventHandlers
             VisualizationLogic.Chart chart = ChartHelpers.GetActiveChart();
             if (chart != null)
             {
-                // Assumes an active chart always has its settings buttons set; a null there would
-                // throw.
-                chart.chartSettingsButtons.HideForms();
+                // An active chart may have no settings buttons shown yet.
+                chart.chartSettingsButtons?.HideForms();
                 chart.chartSettingsButtons = null;
             }
         }

@@ -26,8 +26,7 @@ namespace RalteTra.ExcelHandlers.EventHandlers
             AddinModule.CurrentInstance.lastNonDeactivatedChart = null;
             
             // The add-in's own event sink stays off until the end of the method, so worksheet
-            // activation and selection changes made here are not handled as user actions; the
-            // early return for an inactive add-in skips re-enabling it.
+            // activation and selection changes made here are not handled as user actions.
             AddinModule.CurrentInstance.ExcelEvents.Enabled = false;
             // The flag is consumed once, so cleanup of names from a deleted worksheet runs only on
             // the first activation after it was set.
@@ -52,13 +51,12 @@ namespace RalteTra.ExcelHandlers.EventHandlers
                 }
                 
                 // Newer-version and static-export documents are only shown with their notice pane;
-                // no tutorial, copy handling, migration or settings load runs for them.
+                // no tutorial, copy handling, migration or settings load runs for them, nor while
+                // the add-in is inactive.
                 if (!AddinModule.CurrentInstance.IsNewerDocument &&
-                    !AddinModule.CurrentInstance.IsStaticExportDocument)
+                    !AddinModule.CurrentInstance.IsStaticExportDocument &&
+                    !Helpers.Helpers.ZebraInactive())
                 {
-                    if (Helpers.Helpers.ZebraInactive())
-                        return;
-
                     if (AddinModule.CurrentInstance.tutorialController != null)
                     {
                        LogHelper.Write(DebugLogger.LogOutput.Events, "Checking for demo workbook in workbook activate.");
@@ -157,6 +155,7 @@ namespace RalteTra.ExcelHandlers.EventHandlers
             Microsoft.Office.Interop.Excel.Chart chart = null;
             Microsoft.Office.Interop.Excel.Worksheet chartSheet =  null, enabledEventsWorksheet = null;
             Range range = null;
+            ExcelState state = new ExcelState();
             try
             {
                 chart = AddinModule.CurrentInstance.LastActiveWorkbook.ActiveChart;
@@ -167,7 +166,6 @@ namespace RalteTra.ExcelHandlers.EventHandlers
                 if (chart == null || ChartHelpers.GetChartId(chart) == -1 || chartSheet == null)
                     return;
 
-                ExcelState state = new ExcelState();
                 state.DisableCalulationsAndScreenUpdating();
 
                 enabledEventsWorksheet = AddinModule.CurrentInstance.ExcelApp.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet;
@@ -195,11 +193,6 @@ namespace RalteTra.ExcelHandlers.EventHandlers
                 if(enabledEventsWorksheet != null)
                     enabledEventsWorksheet.Activate();
                 AddinModule.CurrentInstance.ExcelApp.EnableEvents = true;
-
-                
-                // Not in a finally block, so an exception before this line leaves calculation and
-                // screen updating as they were set above.
-                state.RestoreCalculationsAndScreenUpdating();
             }
             catch (Exception ex)
             {
@@ -207,6 +200,10 @@ namespace RalteTra.ExcelHandlers.EventHandlers
             }
             finally
             {
+                // Events, calculation and screen updating come back even when an activation
+                // threw; the restore does nothing on the early return, which changed neither.
+                AddinModule.CurrentInstance.ExcelApp.EnableEvents = true;
+                state.RestoreCalculationsAndScreenUpdating();
                 // All four COM references are released on every path, including the early return.
                 Helpers.Helpers.ReleaseComObject(chart);
                 Helpers.Helpers.ReleaseComObject(chartSheet);

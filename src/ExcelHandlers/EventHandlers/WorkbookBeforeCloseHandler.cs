@@ -22,6 +22,7 @@ namespace RalteTra.ExcelHandlers.EventHandlers
                     // tutorial made.
                     workbook.Saved = true;
                 }
+                Helpers.Helpers.ReleaseComObject(workbook);
             }
             Helpers.Helpers.ReleaseComObject(AddinModule.CurrentInstance.LastActiveWorkbook);
             AddinModule.CurrentInstance.LastActiveWorkbook = null;

@@ -107,14 +107,16 @@ namespace RalteTra.ExcelHandlers.EventHandlers
                     // static-export ones.
                     EventHandlerHelpers.DeleteWorkbookNamesFromTheWorkbook(workbook);
                 }
-                // Skipped if an exception reaches the outer catch, leaving the add-in's event sink
-                // disabled.
-                AddinModule.CurrentInstance.ExcelEvents.Enabled = true;
             }
             catch (Exception ex)
             {
                 Helpers.LogHelper.Write(DebugLogger.LogOutput.Exceptions, "Problem with migrations");
                 Helpers.LogHelper.Write(DebugLogger.LogOutput.Exceptions, Helpers.Helpers.FormatExceptionMessage(ex));
+            }
+            finally
+            {
+                // Also after an exception, so the add-in keeps handling Excel events.
+                AddinModule.CurrentInstance.ExcelEvents.Enabled = true;
             }
 
             // The panes are updated even after a migration failure, using whatever flags were set
