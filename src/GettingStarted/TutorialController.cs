@@ -137,14 +137,14 @@ namespace RalteTra.GettingStarted
                             tutorials["INSERTEMBEDDEDCHART"] = new InsertEmbeddedChartTutorial(gettingStarted);
                         }
                         tutorials.Add("LIMITOUTLIERS", new LimitOutliersTutorial(gettingStarted));
-                        tutorials.Add("EXPORTTOPOWERPOINT", new ExportToPowerPointTutorial(gettingStarted));
+                        tutorials["EXPORTTOPOWERPOINT"] = new ExportToPowerPointTutorial(gettingStarted);
                         break;
                     case "EXPORTTOPOWERPOINT":
                         if (IsGettingStartedDemoWorkbookOpened)
                         {
                             tutorials["INSERTEMBEDDEDCHART"] = new InsertEmbeddedChartTutorial(gettingStarted);
                         }
-                        tutorials.Add(tutorialName, new ExportToPowerPointTutorial(gettingStarted));
+                        tutorials[tutorialName] = new ExportToPowerPointTutorial(gettingStarted);
                         break;
                     case "MULTIPLES":
                         if (IsGettingStartedDemoWorkbookOpened)

@@ -387,6 +387,8 @@ namespace RalteTra.VisualizationLogic {
 			// reads data.HasTitle and ParseProperties sets the style and report id.
 			ParseProperties(properties);
 			LoadChartData(dataProperties);
+			absoluteFormat = absoluteFormat ?? GetDefaultAbsoluteFormat();
+			relativeFormat = relativeFormat ?? GetDefaultRelativeFormat();
 			LoadTitle();
 			saveProperties = true;
 			lastSelectedHighlight = 1;
@@ -506,8 +508,8 @@ namespace RalteTra.VisualizationLogic {
 			} else {
 				style = AddinModule.CurrentInstance.DefaultStyle;
 			}
-			// TryGetValue writes null into the field when the key is missing, so older charts can
-			// end up with null formats.
+			// TryGetValue writes null into the field when the key is missing; the constructor then
+			// gives such older charts the default formats once their data is loaded.
 			properties.TryGetValue("AbsoluteFormat", out absoluteFormat);
 			properties.TryGetValue("RelativeFormat", out relativeFormat);
 			properties.TryGetValue("LabelDensityBaseSeries", out value);
@@ -1266,7 +1268,7 @@ namespace RalteTra.VisualizationLogic {
 					SetFormat();
 					if (Helpers.Helpers.IsTutorialStarted(AddinModule.CurrentInstance.tutorialController)) {
 						AddinModule.CurrentInstance.triggerChartEvents = false;
-						chartSettingsButtons.RefreshPosition();
+						chartSettingsButtons?.RefreshPosition();
 						AddinModule.CurrentInstance.tutorialController.StartChartTutorial(this);
 						AddinModule.CurrentInstance.triggerChartEvents = true;
 					}

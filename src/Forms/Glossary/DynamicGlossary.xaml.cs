@@ -28,6 +28,9 @@ namespace RalteTra.Forms.Glossary
 		private const int PRIMARY_COLOR_LEFT_MARGIN = 290;
 		private const int SECONDARY_COLOR_LEFT_MARGIN = 320;
 
+		[System.Runtime.InteropServices.DllImport("gdi32.dll")]
+		private static extern bool DeleteObject(IntPtr hObject);
+
 		public DynamicGlossary(bool editMode)
 		{
 			this.editMode = editMode;
@@ -229,7 +232,10 @@ namespace RalteTra.Forms.Glossary
 			//Add the image to the area or a white empty area with gray border
 			if (term.pictogram != null)
 			{
-				pictogram.Fill = new ImageBrush(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(term.pictogram.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()));
+				IntPtr hBitmap = term.pictogram.GetHbitmap();
+				pictogram.Fill = new ImageBrush(System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()));
+				// The bitmap source holds its own copy, so the GDI bitmap is freed at once.
+				DeleteObject(hBitmap);
 				// Tag is set only when a pictogram exists, so a click on an empty slot finds a
 				// null Tag and does nothing.
 				pictogram.Tag = term;
@@ -555,7 +561,8 @@ namespace RalteTra.Forms.Glossary
 		{
 			// The window has no system title bar (WindowStyle None), so the title text serves as
 			// the drag handle.
-			DragMove();
+			if (e.LeftButton == MouseButtonState.Pressed)
+				DragMove();
 		}
 
 		private void CloseWindow_Click(object sender, RoutedEventArgs e)

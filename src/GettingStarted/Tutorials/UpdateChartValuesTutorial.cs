@@ -53,9 +53,9 @@ namespace RalteTra.GettingStarted.Tutorials
 
         private void DetectClick(object sender, object sheet, object changedRange)
         {
-            // Matches on local A1 address text, so only a selection with exactly the marked
-            // range's address counts.
-            if ((updateRange?.get_AddressLocal(null, null, Excel.XlReferenceStyle.xlA1, null, null) == (changedRange as Excel.Range)?.get_AddressLocal(null, null, Excel.XlReferenceStyle.xlA1, null, null)))
+            // Matches on the external local A1 address text, with workbook and sheet, so only a
+            // selection of exactly the marked range on its own sheet counts.
+            if ((updateRange?.get_AddressLocal(null, null, Excel.XlReferenceStyle.xlA1, true, null) == (changedRange as Excel.Range)?.get_AddressLocal(null, null, Excel.XlReferenceStyle.xlA1, true, null)))
             {
                 updateChartValues?.Stop();
                 updateChartValues = null;
