@@ -27,10 +27,9 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
         {
             this.chartSettingsButtons = chartSettingsButtons;
             InitializeComponent();
-            // Position is set before Height, so the first bottom-edge check runs with the height
-            // as it stands then.
-            RefreshPosition();
+            // Height is set before the position, so the first bottom-edge check already uses it.
             Height = defaultHeight;
+            RefreshPosition();
 
             butterflyChart = ChartHelpers.GetActiveChart() as ButterflyChart;
 
@@ -128,7 +127,8 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 
         private void Title_OnMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.LeftButton == System.Windows.Input.MouseButtonState.Pressed)
+                DragMove();
         }
 
         public Position GetPosition()

@@ -14,10 +14,10 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
     public partial class PartToWholeSettings : IRefreshable, IReturnPosition
     {
         /// <summary>
-        /// False during construction so the legend radio buttons, checked while the form is filled
-        /// in, do not apply their handlers.
+        /// False during construction, and while the legend radio buttons are refilled on a new
+        /// show, so checking them there does not apply their handlers.
         /// </summary>
-        private readonly bool triggerEvents;
+        private bool triggerEvents;
         private readonly PartToWholeChart partToWholeChart;
         private readonly ChartSettingsButtons chartSettingsButtons;
         private readonly TutorialController tutorialController;
@@ -166,7 +166,8 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 
         private void Title_OnMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.LeftButton == System.Windows.Input.MouseButtonState.Pressed)
+                DragMove();
         }
 
         private void SupressLabels_OnClick(object sender, RoutedEventArgs e)
@@ -208,8 +209,8 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
                 }
 
                 // Chart events are turned off so the legend changes do not fire the add-in's own
-                // chart handlers; they are turned back on after. An exception in the report branch
-                // leaves them off.
+                // chart handlers; they are turned back on after, also when the report branch
+                // throws.
                 AddinModule.CurrentInstance.triggerChartEvents = false;
 
                 if (partToWholeChart.IsStandaloneChart || ApplyTo.ApplyToChart.IsChecked == true)
@@ -234,10 +235,17 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
                 }
                 else
                 {
-                    var report = ReportHelpers.GetReportFromId(partToWholeChart.ReportId);
-                    LogHelper.Write(DebugLogger.LogOutput.ReportSettingAction, "Set part whole chart first point legend to whole report", report);
-                    report.AddFirstPointLegend();
-                    (report as RalteTra.Reporting.SmallMultiples)?.Layout();
+                    try
+                    {
+                        var report = ReportHelpers.GetReportFromId(partToWholeChart.ReportId);
+                        LogHelper.Write(DebugLogger.LogOutput.ReportSettingAction, "Set part whole chart first point legend to whole report", report);
+                        report.AddFirstPointLegend();
+                        (report as RalteTra.Reporting.SmallMultiples)?.Layout();
+                    }
+                    finally
+                    {
+                        AddinModule.CurrentInstance.triggerChartEvents = true;
+                    }
                 }
                 
                 AddinModule.CurrentInstance.triggerChartEvents = true;
@@ -276,10 +284,17 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
                 else
                 {
                     // Same flow as the first-point legend, for the last point.
-                    var report = ReportHelpers.GetReportFromId(partToWholeChart.ReportId);
-                    LogHelper.Write(DebugLogger.LogOutput.ReportSettingAction, "Set part whole chart last point legend to whole report", report);
-                    report.AddLastPointLegend();
-                    (report as RalteTra.Reporting.SmallMultiples)?.Layout();
+                    try
+                    {
+                        var report = ReportHelpers.GetReportFromId(partToWholeChart.ReportId);
+                        LogHelper.Write(DebugLogger.LogOutput.ReportSettingAction, "Set part whole chart last point legend to whole report", report);
+                        report.AddLastPointLegend();
+                        (report as RalteTra.Reporting.SmallMultiples)?.Layout();
+                    }
+                    finally
+                    {
+                        AddinModule.CurrentInstance.triggerChartEvents = true;
+                    }
                 }
                 
                 AddinModule.CurrentInstance.triggerChartEvents = true;
@@ -299,7 +314,11 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
         {
             if (Visibility == Visibility.Visible)
             {
+                // Checking the legend buttons here only shows the chart's state; it must not add
+                // the legend again.
+                triggerEvents = false;
                 SetLegendPosition();
+                triggerEvents = true;
                 SetRelativeFormat();
             }
         }

@@ -168,7 +168,8 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 
 		private void Title_OnMouseDown(object sender, MouseButtonEventArgs e)
 		{
-			DragMove();
+			if (e.LeftButton == MouseButtonState.Pressed)
+				DragMove();
 		}
 
         public Position GetPosition()

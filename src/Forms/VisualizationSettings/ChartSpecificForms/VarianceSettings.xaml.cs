@@ -311,19 +311,19 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 				// The selection is captured before the change and selected again afterwards,
 				// because updating the chart or report can move Excel's selection.
 				dynamic wasSelected = AddinModule.CurrentInstance.ExcelApp.Selection;
+				// A checked box means a decrease is good.
+				var kpiMeaning = (sender as CheckBox)?.IsChecked == true ? VisualizationLogic.KpiMeaning.NegativeIsGood : VisualizationLogic.KpiMeaning.PositiveIsGood;
 
 				if (varianceChart.IsStandaloneChart || ApplyTo.ApplyToChart.IsChecked == true)
 				{
-					varianceChart.SetKpiMeaning(VisualizationLogic.KpiMeaning.NegativeIsGood);
+					varianceChart.SetKpiMeaning(kpiMeaning);
 				}
 				else
 				{
-					ReportHelpers.GetReportFromId(varianceChart.ReportId).SetKpiMeaning(varianceChart.kpiMeaning);
+					ReportHelpers.GetReportFromId(varianceChart.ReportId).SetKpiMeaning(kpiMeaning);
 				}
 				
 				((dynamic)wasSelected).Select();
-
-				doNothide = false;
 			}
 			catch (Exception ex)
 			{
@@ -332,6 +332,7 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 			finally
 			{
 				state.RestoreCalculationsAndScreenUpdating();
+				doNothide = false;
 			}
 		}
 
@@ -404,7 +405,8 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 
 		private void Title_OnMouseDown(object sender, MouseButtonEventArgs e)
 		{
-			DragMove();
+			if (e.LeftButton == MouseButtonState.Pressed)
+				DragMove();
 		}
 
 		public Position GetPosition()
@@ -453,7 +455,8 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 			// arrives as "=Sheet!R1C1"-style text.
 			dynamic result = AddinModule.CurrentInstance.ExcelApp.InputBox(Localizations.VisualizationSettings.SetMinLimit, Localizations.VisualizationSettings.SelectRange, defaultvalue, Type: 0);
 
-			if (result == null || string.IsNullOrWhiteSpace(result.ToString()))
+			// InputBox returns false when cancelled.
+			if (result is bool || result == null || string.IsNullOrWhiteSpace(result.ToString()))
 			{
 				if (scaleGroup != null)
 				{
@@ -536,7 +539,7 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 			object defaultvalue = GetDefaultValue(Max, plusMinusDotChart.MaxLimit, format);
 			dynamic result = AddinModule.CurrentInstance.ExcelApp.InputBox(Localizations.VisualizationSettings.SetMaxLimit, Localizations.VisualizationSettings.SelectRange, defaultvalue, Type: 0);
 
-			if (result == null || string.IsNullOrWhiteSpace(result.ToString()))
+			if (result is bool || result == null || string.IsNullOrWhiteSpace(result.ToString()))
 			{
 				if (scaleGroup != null)
 				{
@@ -634,6 +637,11 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 			string wsName = WorksheetHelpers.GetActiveWorksheetName();
 			// check if this related to the current worksheet
 			Excel.Name n = WorksheetHelpers.GetNameFromActiveWorksheet(name);
+
+			if (n == null)
+			{
+				return null;
+			}
 
 			if (n.RefersTo.ToString().Contains(wsName))
 			{
