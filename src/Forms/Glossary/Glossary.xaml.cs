@@ -26,7 +26,8 @@ namespace RalteTra.Forms.Glossary
         {
             // The window has no border or title bar, so this text is the only place the user can
             // drag it from.
-            DragMove();
+            if (e.LeftButton == MouseButtonState.Pressed)
+                DragMove();
         }
         
         private void CloseWindow_Click(object sender, RoutedEventArgs e)

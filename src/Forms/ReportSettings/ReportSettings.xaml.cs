@@ -121,7 +121,8 @@ namespace RalteTra.Forms.ReportSettings
 
         private void Title_OnMouseDown(object sender, MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.LeftButton == MouseButtonState.Pressed)
+                DragMove();
         }
     }
 }

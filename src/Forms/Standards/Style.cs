@@ -200,7 +200,8 @@ namespace RalteTra.Forms.Standards
 
 		private void StyleTitle_MouseDown(object sender, MouseButtonEventArgs e)
 		{
-			DragMove();
+			if (e.LeftButton == MouseButtonState.Pressed)
+				DragMove();
 		}
 
 		/// <summary>

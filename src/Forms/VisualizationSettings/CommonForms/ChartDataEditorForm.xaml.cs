@@ -32,9 +32,9 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
         private Dictionary<int, Range> chartRanges;
         private bool isPartToWholeHorizontalChart;
 
-        private readonly int DATA_RANGE_COLOR = System.Drawing.Color.FromArgb(237, 140, 95).ToArgb();
-        private readonly int HEADERS_RANGE_COLOR = System.Drawing.Color.FromArgb(96, 94, 235).ToArgb();
-        private readonly int CATEGORIES_RANGE_COLOR = System.Drawing.Color.FromArgb(194, 97, 141).ToArgb();
+        private readonly int DATA_RANGE_COLOR = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.FromArgb(237, 140, 95));
+        private readonly int HEADERS_RANGE_COLOR = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.FromArgb(96, 94, 235));
+        private readonly int CATEGORIES_RANGE_COLOR = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.FromArgb(194, 97, 141));
         /// <summary>
         /// Passed to Excel's RGB property, which reads the low byte as red.
         /// </summary>
@@ -85,7 +85,8 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
 
         private void Title_OnMouseDown(object sender, MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.LeftButton == MouseButtonState.Pressed)
+                DragMove();
         }
 
         /// <summary>
@@ -347,8 +348,8 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
 
         /// <summary>
         /// Deletes every rectangle this dialog drew, with screen updating off so the sheet doesn't
-        /// flicker. A Delete that throws leaves the list unclear, so the same shapes are tried
-        /// again on the next call.
+        /// flicker. A shape that can't be deleted, e.g. one the user removed already, is logged
+        /// and skipped, so the others still go and the list is cleared.
         /// </summary>
         private void ClearRectangles()
         {
@@ -360,7 +361,14 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 {
                     foreach (var rectangle in rectangles)
                     {
-                        rectangle.Delete();
+                        try
+                        {
+                            rectangle.Delete();
+                        }
+                        catch (Exception e)
+                        {
+                            LogHelper.Write(DebugLogger.LogOutput.Exceptions, Helpers.Helpers.FormatExceptionMessage(e));
+                        }
                     }
                     rectangles.Clear();
                 }
@@ -587,7 +595,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                         // Counting separators plus one gives the number of entries; this only
                         // holds while the array uses ";" between entries.
                         categoriesCount = ((string) refersTo).Count(s => s.ToString() == listSeparator) + 1;
-                        categoriesName.RefersTo = "{" + String.Join(listSeparator, Enumerable.Range(1, categoriesCount + change)) + "}";
+                        categoriesName.RefersTo = "={" + String.Join(listSeparator, Enumerable.Range(1, categoriesCount + change)) + "}";
                         resized = true;
                     }
                 }

@@ -56,6 +56,11 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
 
         private void StylesListBox_LeftMouseUp(object sender, MouseButtonEventArgs e)
         {
+            // A release over the list's empty area or scroll bar with no style selected applies
+            // nothing.
+            if (StylesListBox.SelectedIndex < 0)
+                return;
+
             doNothide = true;
             var chart = ChartHelpers.GetActiveChart();
             // Relies on list items being built in the same order as the add-in's Styles
@@ -162,7 +167,8 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
 
         private void Title_OnMouseDown(object sender, MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.LeftButton == MouseButtonState.Pressed)
+                DragMove();
         }
 
         public Position GetPosition()

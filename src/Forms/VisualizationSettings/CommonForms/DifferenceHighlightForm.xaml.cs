@@ -686,7 +686,8 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
 
         private void Title_OnMouseDown(object sender, MouseButtonEventArgs e)
         {
-            DragMove();
+            if (e.LeftButton == MouseButtonState.Pressed)
+                DragMove();
         }
 
         private void FromScenarioCombobox_OnSelectionChangeCommitted(object sender, EventArgs e)

@@ -73,8 +73,9 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
         private void Title_OnMouseDown(object sender, MouseButtonEventArgs e)
         {
             // DragMove throws unless the left mouse button is pressed, and MouseDown also fires
-            // for other buttons.
-            DragMove();
+            // for other buttons, so only a left press drags.
+            if (e.LeftButton == MouseButtonState.Pressed)
+                DragMove();
         }
         #endregion
 
