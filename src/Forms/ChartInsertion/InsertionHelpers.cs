@@ -752,13 +752,13 @@ namespace RalteTra.Forms.ChartInsertion
         {
             // Both positions are taken unadjusted for DPI, so the width comes out in 96-DPI units
             // whatever the screen scale.
-            var varinaceRibbonHelpers = GetVarianceInsertFormPosition(false);
-            var constortionRibbonHelpers = GetContributionInsertFormPosition(false);
+            var variancePosition = GetVarianceInsertFormPosition(false);
+            var contributionPosition = GetContributionInsertFormPosition(false);
 
             // The gap between the two button positions stands in for the width of the variance
             // button. It includes each form's per-language shift, so a change to either switch
             // also changes this width.
-            var diff = constortionRibbonHelpers.Left - varinaceRibbonHelpers.Left;
+            var diff = contributionPosition.Left - variancePosition.Left;
             // Ten pixels are added so the span reaches past the end of the button.
             diff += 10;//add spacing
 
@@ -767,12 +767,12 @@ namespace RalteTra.Forms.ChartInsertion
 
         public static int GetTimeRibbonIconWidth()
         {
-            var timeRibbonHelpers = GetTimeInsertFormPosition(false);
-            var partToWholeRibbonHelpers = GetPartToWholeInsertFormPosition(false);
+            var timePosition = GetTimeInsertFormPosition(false);
+            var partToWholePosition = GetPartToWholeInsertFormPosition(false);
 
             // This relies on the time and part-to-whole forms having separate language tables. A
             // shift applied only to one of them widens or narrows this result.
-            var diff = partToWholeRibbonHelpers.Left - timeRibbonHelpers.Left;
+            var diff = partToWholePosition.Left - timePosition.Left;
             diff += 10;//add spacing
             return diff;
         }
