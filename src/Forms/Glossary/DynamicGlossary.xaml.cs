@@ -130,18 +130,18 @@ namespace RalteTra.Forms.Glossary
 			// The selection is read first, then the window is closed, and only then is the colour
 			// applied. A Range and a Series are tested separately, and any other selection is left
 			// untouched.
-			object parentObject = AddinModule.CurrentInstance.ExcelApp.Selection;
+			object selection = AddinModule.CurrentInstance.ExcelApp.Selection;
 
 			Close();
 
-			if (parentObject is Range)
+			if (selection is Range)
 			{
-				((Range) parentObject).Interior.Color = gridColor;
+				((Range) selection).Interior.Color = gridColor;
 			}
 
-			if (parentObject is Series)
+			if (selection is Series)
 			{
-				((Series) parentObject).Format.Fill.ForeColor.RGB = System.Drawing.Color.FromArgb(gridColor.B, gridColor.G, gridColor.R).ToArgb();
+				((Series) selection).Format.Fill.ForeColor.RGB = System.Drawing.Color.FromArgb(gridColor.B, gridColor.G, gridColor.R).ToArgb();
 			}
 		}
 
@@ -442,10 +442,9 @@ namespace RalteTra.Forms.Glossary
 				
 				//Set the color into the editable GlossaryTerm object
 				GlossaryTerm term = (GlossaryTerm)rectangle.Tag;
-				// The left margin is the only thing telling the two colour swatches apart, so this
-				// value has to match PRIMARY_COLOR_LEFT_MARGIN; any other margin counts as the
-				// secondary colour.
-				if (rectangle.Margin.Left == 290)
+				// The left margin is the only thing telling the two colour swatches apart; any
+				// margin other than PRIMARY_COLOR_LEFT_MARGIN counts as the secondary colour.
+				if (rectangle.Margin.Left == PRIMARY_COLOR_LEFT_MARGIN)
 				{
 					term.primaryColor = colorDialog.Color;
 				}
@@ -464,22 +463,22 @@ namespace RalteTra.Forms.Glossary
 			
 			Rectangle rectangle = (Rectangle) sender;
 			GlossaryTerm term = (GlossaryTerm) rectangle.Tag;
-			// Same margin test as in edit mode: a swatch at 290 gives the primary colour and
-			// anything else the secondary.
-			Color color = rectangle.Margin.Left == 290 ? term.primaryColor : term.secondaryColor;
+			// Same margin test as in edit mode: a swatch at PRIMARY_COLOR_LEFT_MARGIN gives the
+			// primary colour and anything else the secondary.
+			Color color = rectangle.Margin.Left == PRIMARY_COLOR_LEFT_MARGIN ? term.primaryColor : term.secondaryColor;
 			// The selection is captured before Close(), as in the grid handler.
-			object parentObject = AddinModule.CurrentInstance.ExcelApp.Selection;
+			object selection = AddinModule.CurrentInstance.ExcelApp.Selection;
 
 			Close();
 
-			if (parentObject is Range)
+			if (selection is Range)
 			{
-				((Range)parentObject).Interior.Color = color;
+				((Range)selection).Interior.Color = color;
 			}
 
-			if (parentObject is Series)
+			if (selection is Series)
 			{
-				((Series)parentObject).Format.Fill.ForeColor.RGB = System.Drawing.Color.FromArgb(color.B, color.G, color.R).ToArgb();
+				((Series)selection).Format.Fill.ForeColor.RGB = System.Drawing.Color.FromArgb(color.B, color.G, color.R).ToArgb();
 			}
 		}
 
