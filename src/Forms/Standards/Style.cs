@@ -214,8 +214,7 @@ namespace RalteTra.Forms.Standards
 			var rectangle = (Rectangle)sender;
 			colorDialog.FullOpen = true;
 
-			var color = StyleHelpers.ConvertBrushToColor2(rectangle.Fill);
-			colorDialog.Color = color;
+			colorDialog.Color = StyleHelpers.ConvertBrushToColor2(rectangle.Fill);
 			// The dialog's custom colour slots are filled with the workbook theme and the current
 			// variance colours.
 			colorDialog.CustomColors = GetCustomColors();
@@ -1725,11 +1724,11 @@ namespace RalteTra.Forms.Standards
 			}
 		}
 
-		private void CopyRectangle(Rectangle r1, Rectangle r2)
+		private void CopyRectangle(Rectangle target, Rectangle source)
 		{
-			r1.Stroke = r2.Stroke;
-			r1.StrokeThickness = r2.StrokeThickness;
-			r1.Fill = r2.Fill;
+			target.Stroke = source.Stroke;
+			target.StrokeThickness = source.StrokeThickness;
+			target.Fill = source.Fill;
 		}
 
 		private int? GetFontSize(TextBox textBox)
