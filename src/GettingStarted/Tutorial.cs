@@ -57,13 +57,13 @@ using Window = System.Windows.Window;
             if (worksheet == null) return new List<string>();
             foreach (Excel.CustomProperty customProperty in worksheet.CustomProperties)
             {
-                string str = customProperty.Name.ToUpperInvariant();
-                if (str.Contains("_"))
+                string propertyName = customProperty.Name.ToUpperInvariant();
+                if (propertyName.Contains("_"))
                 {
-                    string[] strArray = str.Split('_');
-                    if (strArray[0].Equals("RALTETRADEMO", StringComparison.CurrentCultureIgnoreCase))
+                    string[] nameParts = propertyName.Split('_');
+                    if (nameParts[0].Equals("RALTETRADEMO", StringComparison.CurrentCultureIgnoreCase))
                     {
-                        tutorialList.Add(strArray[1], int.Parse(customProperty.Value));
+                        tutorialList.Add(nameParts[1], int.Parse(customProperty.Value));
                     }
                 }
             }

@@ -48,7 +48,7 @@ namespace RalteTra.GettingStarted
 
         public abstract Highlight GetStep2Highlight();
 
-        public abstract void SetStep1HighlightPosition(Highlight highlight, Window position);
+        public abstract void SetStep1HighlightPosition(Highlight highlight, Window settingsWindow);
 
         public abstract void SetStep2HighlightPosition(Highlight highlight, Position position);
 

@@ -126,12 +126,12 @@ namespace RalteTra.GettingStarted.Tutorials
 
       // Range positions are in points, so they are converted to screen pixels first. The first
       // message sits 12 pixels up and left of the range's top-left corner.
-      var xRange = DpiHelpers.PointsToScreenPixels(inputDataRange.Left, inputDataRange.Top);
+      var inputDataPosition = DpiHelpers.PointsToScreenPixels(inputDataRange.Left, inputDataRange.Top);
 
       step.StepMessage = new TutorialStepMessage(Localizations.Tutorials.InsertEmbeddedChartStep1Header, Localizations.Tutorials.InsertEmbeddedChartStep1Description);
       step.StepMessage.Next.Visibility = Visibility.Hidden;
-      step.StepMessage.Left = xRange.Left - 12;
-      step.StepMessage.Top = xRange.Top - 12;
+      step.StepMessage.Left = inputDataPosition.Left - 12;
+      step.StepMessage.Top = inputDataPosition.Top - 12;
       step.StepMessage.ShouldAnimateWindow = true;
 
       step.DataRange = inputDataRange;
@@ -173,8 +173,8 @@ namespace RalteTra.GettingStarted.Tutorials
 
       step = new TutorialStep("Step3.2");
       step.StepMessage = new TutorialStepMessage(Localizations.Tutorials.RelativeVarianceStep1Header, Localizations.Tutorials.RelativeVarianceStep1Description);
-      step.StepMessage.Left = xRange.Left + 130;
-      step.StepMessage.Top = xRange.Top - 60;
+      step.StepMessage.Left = inputDataPosition.Left + 130;
+      step.StepMessage.Top = inputDataPosition.Top - 60;
       step.StepMessage.ShouldAnimateWindow = true;
       step.SetMessagePosition = s =>
       {
@@ -204,8 +204,8 @@ namespace RalteTra.GettingStarted.Tutorials
 
       step = new TutorialStep("Step4");
       step.StepMessage = new TutorialStepMessage(Localizations.Tutorials.InsertEmbeddedChartStep4Header, Localizations.Tutorials.InsertEmbeddedChartStep4Description, true);
-      step.StepMessage.Left = xRange.Left + 130;
-      step.StepMessage.Top = xRange.Top + 60;
+      step.StepMessage.Left = inputDataPosition.Left + 130;
+      step.StepMessage.Top = inputDataPosition.Top + 60;
       step.StepMessage.ShouldAnimateWindow = true;
       step.SetMessagePosition = s =>
       {
@@ -243,10 +243,10 @@ namespace RalteTra.GettingStarted.Tutorials
       step.DataRange = moveToDestinationRange;
       // The target range is converted the same way as the input range, so the final message lines
       // up with its top-left corner.
-      var xRange2 = DpiHelpers.PointsToScreenPixels(moveToDestinationRange.Left, moveToDestinationRange.Top);
+      var moveToDestinationPosition = DpiHelpers.PointsToScreenPixels(moveToDestinationRange.Left, moveToDestinationRange.Top);
       step.StepMessage = new TutorialStepMessage(Localizations.Tutorials.InsertEmbeddedChartStep6Header, Localizations.Tutorials.InsertEmbeddedChartStep6Description, true);
-      step.StepMessage.Left = xRange2.Left - 12;
-      step.StepMessage.Top = xRange2.Top;
+      step.StepMessage.Left = moveToDestinationPosition.Left - 12;
+      step.StepMessage.Top = moveToDestinationPosition.Top;
       step.StepMessage.ShouldAnimateWindow = true;
       step.StepCustomAction = s =>
       {

@@ -131,18 +131,18 @@ namespace RalteTra.GettingStarted.Tutorials
             // inputDataRange.
             this.tutorialSteps = new LinkedList<TutorialStep>();
 
-            var varianceRowChartStep = new TutorialStep(stepName: "Step1");
+            var inputDataStep = new TutorialStep(stepName: "Step1");
 
             var inputDataPosition = DpiHelpers.PointsToScreenPixels(inputDataRange.Left,inputDataRange.Top);
-            varianceRowChartStep.StepMessage = new TutorialStepMessage(Localizations.Tutorials.InsertMoveChartStep1Header, Localizations.Tutorials.InsertMoveChartStep1Description);
-            varianceRowChartStep.StepMessage.Next.Visibility = Visibility.Collapsed;
+            inputDataStep.StepMessage = new TutorialStepMessage(Localizations.Tutorials.InsertMoveChartStep1Header, Localizations.Tutorials.InsertMoveChartStep1Description);
+            inputDataStep.StepMessage.Next.Visibility = Visibility.Collapsed;
             // The message sits just above and to the left of the data area. The offsets are in
             // screen pixels, after the area's point position has been converted.
-            varianceRowChartStep.StepMessage.Left = inputDataPosition.Left - 15;
-            varianceRowChartStep.StepMessage.Top = inputDataPosition.Top - 10;
-            varianceRowChartStep.StepMessage.ShouldAnimateWindow = true;
-            varianceRowChartStep.DataRange = inputDataRange;
-            tutorialSteps.AddLast(varianceRowChartStep);
+            inputDataStep.StepMessage.Left = inputDataPosition.Left - 15;
+            inputDataStep.StepMessage.Top = inputDataPosition.Top - 10;
+            inputDataStep.StepMessage.ShouldAnimateWindow = true;
+            inputDataStep.DataRange = inputDataRange;
+            tutorialSteps.AddLast(inputDataStep);
 
             var varianceRibbonIconStep = new TutorialStep(stepName: "Step2");
             varianceRibbonIconStep.Highlight = new Highlight(InsertionHelpers.GetVarianceRibbonIconWidth(), 77, 500);
@@ -173,11 +173,11 @@ namespace RalteTra.GettingStarted.Tutorials
             };
             tutorialSteps.AddLast(varianceRowChartStepHighlightStep);
 
-            var extendLastHorizontalMembersStep = new TutorialStep(stepName: "Step4");
-            extendLastHorizontalMembersStep.StepMessage = new TutorialStepMessage(Localizations.Tutorials.InsertMoveChartStep4Header, Localizations.Tutorials.InsertMoveChartStep4Description);
+            var chartInsertedStep = new TutorialStep(stepName: "Step4");
+            chartInsertedStep.StepMessage = new TutorialStepMessage(Localizations.Tutorials.InsertMoveChartStep4Header, Localizations.Tutorials.InsertMoveChartStep4Description);
             // Once the chart exists, the message is moved to the chart's middle. If there is no
             // active chart, the position set below from the data area is kept.
-            extendLastHorizontalMembersStep.SetMessagePosition = (TutorialStep s) =>
+            chartInsertedStep.SetMessagePosition = (TutorialStep s) =>
             {
                 var activeChart = ChartHelpers.GetActiveChart();
                 if(activeChart != null)
@@ -188,10 +188,10 @@ namespace RalteTra.GettingStarted.Tutorials
                 }
             };
             inputDataPosition = DpiHelpers.PointsToScreenPixels(inputDataRange.Left, inputDataRange.Top);
-            extendLastHorizontalMembersStep.StepMessage.Left = inputDataPosition.Left - 12;
-            extendLastHorizontalMembersStep.StepMessage.Top = inputDataPosition.Top;
-            extendLastHorizontalMembersStep.StepMessage.ShouldAnimateWindow = true;
-            tutorialSteps.AddLast(extendLastHorizontalMembersStep);
+            chartInsertedStep.StepMessage.Left = inputDataPosition.Left - 12;
+            chartInsertedStep.StepMessage.Top = inputDataPosition.Top;
+            chartInsertedStep.StepMessage.ShouldAnimateWindow = true;
+            tutorialSteps.AddLast(chartInsertedStep);
         }
     }
 }

@@ -125,12 +125,12 @@ namespace RalteTra.GettingStarted.Tutorials
             // Converts the named range's top-left corner from sheet points to screen pixels, so
             // the step message sits next to the data in the same coordinate space as the WPF
             // windows.
-            dynamic dpiX = DpiHelpers.PointsToScreenPixels(inputDataRange.Left, inputDataRange.Top);
+            dynamic inputDataPosition = DpiHelpers.PointsToScreenPixels(inputDataRange.Left, inputDataRange.Top);
 
             // Shifts the message 12 pixels left of the range's left edge, so a range starting at
             // pixel 300 puts the message at 298.
-            firstStep.StepMessage.Left = (double)(dpiX.Left - 12);
-            firstStep.StepMessage.Top = (double)dpiX.Top;
+            firstStep.StepMessage.Left = (double)(inputDataPosition.Left - 12);
+            firstStep.StepMessage.Top = (double)inputDataPosition.Top;
             firstStep.StepMessage.ShouldAnimateWindow = true;
             firstStep.DataRange = inputDataRange;
             tutorialSteps.AddLast(firstStep);
@@ -189,8 +189,8 @@ namespace RalteTra.GettingStarted.Tutorials
             // Step 4 starts at the same anchor as step 1; SetMessagePosition moves it onto the
             // newly inserted chart when an active chart is found, and otherwise it stays beside
             // the input data.
-            fourthStep.StepMessage.Left = (double)(dpiX.Left - 12);
-            fourthStep.StepMessage.Top = (double)dpiX.Top;
+            fourthStep.StepMessage.Left = (double)(inputDataPosition.Left - 12);
+            fourthStep.StepMessage.Top = (double)inputDataPosition.Top;
             fourthStep.StepMessage.ShouldAnimateWindow = true;
             // Add the step to collection
             tutorialSteps.AddLast(fourthStep);

@@ -16,7 +16,7 @@ namespace RalteTra.GettingStarted.Tutorials
     public class SingleHighlightTutorial : Tutorial
     {
         private TutorialStepMessage tutorialMessage;
-        private Highlight h;
+        private Highlight highlight;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="SingleHighlightTutorial"/> class.
@@ -90,11 +90,11 @@ namespace RalteTra.GettingStarted.Tutorials
 
                 // ActualHeight is read before ShowMessage, so it may still be zero when the
                 // chart's middle is computed for the window.
-                Forms.Position iam = AnimationHelpers.GetMiddleOfChartPosition(chart, tutorialMessage.ActualHeight);
+                Forms.Position chartMiddlePosition = AnimationHelpers.GetMiddleOfChartPosition(chart, tutorialMessage.ActualHeight);
                 // The window is shifted 13 units left of the computed position; the top is used as
                 // returned.
-                tutorialMessage.Left = iam.Left - 13;
-                tutorialMessage.Top = iam.Top;
+                tutorialMessage.Left = chartMiddlePosition.Left - 13;
+                tutorialMessage.Top = chartMiddlePosition.Top;
 
                 tutorialMessage.ShowMessage();
             }
@@ -112,12 +112,12 @@ namespace RalteTra.GettingStarted.Tutorials
                 tutorialMessage.Close();
                 tutorialMessage = null;
             }
-            if (h != null)
-                h.Close();
+            if (highlight != null)
+                highlight.Close();
 
-            // h is cleared even when it was already null, so after Stop neither window is
+            // highlight is cleared even when it was already null, so after Stop neither window is
             // referenced.
-            h = null;
+            highlight = null;
         }
     }
 }
