@@ -22,10 +22,10 @@ namespace RalteTra.Forms.GettingStarted
 
             // The pop-up is placed at the right edge of the target area, converted from Excel
             // points to screen pixels. The highlight is placed at the area's top-left corner.
-            var iconPosition = DpiHelpers.PointsToScreenPixels(updateChartValuesTutorial.Left + updateChartValuesTutorial.Width, updateChartValuesTutorial.Top);
+            var messagePosition = DpiHelpers.PointsToScreenPixels(updateChartValuesTutorial.Left + updateChartValuesTutorial.Width, updateChartValuesTutorial.Top);
             var highLightPosition = DpiHelpers.PointsToScreenPixels(updateChartValuesTutorial.Left, updateChartValuesTutorial.Top);
-            Left = iconPosition.Left + 7;
-            Top = iconPosition.Top - 26;
+            Left = messagePosition.Left + 7;
+            Top = messagePosition.Top - 26;
             // The frame extends 6 px left and above the area and is 24 px wider and 18 px taller,
             // leaving a margin around the target. It waits 500 ms before fading in.
             highlight = new Highlight(updateChartValuesTutorial.Width + 24, updateChartValuesTutorial.Height + 18, 500) { Left = highLightPosition.Left - 6, Top = highLightPosition.Top - 6 };
