@@ -31,7 +31,7 @@ namespace RalteTra.ExcelHandlers
         /// </summary>
         internal void Add()
         {
-            var e = new ExcelState();
+            var excelState = new ExcelState();
             bool eventsDisabled = false;
 
             try
@@ -40,7 +40,7 @@ namespace RalteTra.ExcelHandlers
                 if(fileName == null)
                     return;
 
-                e.DisableCalulationsAndScreenUpdating();
+                excelState.DisableCalulationsAndScreenUpdating();
                 AddinModule.CurrentInstance.DisableEvents();
                 eventsDisabled = true;
                 
@@ -63,7 +63,7 @@ namespace RalteTra.ExcelHandlers
             {
                 if (eventsDisabled)
                     AddinModule.CurrentInstance.EnableEvents();
-                e.RestoreCalculationsAndScreenUpdating();
+                excelState.RestoreCalculationsAndScreenUpdating();
             }
         }
 

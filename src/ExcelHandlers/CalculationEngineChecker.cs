@@ -56,8 +56,8 @@ namespace RalteTra.ExcelHandlers
                     // After adding, the list is searched again, so the result is judged by what
                     // Excel actually reports.
                     AddCalculationEngineAddIn();
-                    AddIn calculationEngineAddIn2 = GetCalculationEngineAddIn();
-                    if (calculationEngineAddIn2 == null || !calculationEngineAddIn2.Installed)
+                    AddIn addedCalculationEngineAddIn = GetCalculationEngineAddIn();
+                    if (addedCalculationEngineAddIn == null || !addedCalculationEngineAddIn.Installed)
                     {
                         LogHelper.Write(DebugLogger.LogOutput.Other, "Could not add or enable Calculation engine.");
                         message.ShowDialog();

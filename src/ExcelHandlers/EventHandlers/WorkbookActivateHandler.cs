@@ -153,7 +153,7 @@ namespace RalteTra.ExcelHandlers.EventHandlers
                 return;
 
             Microsoft.Office.Interop.Excel.Chart chart = null;
-            Microsoft.Office.Interop.Excel.Worksheet chartSheet =  null, enabledEventsWorksheet = null;
+            Microsoft.Office.Interop.Excel.Worksheet chartSheet =  null, activeWorksheet = null;
             Range range = null;
             ExcelState state = new ExcelState();
             try
@@ -168,7 +168,7 @@ namespace RalteTra.ExcelHandlers.EventHandlers
 
                 state.DisableCalulationsAndScreenUpdating();
 
-                enabledEventsWorksheet = AddinModule.CurrentInstance.ExcelApp.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet;
+                activeWorksheet = AddinModule.CurrentInstance.ExcelApp.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet;
                 
                 // Excel events are suppressed around each activation so this switch does not
                 // re-enter the add-in's sheet handlers.
@@ -190,8 +190,8 @@ namespace RalteTra.ExcelHandlers.EventHandlers
                 }
                 
                 AddinModule.CurrentInstance.ExcelApp.EnableEvents = false;
-                if(enabledEventsWorksheet != null)
-                    enabledEventsWorksheet.Activate();
+                if(activeWorksheet != null)
+                    activeWorksheet.Activate();
                 AddinModule.CurrentInstance.ExcelApp.EnableEvents = true;
             }
             catch (Exception ex)
@@ -207,7 +207,7 @@ namespace RalteTra.ExcelHandlers.EventHandlers
                 // All four COM references are released on every path, including the early return.
                 Helpers.Helpers.ReleaseComObject(chart);
                 Helpers.Helpers.ReleaseComObject(chartSheet);
-                Helpers.Helpers.ReleaseComObject(enabledEventsWorksheet);
+                Helpers.Helpers.ReleaseComObject(activeWorksheet);
                 Helpers.Helpers.ReleaseComObject(range);
             }
         }
