@@ -449,8 +449,7 @@ namespace RalteTra
 
         private void Structure_OnClick(object sender, IRibbonControl control, bool pressed)
         {
-            Forms.ChartInsertion.InsertStructureAnalysis structure = new Forms.ChartInsertion.InsertStructureAnalysis();
-            structure.Show();
+            new Forms.ChartInsertion.InsertStructureAnalysis().Show();
         }
 
         private void Time_OnClick(object sender, IRibbonControl control, bool pressed)
@@ -466,8 +465,7 @@ namespace RalteTra
                     }
                 }
             }
-            Forms.ChartInsertion.InsertTimeAnalysis time = new Forms.ChartInsertion.InsertTimeAnalysis();
-            time.Show();
+            new Forms.ChartInsertion.InsertTimeAnalysis().Show();
         }
 
         private void Variance_OnClick(object sender, IRibbonControl control, bool pressed)
@@ -486,8 +484,7 @@ namespace RalteTra
                 }
             }
 
-            Forms.ChartInsertion.InsertVarianceAnalysis variance = new Forms.ChartInsertion.InsertVarianceAnalysis();
-            variance.Show();
+            new Forms.ChartInsertion.InsertVarianceAnalysis().Show();
         }
 
         private void Contribution_OnClick(object sender, IRibbonControl control, bool pressed)
@@ -506,14 +503,12 @@ namespace RalteTra
                     currentTutorial.NextStep();
                 }
             }
-            Forms.ChartInsertion.InsertContributionAnalysis contribution = new Forms.ChartInsertion.InsertContributionAnalysis();
-            contribution.Show();
+            new Forms.ChartInsertion.InsertContributionAnalysis().Show();
         }
 
         private void PartToWhole_OnClick(object sender, IRibbonControl control, bool pressed)
         {
-            Forms.ChartInsertion.InsertPartToWholeAnalsyis partToHole = new Forms.ChartInsertion.InsertPartToWholeAnalsyis();
-            partToHole.Show();
+            new Forms.ChartInsertion.InsertPartToWholeAnalsyis().Show();
         }
 
         private void Portfolio_OnClick(object sender, IRibbonControl control, bool pressed)
@@ -610,8 +605,7 @@ namespace RalteTra
             LogHelper.Write(DebugLogger.LogOutput.RibbonAction, "Align left.");
             if (WorkbookHelpers.NoWorkbookOpened()) return;
 
-            Reporting.Layouting.AlignLayouter layouter = new Reporting.Layouting.AlignLayouter();
-            layouter.Layout(Microsoft.Office.Core.MsoAlignCmd.msoAlignLefts);
+            new Reporting.Layouting.AlignLayouter().Layout(Microsoft.Office.Core.MsoAlignCmd.msoAlignLefts);
         }
 
         private void AlignRight_OnClick(object sender, IRibbonControl control, bool pressed)
@@ -619,8 +613,7 @@ namespace RalteTra
             LogHelper.Write(DebugLogger.LogOutput.RibbonAction, "Alight right.");
             if (WorkbookHelpers.NoWorkbookOpened()) return;
 
-            Reporting.Layouting.AlignLayouter layouter = new Reporting.Layouting.AlignLayouter();
-            layouter.Layout(Microsoft.Office.Core.MsoAlignCmd.msoAlignRights);
+            new Reporting.Layouting.AlignLayouter().Layout(Microsoft.Office.Core.MsoAlignCmd.msoAlignRights);
         }
 
         private void AlignTop_OnClick(object sender, IRibbonControl control, bool pressed)
@@ -628,8 +621,7 @@ namespace RalteTra
             LogHelper.Write(DebugLogger.LogOutput.RibbonAction, "Align top.");
             if (WorkbookHelpers.NoWorkbookOpened()) return;
 
-            Reporting.Layouting.AlignLayouter layouter = new Reporting.Layouting.AlignLayouter();
-            layouter.Layout(Microsoft.Office.Core.MsoAlignCmd.msoAlignTops);
+            new Reporting.Layouting.AlignLayouter().Layout(Microsoft.Office.Core.MsoAlignCmd.msoAlignTops);
         }
 
         private void AlignBottom_OnClick(object sender, IRibbonControl control, bool pressed)
@@ -637,8 +629,7 @@ namespace RalteTra
             LogHelper.Write(DebugLogger.LogOutput.RibbonAction, "Align bottom.");
             if (WorkbookHelpers.NoWorkbookOpened()) return;
 
-            Reporting.Layouting.AlignLayouter layouter = new Reporting.Layouting.AlignLayouter();
-            layouter.Layout(Microsoft.Office.Core.MsoAlignCmd.msoAlignBottoms);
+            new Reporting.Layouting.AlignLayouter().Layout(Microsoft.Office.Core.MsoAlignCmd.msoAlignBottoms);
         }
 
         private void DistributeHorizontally_OnClick(object sender, IRibbonControl control, bool pressed)
@@ -646,8 +637,7 @@ namespace RalteTra
             LogHelper.Write(DebugLogger.LogOutput.RibbonAction, "Distribute horizontally.");
             if (WorkbookHelpers.NoWorkbookOpened()) return;
 
-            Reporting.Layouting.DistributeLayouter layouter = new Reporting.Layouting.DistributeLayouter();
-            layouter.Layout(Microsoft.Office.Core.MsoDistributeCmd.msoDistributeHorizontally);
+            new Reporting.Layouting.DistributeLayouter().Layout(Microsoft.Office.Core.MsoDistributeCmd.msoDistributeHorizontally);
         }
 
         private void DistributeVertically_OnClick(object sender, IRibbonControl control, bool pressed)
@@ -655,8 +645,7 @@ namespace RalteTra
             LogHelper.Write(DebugLogger.LogOutput.RibbonAction, "Distribute vertically.");
             if (WorkbookHelpers.NoWorkbookOpened()) return;
 
-            Reporting.Layouting.DistributeLayouter layouter = new Reporting.Layouting.DistributeLayouter();
-            layouter.Layout(Microsoft.Office.Core.MsoDistributeCmd.msoDistributeVertically);
+            new Reporting.Layouting.DistributeLayouter().Layout(Microsoft.Office.Core.MsoDistributeCmd.msoDistributeVertically);
         }
 
         private void FullScreen_OnClick(object sender, IRibbonControl control, bool pressed)
@@ -863,8 +852,7 @@ namespace RalteTra
             LogHelper.Write(DebugLogger.LogOutput.RibbonAction, "Add page.");
             if (WorkbookHelpers.NoWorkbookOpened()) return;
 
-            RalteTra.ExcelHandlers.AddPage addPage = new AddPage();
-            addPage.Add();
+            new AddPage().Add();
         }
 
         private static void HideWindows()
@@ -1137,8 +1125,7 @@ namespace RalteTra
         {
             if (e.HostObject is Microsoft.Office.Interop.Excel.Workbook & Helpers.Helpers.IsTutorialStarted(tutorialController) && tutorialController.ShouldShowTutorialClosing)
             {
-                Forms.GettingStarted.TutorialClosing closingForm = new Forms.GettingStarted.TutorialClosing();
-                closingForm.ShowDialog();
+                new Forms.GettingStarted.TutorialClosing().ShowDialog();
                 tutorialController.ShouldShowTutorialClosing = false;
             }
         }

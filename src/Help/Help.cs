@@ -27,8 +27,7 @@ namespace RalteTra.Help
             else
             {
                 // A missing help file is reported to the user rather than thrown.
-                var errorMessageBox = new MessageBox(Notifications.HelpFileNotFound, null);
-                errorMessageBox.ShowDialog();
+                new MessageBox(Notifications.HelpFileNotFound, null).ShowDialog();
             }
         }
     }

@@ -298,8 +298,7 @@ namespace RalteTra.ExcelHandlers.EventHandlers
 
         public static void CheckForNewerVersionSharePointStaticFileAndFullscreen(Workbook workbook)
         {
-            RalteTra.Migration.Migrations migration = new RalteTra.Migration.Migrations();
-            AddinModule.CurrentInstance.IsNewerDocument = migration.CheckIfNewerDocument(workbook);
+            AddinModule.CurrentInstance.IsNewerDocument = new RalteTra.Migration.Migrations().CheckIfNewerDocument(workbook);
             AddinModule.CurrentInstance.IsSharePointDocument =
                 RalteTra.SharePoint.SharePointImporter.IsSharePointDocument();
             AddinModule.CurrentInstance.IsStaticExportDocument =

@@ -26,8 +26,7 @@ namespace RalteTra.ExcelHandlers.EventHandlers
             if (AddinModule.CurrentInstance.WorksheetMoved)
             {
                 AddinModule.CurrentInstance.WorksheetMoved = false;
-                WorksheetCopy.WorksheetMover mover = new WorksheetCopy.WorksheetMover();
-                mover.UpdateTheMovedWorksheet();
+                new WorksheetCopy.WorksheetMover().UpdateTheMovedWorksheet();
             }
 
             if (AddinModule.CurrentInstance.ChartMover == null)
