@@ -323,7 +323,7 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 					ReportHelpers.GetReportFromId(varianceChart.ReportId).SetKpiMeaning(kpiMeaning);
 				}
 				
-				((dynamic)wasSelected).Select();
+				wasSelected.Select();
 			}
 			catch (Exception ex)
 			{
@@ -366,7 +366,7 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 				}
 			}
 			
-			((dynamic)wasSelected).Select();
+			wasSelected.Select();
 			doNothide = false;
 		}
 
@@ -399,7 +399,7 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 				}	
 			}
 			
-			((dynamic)wasSelected).Select();
+			wasSelected.Select();
 			doNothide = false;
 		}
 
@@ -489,18 +489,18 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 			}
 			else if (IsValidR1C1Notation(result.ToString()))
 			{
-				string format1 = GetR1C1FormatString(input);
+				string r1c1Formula = GetR1C1FormatString(input);
 
 				if (varianceChart.IsStandaloneChart || ApplyTo.ApplyToChart.IsChecked == true)
 				{
 					LogHelper.Write(DebugLogger.LogOutput.ChartSettingAction, "Set min limit to range", plusMinusDotChart);
-					plusMinusDotChart.AddMinLimitR1C1(format1);
+					plusMinusDotChart.AddMinLimitR1C1(r1c1Formula);
 				}
 				else
 				{
 					Report report = ReportHelpers.GetReportFromId(plusMinusDotChart.ReportId);
 					LogHelper.Write(DebugLogger.LogOutput.ReportSettingAction, "Set report min limit to range", report);
-					report.SetMinLimit(format1);
+					report.SetMinLimit(r1c1Formula);
 				}	
 			}
 
@@ -571,18 +571,18 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 			}
 			else if (IsValidR1C1Notation(result.ToString()))
 			{	
-				string format1 = GetR1C1FormatString(input);
+				string r1c1Formula = GetR1C1FormatString(input);
 
 				if (varianceChart.IsStandaloneChart || ApplyTo.ApplyToChart.IsChecked == true)
 				{
 					LogHelper.Write(DebugLogger.LogOutput.ChartSettingAction, "Set chart max limit to range", plusMinusDotChart);
-					plusMinusDotChart.AddMaxLimitR1C1(format1);
+					plusMinusDotChart.AddMaxLimitR1C1(r1c1Formula);
 				}
 				else
 				{
 					Report report = ReportHelpers.GetReportFromId(plusMinusDotChart.ReportId);
 					LogHelper.Write(DebugLogger.LogOutput.ReportSettingAction, "Set report max limit to range", report);
-					report.SetMaxLimit(format1);
+					report.SetMaxLimit(r1c1Formula);
 				}
 				
 			}
@@ -653,30 +653,23 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 					{
 						return null;
 					}
-					object obj1 = n1.RefersTo;
+					object rangeRefersTo = n1.RefersTo;
 
-					if (obj1 == null)
+					if (rangeRefersTo == null)
 					{
 						return null;
 					}
-					return obj1.ToString();
+					return rangeRefersTo.ToString();
 				}
 				else
 				{
-					Excel.Name n2 = n;
+					object refersTo = n.RefersTo;
 
-					if (n2 == null)
+					if (refersTo == null)
 					{
 						return null;
 					}
-
-					object obj2 = n2.RefersTo;
-
-					if (obj2 == null)
-					{
-						return null;
-					}
-					return obj2.ToString();
+					return refersTo.ToString();
 				}
 			}
 			else
@@ -697,7 +690,7 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 					{
 						object val = varianceValues[i, 1];
 
-						if (val is double && conditionForExtreme((double)value, (double)val))
+						if (val is double && conditionForExtreme(value, (double)val))
 						{
 							value = (double)val;
 						}
