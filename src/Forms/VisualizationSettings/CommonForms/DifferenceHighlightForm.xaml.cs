@@ -276,7 +276,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 {
                     // The named range looked up is the chart name joined to the series header;
                     // when it is missing or blank, the scenario enum name is shown instead.
-                    AddListBoxItem(chart.name + serie.headerName , serie.column , serie.dataColumn );
+                    AddScenarioComboItem(chart.name + serie.headerName , serie.column , serie.dataColumn );
                 }
 
                 ToScenarioBorder.Visibility   = Visibility.Visible;
@@ -296,23 +296,23 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
 
         }
 
-        private void AddListBoxItem(string headerName, SeriesColumn series, Constants.ChartConstant.DataColumn dataColumn)
+        private void AddScenarioComboItem(string headerName, SeriesColumn series, Constants.ChartConstant.DataColumn dataColumn)
         {
-            dynamic obj = WorksheetHelpers.GetValuesFromNamedRange(headerName , false);
+            dynamic headerValue = WorksheetHelpers.GetValuesFromNamedRange(headerName , false);
             var differenceScenario = new DifferenceScenario(dataColumn, series.scenario, chart);
 
-            string value = obj != null && !string.IsNullOrWhiteSpace(obj.ToString()) ? obj.ToString() : series.scenario.ToString();
+            string value = headerValue != null && !string.IsNullOrWhiteSpace(headerValue.ToString()) ? headerValue.ToString() : series.scenario.ToString();
 
-            AddListBoxItem(value , differenceScenario );
+            AddScenarioComboItem(value , differenceScenario );
         }
 
         /// <summary>
         /// The same ComboBoxItem instance goes into both scenario combos, and each combo
         /// pre-selects the item that matches the highlight's current from/to scenario.
         /// </summary>
-        private void AddListBoxItem(string content, DifferenceScenario differenceScenario)
+        private void AddScenarioComboItem(string content, DifferenceScenario differenceScenario)
         {
-            var tmp = new ComboBoxItem
+            var item = new ComboBoxItem
             {
                 Content = content,
                 Tag = differenceScenario.scenario,
@@ -320,8 +320,8 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 VerticalContentAlignment   = VerticalAlignment.Center
             };
 
-            FromScenarioCombobox.Items.Add(tmp);
-            ToScenarioCombobox.Items.Add(tmp);
+            FromScenarioCombobox.Items.Add(item);
+            ToScenarioCombobox.Items.Add(item);
 
             var highlight = chart.GetDifferenceHighlight(chart.lastSelectedHighlight);
 
@@ -329,12 +329,12 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
             {
                 if (highlight.from.differenceScenario == differenceScenario.scenario)
                 {
-                    FromScenarioCombobox.SelectedItem = tmp;
+                    FromScenarioCombobox.SelectedItem = item;
                 }
 
                 if (highlight.to.differenceScenario == differenceScenario.scenario)
                 {
-                    ToScenarioCombobox.SelectedItem = tmp;
+                    ToScenarioCombobox.SelectedItem = item;
                 }
             }
         }
@@ -347,7 +347,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
         {
             KpiCombobox.DisplayMember = CONTENT;
 
-            var tmp = new ComboBoxItem
+            var item = new ComboBoxItem
             {
                 Content = itemText,
                 Tag = kpiMeaning,
@@ -355,7 +355,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 VerticalContentAlignment = VerticalAlignment.Center,
             };
 
-            KpiCombobox.Items.Add(tmp);
+            KpiCombobox.Items.Add(item);
         }
 
         private void SetAbsoluteRelativeCheckBoxes()
@@ -752,8 +752,8 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
 
             // The selector holds only KeyValuePair<string, int> items, so the unboxing cast holds;
             // a null selection would throw.
-            var tmp = (KeyValuePair<string , int>)DifferenceCombobox.SelectedItem;
-            chart.lastSelectedHighlight = tmp.Value;
+            var selectedHighlight = (KeyValuePair<string , int>)DifferenceCombobox.SelectedItem;
+            chart.lastSelectedHighlight = selectedHighlight.Value;
 
             SetFromToPeriod();
             SetFromToScenarios();
