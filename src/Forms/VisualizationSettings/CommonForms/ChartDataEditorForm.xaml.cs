@@ -13,8 +13,6 @@ using RalteTra.ExcelHandlers;
 using RalteTra.Helpers;
 using RalteTra.Localizations;
 using RalteTra.VisualizationLogic;
-using DataLabelPositionXlDataLabelPosition = Microsoft.Office.Interop.Excel.XlDataLabelPosition;
-using ChartMsoTriState = Microsoft.Office.Core.MsoTriState;
 using Chart = RalteTra.VisualizationLogic.Chart;
 using ListBox = System.Windows.Controls.ListBox;
 using RalteTra.Logging;
@@ -836,13 +834,13 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
             {
                 series.ApplyDataLabels(Microsoft.Office.Interop.Excel.XlDataLabelsType.xlDataLabelsShowValue);
                 var seriesDataLabels = series.DataLabels();
-                seriesDataLabels.Position = DataLabelPositionXlDataLabelPosition.xlLabelPositionCenter;
+                seriesDataLabels.Position = XlDataLabelPosition.xlLabelPositionCenter;
                 if (Helpers.Helpers.IsExcel2013() || Helpers.Helpers.IsExcel2016())
                 {
                     var dataLabels = series.DataLabels();
                     var dataLabelFormat = dataLabels.Format;
                     var dataLabelTextFrame2 = dataLabelFormat.TextFrame2;
-                    dataLabelTextFrame2.WordWrap = ChartMsoTriState.msoFalse;
+                    dataLabelTextFrame2.WordWrap = Microsoft.Office.Core.MsoTriState.msoFalse;
 
                     RalteTra.Helpers.Helpers.ReleaseComObject(dataLabelTextFrame2);
                     RalteTra.Helpers.Helpers.ReleaseComObject(dataLabelFormat);
@@ -939,7 +937,7 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
         /// </summary>
         private void EditTitle_Click(object sender, RoutedEventArgs e)
         {
-            var nonDeletableChartNameTitle = WorksheetHelpers.GetNameFromActiveWorksheet($"{chartNamePrefix}Title") as Name;
+            var nonDeletableChartNameTitle = WorksheetHelpers.GetNameFromActiveWorksheet($"{chartNamePrefix}Title");
             try
             {
                 DoNotHide = true;
