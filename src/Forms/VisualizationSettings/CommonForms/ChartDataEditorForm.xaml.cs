@@ -536,19 +536,19 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 var rangeNames = GetChartDataRangesNames(chart);
                 
                 disabler.DisableCalulationsAndScreenUpdating();
-                foreach (var nameName in rangeNames)
+                foreach (var rangeName in rangeNames)
                 {
-                    var dataRange = WorksheetHelpers.GetNameFromActiveWorksheet($"{chartNamePrefix}{nameName}");
+                    var dataRangeName = WorksheetHelpers.GetNameFromActiveWorksheet($"{chartNamePrefix}{rangeName}");
                     // A name that refers to the literal "#NA" holds no cells, so it is left as it
                     // is instead of being resized.
-                    if (dataRange != null && (dataRange.RefersToLocal == "=\"#NA\""))
+                    if (dataRangeName != null && (dataRangeName.RefersToLocal == "=\"#NA\""))
                     {
                         continue;
                     }
-                    if (dataRange != null)
+                    if (dataRangeName != null)
                     {
-                        ResizeNameRange(data.Orientation, dataRange, change, ref resized);
-                        var _range = dataRange.RefersToRange;
+                        ResizeNameRange(data.Orientation, dataRangeName, change, ref resized);
+                        var _range = dataRangeName.RefersToRange;
                         if (_range != null)
                         {
                             // The count is read after the resize, so it already includes the added
@@ -558,10 +558,10 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                         }
                         if (isPartToWholeHorizontalChart)
                         {
-                            var partToWholeSeries = chartData.series.FirstOrDefault(s => s.header == nameName);
+                            var partToWholeSeries = chartData.series.FirstOrDefault(s => s.header == rangeName);
                             if (partToWholeSeries != null)
                             {
-                                partToWholeSeries.columnRange = dataRange.RefersToRange;
+                                partToWholeSeries.columnRange = dataRangeName.RefersToRange;
                             }
                         }
                     }
@@ -739,22 +739,22 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
 
         private void Edit_Click(object sender, RoutedEventArgs e)
         {
-            var listBox = DataSeriesListBox.SelectedItem as ListBoxItem;
-            if (listBox == null || listBox.Tag == null)
+            var selectedItem = DataSeriesListBox.SelectedItem as ListBoxItem;
+            if (selectedItem == null || selectedItem.Tag == null)
             {
                 return;
             }
-            if (IsCategoryTypeListBoxItem(listBox) && Edit.Content.ToString() == CommonControls.AddCategory)
+            if (IsCategoryTypeListBoxItem(selectedItem) && Edit.Content.ToString() == CommonControls.AddCategory)
             {
                 AddCategories();
             }
-            else if (IsCategoryTypeListBoxItem(listBox) && Edit.Content.ToString() == CommonControls.AddCategoryClass)
+            else if (IsCategoryTypeListBoxItem(selectedItem) && Edit.Content.ToString() == CommonControls.AddCategoryClass)
             {
                 AddCategories(addCategoryClass: true);
             }
             else
             {
-                EditChartRange(listBox.Tag.ToString(), listBox.Content);
+                EditChartRange(selectedItem.Tag.ToString(), selectedItem.Content);
             }
         }
 
@@ -856,10 +856,10 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
         {
             try
             {
-                var listBox = (sender as ListBox)?.SelectedItem as ListBoxItem;
-                if (listBox != null && listBox.Tag != null)
+                var selectedItem = (sender as ListBox)?.SelectedItem as ListBoxItem;
+                if (selectedItem != null && selectedItem.Tag != null)
                 {
-                    var dataSeriesName = WorksheetHelpers.GetNameFromActiveWorksheet(listBox.Tag.ToString());
+                    var dataSeriesName = WorksheetHelpers.GetNameFromActiveWorksheet(selectedItem.Tag.ToString());
                     if (dataSeriesName != null)
                     {
                         Range _range = null;
@@ -877,13 +877,13 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                             ClearRectangles();
                         }
                         Edit.IsEnabled = true;
-                        Edit.Content = (_range == null) ? GetEditButtonCaption(listBox.Content.ToString()) : CommonControls.Edit;
-                        RemoveCategories.Visibility = (IsCategoryTypeListBoxItem(listBox) && _range != null) ? Visibility.Visible : Visibility.Collapsed;
+                        Edit.Content = (_range == null) ? GetEditButtonCaption(selectedItem.Content.ToString()) : CommonControls.Edit;
+                        RemoveCategories.Visibility = (IsCategoryTypeListBoxItem(selectedItem) && _range != null) ? Visibility.Visible : Visibility.Collapsed;
                     }
                     else 
                     {
-                        Edit.IsEnabled = IsCategoryTypeListBoxItem(listBox);
-                        Edit.Content = GetEditButtonCaption(listBox.Content.ToString());
+                        Edit.IsEnabled = IsCategoryTypeListBoxItem(selectedItem);
+                        Edit.Content = GetEditButtonCaption(selectedItem.Content.ToString());
                         RemoveCategories.Visibility = Visibility.Collapsed;
                         ClearRectangles();
                     }
@@ -1086,19 +1086,19 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                     WorksheetHelpers.AddRangeNameToActiveWorksheet($"{chartNamePrefix}{seriesName}Header", headerRange);
                 }
 
-                var newPartToWhole = chart as PartToWholeChart;
-                newPartToWhole.SetPartToWholeMinMaxNames(series);
-                newPartToWhole.constructor.SetSumUdfNames(series, newPartToWhole.AbsoluteFormat);
-                newPartToWhole.constructor.AddSeries(seriesName);
+                var partToWholeChart = chart as PartToWholeChart;
+                partToWholeChart.SetPartToWholeMinMaxNames(series);
+                partToWholeChart.constructor.SetSumUdfNames(series, partToWholeChart.AbsoluteFormat);
+                partToWholeChart.constructor.AddSeries(seriesName);
                 if (headerRange != null)
                 {
-                    if (newPartToWhole.HasLastPointLegend)
+                    if (partToWholeChart.HasLastPointLegend)
                     {
-                        newPartToWhole.AddSingleLegendSeries(part, newSeriesNumber - 1, lastPointLegend: true);
+                        partToWholeChart.AddSingleLegendSeries(part, newSeriesNumber - 1, lastPointLegend: true);
                     }
-                    else if (newPartToWhole.HasFirstPointLegend)
+                    else if (partToWholeChart.HasFirstPointLegend)
                     {
-                        newPartToWhole.AddSingleLegendSeries(part, newSeriesNumber - 1, lastPointLegend: false);
+                        partToWholeChart.AddSingleLegendSeries(part, newSeriesNumber - 1, lastPointLegend: false);
                     }
                 }
                 chart.ApplyStyle();
@@ -1140,26 +1140,26 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
                 series.Remove(lastSeries);
                 chartData.SaveData(chart.id);
                 
-                var newPartToWhole = chart as PartToWholeChart;
-                newPartToWhole.SetPartToWholeMinMaxNames(series);
-                newPartToWhole.constructor.SetSumUdfNames(series, newPartToWhole.AbsoluteFormat);
+                var partToWholeChart = chart as PartToWholeChart;
+                partToWholeChart.SetPartToWholeMinMaxNames(series);
+                partToWholeChart.constructor.SetSumUdfNames(series, partToWholeChart.AbsoluteFormat);
 
                 if (lastSeries.headerRange != null)
                 {
                     WorksheetHelpers.DeleteNameFromActiveWorksheet($"{chartNamePrefix}{seriesName}Header");
                     WorksheetHelpers.DeleteNameFromActiveWorksheet($"{chartNamePrefix}{seriesName}Legend");
 
-                    if (newPartToWhole.HasLastPointLegend)
+                    if (partToWholeChart.HasLastPointLegend)
                     {
-                        newPartToWhole.RemoveSingleLegendSeries(lastSeries.headerRange.Value2, true);
+                        partToWholeChart.RemoveSingleLegendSeries(lastSeries.headerRange.Value2, true);
                     }
-                    else if (newPartToWhole.HasFirstPointLegend)
+                    else if (partToWholeChart.HasFirstPointLegend)
                     {
-                        newPartToWhole.RemoveSingleLegendSeries(lastSeries.headerRange.Value2, false);
+                        partToWholeChart.RemoveSingleLegendSeries(lastSeries.headerRange.Value2, false);
                     }
                 }
                 WorksheetHelpers.DeleteNameFromActiveWorksheet($"{chartNamePrefix}{seriesName}");
-                newPartToWhole.constructor.SeriesCollection.Item(seriesName).Delete();
+                partToWholeChart.constructor.SeriesCollection.Item(seriesName).Delete();
                 chart.ApplyStyle();
                 GetChartDataRanges();
                 SetChartDataRectangles();
@@ -1184,15 +1184,15 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
         /// </summary>
         private void RemoveCategories_Click(object sender, RoutedEventArgs e)
         {
-            var listBox = DataSeriesListBox.SelectedItem as ListBoxItem;
-            if (listBox == null || listBox.Tag == null)
+            var selectedItem = DataSeriesListBox.SelectedItem as ListBoxItem;
+            if (selectedItem == null || selectedItem.Tag == null)
             {
                 return;
             }
             var disabler = new ExcelState();
             try
             {
-                var tag = listBox.Tag.ToString();
+                var tag = selectedItem.Tag.ToString();
                 disabler.DisableCalulationsAndScreenUpdating();
                 AddinModule.CurrentInstance.ExcelEvents.Enabled = false;
                 DoNotHide = true;
