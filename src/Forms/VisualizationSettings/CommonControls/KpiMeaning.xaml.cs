@@ -56,14 +56,14 @@ namespace RalteTra.Forms.VisualizationSettings.CommonControls
             // The items are WPF ComboBoxItems placed in a Windows Forms combo, so DisplayMember
             // makes the list show their Content rather than the type name.
             KpiMeaningCombo.DisplayMember = "Content";
-            var itemDensity = new ComboBoxItem()
+            var item = new ComboBoxItem()
             {
                 Content = itemText,
                 Tag = kpiMeaning,
                 HorizontalContentAlignment = HorizontalAlignment.Left,
                 VerticalContentAlignment = VerticalAlignment.Center,
             };
-            KpiMeaningCombo.Items.Add(itemDensity);
+            KpiMeaningCombo.Items.Add(item);
             return;
         }
         #endregion

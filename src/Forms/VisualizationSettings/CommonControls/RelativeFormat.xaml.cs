@@ -61,10 +61,10 @@ namespace RalteTra.Forms.VisualizationSettings.CommonControls
             DoNotHide = true;
             // The Excel selection is captured before formatting and reselected at the end, because
             // applying the format can change what is selected.
-            dynamic s = AddinModule.CurrentInstance.ExcelApp.Selection;
+            dynamic oldSelection = AddinModule.CurrentInstance.ExcelApp.Selection;
 
-            var activeSeries = ChartHelpers.GetActiveChart();
-            if (activeSeries == null)
+            var chart = ChartHelpers.GetActiveChart();
+            if (chart == null)
             {
                 DoNotHide = false;
                 return;
@@ -74,20 +74,20 @@ namespace RalteTra.Forms.VisualizationSettings.CommonControls
 
             // A standalone chart has no report, so it always takes the chart branch, whatever the
             // radio button shows.
-            if (activeSeries.IsStandaloneChart || ApplyToChart.IsChecked == true)
+            if (chart.IsStandaloneChart || ApplyToChart.IsChecked == true)
             {
-                RalteTra.Helpers.LogHelper.Write(DebugLogger.LogOutput.ChartSettingAction, $"Set relative chart format to: {formatString}", activeSeries);
-                activeSeries.RelativeFormat = formatString;
-                activeSeries.SetFormat();
+                RalteTra.Helpers.LogHelper.Write(DebugLogger.LogOutput.ChartSettingAction, $"Set relative chart format to: {formatString}", chart);
+                chart.RelativeFormat = formatString;
+                chart.SetFormat();
             }
             else
             {
-                var report = ReportHelpers.GetReportFromId(activeSeries.ReportId);
+                var report = ReportHelpers.GetReportFromId(chart.ReportId);
                 RalteTra.Helpers.LogHelper.Write(DebugLogger.LogOutput.ReportSettingAction, $"Set relative format for whole report to: {formatString}", report);
                 report.SetFormat(formatString, false);
             }
 
-            s.Select();
+            oldSelection.Select();
             // Not reset if SetFormat or the report update throws, so the flag would stay set.
             DoNotHide = false;
         }
