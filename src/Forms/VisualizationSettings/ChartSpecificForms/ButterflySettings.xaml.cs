@@ -56,7 +56,7 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 
             // The header text is cleared and the combo and border are shifted right so they line
             // up with the Labels text above them in this narrower window.
-            LabelDensityControl.LabelDensityHeader.Text = $"";
+            LabelDensityControl.LabelDensityHeader.Text = "";
             LabelDensityControl.LabelDensityComboHost.Width = 155;
             LabelDensityControl.DensityBorder.Width = 157;
             LabelDensityControl.LabelDensityComboHost.Margin = new Thickness(55, 1, 0, 0);

@@ -73,12 +73,12 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
             InitializeComponent();
             this.chart = chart;
 
-            var chartSettingsButtonsMargin = MoveChartButton.Margin;
+            var moveChartButtonMargin = MoveChartButton.Margin;
             // Buttons are stacked 39 px apart (35 px button plus a 4 px gap). When the
             // difference-highlight button is not shown, the move and edit buttons each move up one
             // slot: 117 becomes 78 and 156 becomes 117. This leaves no empty gap in the strip.
-            chartSettingsButtonsMargin.Top = chart.ShouldShowDifferenceHighlightButton() ? 117 : 78;
-            MoveChartButton.Margin = chartSettingsButtonsMargin;
+            moveChartButtonMargin.Top = chart.ShouldShowDifferenceHighlightButton() ? 117 : 78;
+            MoveChartButton.Margin = moveChartButtonMargin;
 
             var editDataButtonMargin = EditDataButton.Margin;
             editDataButtonMargin.Top = chart.ShouldShowDifferenceHighlightButton() ? 156 : 117;

@@ -41,12 +41,12 @@ namespace RalteTra.Forms.VisualizationSettings.CommonForms
             var newPosition = chartSettingsButtons.GetMovePosition();
             // The null-conditional comes after chartSettingsButtons has already been dereferenced
             // on the previous line, so a null reference throws there first.
-            bool isYposition = chartSettingsButtons?.IsShownOnTheLeft ?? false;
+            bool isShownOnTheLeft = chartSettingsButtons?.IsShownOnTheLeft ?? false;
 
             // When the buttons are shown on the left, the window goes to their left with a 5 px
             // gap; otherwise it starts 40 px to the right of the move position. Example: Left 600,
             // Width 200 gives 395 on the left side and 640 on the right side.
-            Left = isYposition
+            Left = isShownOnTheLeft
                 ? newPosition.Left - Width - 5
                 : newPosition.Left + 40;
             Top = newPosition.Top;
