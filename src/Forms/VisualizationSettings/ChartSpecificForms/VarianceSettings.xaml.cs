@@ -636,24 +636,24 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 		{
 			string wsName = WorksheetHelpers.GetActiveWorksheetName();
 			// check if this related to the current worksheet
-			Excel.Name n = WorksheetHelpers.GetNameFromActiveWorksheet(name);
+			Excel.Name limitName = WorksheetHelpers.GetNameFromActiveWorksheet(name);
 
-			if (n == null)
+			if (limitName == null)
 			{
 				return null;
 			}
 
-			if (n.RefersTo.ToString().Contains(wsName))
+			if (limitName.RefersTo.ToString().Contains(wsName))
 			{
 				if (name.Contains("MinLimit"))
 				{
-					Excel.Name n1 = WorksheetHelpers.GetNameFromActiveWorksheet(name + "Range");
+					Excel.Name rangeName = WorksheetHelpers.GetNameFromActiveWorksheet(name + "Range");
 
-					if (n1 == null)
+					if (rangeName == null)
 					{
 						return null;
 					}
-					object rangeRefersTo = n1.RefersTo;
+					object rangeRefersTo = rangeName.RefersTo;
 
 					if (rangeRefersTo == null)
 					{
@@ -663,7 +663,7 @@ namespace RalteTra.Forms.VisualizationSettings.ChartSpecificForms
 				}
 				else
 				{
-					object refersTo = n.RefersTo;
+					object refersTo = limitName.RefersTo;
 
 					if (refersTo == null)
 					{
