@@ -1001,10 +1001,10 @@ namespace RalteTra.VisualizationLogic {
 			if (ShouldUseLabelOffset() && !IsInReport) {
 				var minFactor = GetMinLabelOffsetFactor();
 				var maxFactor = GetMaxLabelOffsetFactor();
-				var groupedAxis = (Axis)chart.Axes(XlAxisType.xlCategory, XlAxisGroup.xlPrimary);
+				var categoryAxis = (Axis)chart.Axes(XlAxisType.xlCategory, XlAxisGroup.xlPrimary);
 				// The space available for labels is the plot size along the value direction, minus
 				// the space the category axis takes.
-				var chartSize = chartOrientation == ChartOrientation.Vertical ? chart.PlotArea.Width - groupedAxis.Width : chart.PlotArea.Height - groupedAxis.Height;
+				var chartSize = chartOrientation == ChartOrientation.Vertical ? chart.PlotArea.Width - categoryAxis.Width : chart.PlotArea.Height - categoryAxis.Height;
 				// Double quotes in the number format are replaced with "|" so the format fits
 				// inside one quoted argument of the formula. Example: 0.0"%" becomes "0.0|%|".
 				var format = (Absolute ? absoluteFormat : relativeFormat).Replace("\"", "|");
@@ -1055,7 +1055,7 @@ namespace RalteTra.VisualizationLogic {
 					series.XValues = "=" + chartPrefix + "Visible" + minOrMax;
 					series.Values = ShouldUseLogarithmicAxis() ? "={1}" : "={0}";
 				} else {
-					series.Values = ((Chart) this is VarianceACTHorizontalChart) ? "=" + chartPrefix + "SeriesMax"
+					series.Values = (this is VarianceACTHorizontalChart) ? "=" + chartPrefix + "SeriesMax"
 					: "=" + chartPrefix + "Visible" + minOrMax;
 				}
 			}
@@ -1135,8 +1135,7 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		protected void RemoveDifferenceHighlight(int index) {
-			var dh = GetDifferenceHighlight(index);
-			differenceHighlights.Remove(dh);
+			differenceHighlights.Remove(GetDifferenceHighlight(index));
 		}
 
 		public virtual void SetDifferenceHighlightKpiMeaning(KpiMeaning kpiMeaning, int number) {
@@ -1330,9 +1329,9 @@ namespace RalteTra.VisualizationLogic {
 						scaleChartsTutorial.NextStep();
 					}
 				} else if (tutorial is WaterfallBreakTutorial) {
-					var scaleChartsTutorial = tutorial as WaterfallBreakTutorial;
-					if (scaleChartsTutorial.IsThirdStep || scaleChartsTutorial.CurrentStep?.Name == "Step5") {
-						scaleChartsTutorial.NextStep();
+					var waterfallBreakTutorial = tutorial as WaterfallBreakTutorial;
+					if (waterfallBreakTutorial.IsThirdStep || waterfallBreakTutorial.CurrentStep?.Name == "Step5") {
+						waterfallBreakTutorial.NextStep();
 					}
 				} else if (tutorial is InsertSecondChartTutorial || tutorial is InsertMoveChartTutorial) {
 					var secondChartTutorial = tutorial as MultiStepTutorial;
@@ -1442,8 +1441,8 @@ namespace RalteTra.VisualizationLogic {
 				Point point = null;
 				ChartObject chartObj = null;
 				try {
-					collection = ((Microsoft.Office.Interop.Excel.Chart) chart).SeriesCollection();
-					series = ((Microsoft.Office.Interop.Excel.Chart) chart).SeriesCollection(arg1) as Microsoft.Office.Interop.Excel.Series;
+					collection = chart.SeriesCollection();
+					series = chart.SeriesCollection(arg1) as Microsoft.Office.Interop.Excel.Series;
 					if (!ShouldApplyHighlightToSeries(series)) {
 						if (singleHighlightIcon != null && singleHighlightIcon.IsVisible) {
 							singleHighlightIcon.Hide();
@@ -1469,7 +1468,7 @@ namespace RalteTra.VisualizationLogic {
 						// The chart's position is converted from points to screen pixels. The
 						// point position along the axis is scaled by the zoom ratio, and the mouse
 						// coordinate across it is scaled by 96/dpi.
-						var chartObjParent = DpiHelpers.PointsToScreenPixels(chartObj.Left, chartObj.Top);
+						var chartPosition = DpiHelpers.PointsToScreenPixels(chartObj.Left, chartObj.Top);
 						points = series.Points();
 						point = points.Item(arg2);
 						// The icon moves only when the hovered category changes or the icon was
@@ -1478,11 +1477,11 @@ namespace RalteTra.VisualizationLogic {
 							if (chartOrientation == ChartOrientation.Horizontal) {
 								var left = DpiHelpers.ConvertFromPointsToPixels((int) point.Left) * Helpers.Helpers.GetZoomRatio();
 								var top = y * 96.0 / AddinModule.CurrentInstance.dpiY;
-								singleHighlightIcon.SetPosition(chartObjParent.Top + top, chartObjParent.Left + left, chartShape, chartOrientation, series.Name);
+								singleHighlightIcon.SetPosition(chartPosition.Top + top, chartPosition.Left + left, chartShape, chartOrientation, series.Name);
 							} else {
 								var left = x * 96.0 / AddinModule.CurrentInstance.dpiX;
 								var top = DpiHelpers.ConvertFromPointsToPixels((int) point.Top) * Helpers.Helpers.GetZoomRatio();
-								singleHighlightIcon.SetPosition(chartObjParent.Top + top, chartObjParent.Left + left, chartShape, chartOrientation, series.Name);
+								singleHighlightIcon.SetPosition(chartPosition.Top + top, chartPosition.Left + left, chartShape, chartOrientation, series.Name);
 							}
 						}
 						singleHighlightIcon.SelectedCategory = category;
@@ -1775,9 +1774,7 @@ namespace RalteTra.VisualizationLogic {
 		}
 
 		public void SetDifferenceHighlightLabelValues(int number) {
-			bool secondShouldntInverse;
-			secondShouldntInverse = shouldOffsetDifferenceHighlight && IsSecondDifferenceHighlight(number);
-			differenceHighlightConstructor.SetDifferenceHighlightLabelValues(number, secondShouldntInverse);
+			differenceHighlightConstructor.SetDifferenceHighlightLabelValues(number, shouldOffsetDifferenceHighlight && IsSecondDifferenceHighlight(number));
 		}
 
 		public void UpdateDifferenceLabels(int number) {
@@ -1804,16 +1801,14 @@ namespace RalteTra.VisualizationLogic {
 			if (!HasDifferenceHighlight) {
 				return;
 			}
-			var dh = GetDifferenceHighlight(index);
-			DeleteDifferenceHighlight(dh);
+			DeleteDifferenceHighlight(GetDifferenceHighlight(index));
 		}
 
 		public void DeleteDifferenceHighlightAtPosition(int position) {
 			if (!HasDifferenceHighlight || differenceHighlights.Count <= position || position < 0) {
 				return;
 			}
-			var dh = differenceHighlights[position];
-			DeleteDifferenceHighlight(dh);
+			DeleteDifferenceHighlight(differenceHighlights[position]);
 		}
 
 		public virtual void DeleteDifferenceHighlight(DifferenceHighlight.DifferenceHighlight highlight) {
