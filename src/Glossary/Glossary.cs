@@ -43,8 +43,7 @@ namespace RalteTra.Glossary
             XElement glossaryXElement = new XElement("Glossary");
 
             // Records the add-in version in the serialized glossary.
-            XElement glossaryVersionXElement = new XElement("Version") {Value = Helpers.Helpers.GetVersion()};
-            glossaryXElement.Add(glossaryVersionXElement);
+            glossaryXElement.Add(new XElement("Version") {Value = Helpers.Helpers.GetVersion()});
 
             XElement segmentsXElement = new XElement("GlossarySegments");
             glossaryXElement.Add(segmentsXElement);

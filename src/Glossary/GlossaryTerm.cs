@@ -33,7 +33,7 @@ namespace RalteTra.Glossary
 
         public XElement ToXML()
         {
-            XElement termXElement = new XElement("GlossaryTerm",
+            return new XElement("GlossaryTerm",
                 new XElement("SortOrder", sortOrder),
                 new XElement("Term", term),
                 new XElement("Alias", alias),
@@ -42,7 +42,6 @@ namespace RalteTra.Glossary
                 new XElement("Pictogram", "Pictogram Path"),
                 new XElement("Description", description)
             );
-            return termXElement;
         }
     }
 }

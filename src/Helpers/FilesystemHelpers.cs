@@ -15,9 +15,7 @@ namespace RalteTra.Helpers
             // CodeBase is a URI, so LocalPath turns it into a filesystem path; on shadow-copied
             // loads this still points at the original install folder rather than the copy.
             System.Uri uri = new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
-            var folder = Path.GetDirectoryName(uri.LocalPath);
-
-            return folder;
+            return Path.GetDirectoryName(uri.LocalPath);
         }
         /// <summary>
         /// Returns absolute path to the local AppData folder for RalteTra

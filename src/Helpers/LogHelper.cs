@@ -43,8 +43,7 @@ namespace RalteTra.Helpers
         public static void Write(DebugLogger.LogOutput output, string message, VisualizationLogic.Chart chart)
         {
             // A null chart still logs, with an empty id, for example "Move chart on chart: ."
-            string msg = message + " on chart: " + chart?.id + ".";
-            LogHelper.Write(output, msg);
+            LogHelper.Write(output, message + " on chart: " + chart?.id + ".");
         }
         /// <summary>
         /// Writes to the logger with details about a report
@@ -53,8 +52,7 @@ namespace RalteTra.Helpers
         /// <param name="message">The string message</param>
         public static void Write(DebugLogger.LogOutput output, string message, Reporting.Report report)
         {
-            string msg = message + " on report: " + report?.id + ".";
-            LogHelper.Write(output, msg);
+            LogHelper.Write(output, message + " on report: " + report?.id + ".");
         }
         /// <summary>
         /// Adds the date to the message and the prefix (based on the output)
@@ -76,13 +74,11 @@ namespace RalteTra.Helpers
         /// <returns>Returns the prefix for the LogOutput</returns>
         private static string GetPrefix(DebugLogger.LogOutput output)
         {
-            string strOutput;
             // Every LogOutput whose name contains "UDFS" uses its own enum name as the prefix,
             // ahead of the fixed prefixes below.
             if (output.ToString().Contains("UDFS"))
             {
-                strOutput = output + " | ";
-                return strOutput;
+                return output + " | ";
             }
             switch (output)
             {

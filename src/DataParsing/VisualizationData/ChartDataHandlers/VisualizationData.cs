@@ -314,12 +314,11 @@ namespace RalteTra.DataParsing.VisualizationData.ChartDataHandlers
 
         private static SeriesColumn LoadColumn(string name, string scenario)
         {
-            var column = new SeriesColumn(GetNamedRange(name + "Header"), GetNamedRange(name), null)
+            return new SeriesColumn(GetNamedRange(name + "Header"), GetNamedRange(name), null)
             {
                 header = name.Substring(name.IndexOf('_') + 1),
                 scenario = (Scenario)Enum.Parse(typeof(Scenario), scenario)
             };
-            return column;
         }
 
         /// <summary>
