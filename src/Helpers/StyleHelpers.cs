@@ -127,7 +127,7 @@ namespace RalteTra.Helpers
         /// <summary>
         /// The opaque colour a colour dialog starts with; black when there is no brush yet.
         /// </summary>
-        public static Color ConvertBrushToColor2(Brush brush)
+        public static Color ConvertBrushToOpaqueColor(Brush brush)
         {
             var solidColorBrush = brush as SolidColorBrush;
             return solidColorBrush == null

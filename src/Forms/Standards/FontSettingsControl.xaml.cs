@@ -116,7 +116,7 @@ namespace RalteTra.Forms.Standards
 			System.Windows.Forms.ColorDialog MyDialog = new System.Windows.Forms.ColorDialog();
 			Rectangle MyRectangle = (Rectangle)sender;
 			MyDialog.FullOpen = true;
-			MyDialog.Color = StyleHelpers.ConvertBrushToColor2(MyRectangle.Fill);
+			MyDialog.Color = StyleHelpers.ConvertBrushToOpaqueColor(MyRectangle.Fill);
 			// Up to 6 style colours plus 10 theme colours gives 16 entries.
 			MyDialog.CustomColors = GetCustomColors();
 			if (MyDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)

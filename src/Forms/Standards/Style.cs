@@ -214,7 +214,7 @@ namespace RalteTra.Forms.Standards
 			var rectangle = (Rectangle)sender;
 			colorDialog.FullOpen = true;
 
-			colorDialog.Color = StyleHelpers.ConvertBrushToColor2(rectangle.Fill);
+			colorDialog.Color = StyleHelpers.ConvertBrushToOpaqueColor(rectangle.Fill);
 			// The dialog's custom colour slots are filled with the workbook theme and the current
 			// variance colours.
 			colorDialog.CustomColors = GetCustomColors();
@@ -1755,12 +1755,12 @@ namespace RalteTra.Forms.Standards
 				// ColorDialog.CustomColors takes OLE colour integers, hence ColorTranslator.ToOle.
 				var colors = new[]
 				{
-					ColorTranslator.ToOle(StyleHelpers.ConvertBrushToColor2(NeutralChart.Fill)),
-					ColorTranslator.ToOle(StyleHelpers.ConvertBrushToColor2(GoodColor.Fill)),
-					ColorTranslator.ToOle(StyleHelpers.ConvertBrushToColor2(BadColor.Fill)),
-					ColorTranslator.ToOle(StyleHelpers.ConvertBrushToColor2(PositiveColor.Fill)),
-					ColorTranslator.ToOle(StyleHelpers.ConvertBrushToColor2(NegativeColor.Fill)),
-					ColorTranslator.ToOle(StyleHelpers.ConvertBrushToColor2(HighlightColor.Fill))
+					ColorTranslator.ToOle(StyleHelpers.ConvertBrushToOpaqueColor(NeutralChart.Fill)),
+					ColorTranslator.ToOle(StyleHelpers.ConvertBrushToOpaqueColor(GoodColor.Fill)),
+					ColorTranslator.ToOle(StyleHelpers.ConvertBrushToOpaqueColor(BadColor.Fill)),
+					ColorTranslator.ToOle(StyleHelpers.ConvertBrushToOpaqueColor(PositiveColor.Fill)),
+					ColorTranslator.ToOle(StyleHelpers.ConvertBrushToOpaqueColor(NegativeColor.Fill)),
+					ColorTranslator.ToOle(StyleHelpers.ConvertBrushToOpaqueColor(HighlightColor.Fill))
 				};
 
 				list.AddRange(colors);
