@@ -92,9 +92,7 @@ namespace RalteTra.GettingStarted
         /// </summary>
         public static string GetOfficeName()
         {
-            // The cast to _Application gives access to UserName on the COM object from the add-in
-            // module.
-            var app = (Microsoft.Office.Interop.Excel._Application)AddinModule.CurrentInstance.ExcelApp;
+            var app = AddinModule.CurrentInstance.ExcelApp;
             // Reading UserName goes through COM and can throw. Any failure is logged and treated
             // as no name.
             try
